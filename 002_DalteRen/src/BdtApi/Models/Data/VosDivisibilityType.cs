@@ -1,0 +1,19 @@
+namespace DalteRen.DataService.Enums {
+    /// <summary>
+    /// defines how the product may be divided
+    /// </summary>
+    public enum VosDivisibilityType {
+        /// <summary>
+        /// can be broken in equal parts
+        /// </summary>
+        Equal,
+        /// <summary>
+        /// must be swallowed as a whole
+        /// </summary>
+        Swallow,
+        /// <summary>
+        /// unkown
+        /// </summary>
+        Unknown
+    }
+}

@@ -1,0 +1,24 @@
+using System.ComponentModel;
+
+namespace DalteRen.DataService.Enums {
+    /// <summary>
+    /// WELDELOR categories
+    /// </summary>
+    public enum VosWeldelorCategory {
+        [Description("Gruen")]
+        Green,
+        [Description("GruenBerechnet")]
+        GreenCalculate,
+        [Description("Blau")]
+        Blue,
+        [Description("Orange")]
+        Orange,
+        [Description("Rot")]
+        Red,
+        /// <summary>
+        /// No category
+        /// </summary>
+        [Description("Keine")]
+        None
+    }
+}

@@ -1,0 +1,6 @@
+namespace DalteRen.Pro
+{
+    internal abstract class ProEntity
+    {
+    }
+}

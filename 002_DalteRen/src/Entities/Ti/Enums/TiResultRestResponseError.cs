@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using DalteRen.Ti.Entities;
+
+namespace DalteRen.Ti.Results;
+
+public class TiResultRestResponseError
+{
+    [JsonProperty("errors")]
+    public List<TiRestResponseError> Errors { get; set; }
+}

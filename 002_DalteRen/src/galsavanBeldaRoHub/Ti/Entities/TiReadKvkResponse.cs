@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace DalteRen.Ti.Entities
+{
+    public class TiReadKvkResponse
+    {
+        [JsonProperty("kvk")]
+        public string Kvk { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace DalteRen.Ti.Entities
+{
+    public sealed class TiValidationResult
+    {
+        public List<TiValidationError> Errors { get; set; }
+    }
+}

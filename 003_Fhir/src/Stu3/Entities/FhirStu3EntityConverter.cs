@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Hl7.Fhir.Model;
+using Hl7.Fhir.Serialization;
+using VosFramework.Extensions;
+using ValbeRia.Fhir.Entities.Base;
+using ValbeRia.Fhir.Entities.Helper;
+using ValbeRia.Fhir.Entities.Stu3;
+
+#pragma warning disable 1591
+
+namespace ValbeRia.Fhir
+{
+    #region "Conversion VosEntities->FHIR (FhirStu3EntityConverter)"
+
+    public partial class FhirStu3EntityConverter
+    {
+        #region Member
+        //---------------------------------------------------------------------------------------------
+        // Hilfsmethoden
+        //---------------------------------------------------------------------------------------------
+
+        private static void IfProtoType1(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            if (vosMedication.DiGAIndications != null && vosMedication.DiGAIndications.Any())
+            {
+                digaExtension.Extension.Add(new Extension
+                {
+                    Url = VosMedication.ExtensionUrlMedicationPZNDiGAIndications,
+                    Value = new CodeableConcept
+                    {
+                        Coding = vosMedication.DiGAIndications
+                            .Select(indication => new Coding()
+                            {
+                                System = VosIcd10.System,
+                                Code = indication.Code,
+                                Display = indication.Text
+                            })
+                            .ToList()
+                    }
+                });
+            }
+        }
+
+        private static void IfProtoType2(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            if (vosMedication.DiGAContraindications != null && vosMedication.DiGAContraindications.Any())
+            {
+                digaExtension.Extension.Add(new Extension
+                {
+                    Url = VosMedication.ExtensionUrlMedicationPZNDiGAContraindications,
+                    Value = new CodeableConcept
+                    {
+                        Coding = vosMedication.DiGAContraindications
+                            .Select(contraindication => new Coding()
+                            {
+                                System = VosIcd10.System,
+                                Code = contraindication.Code,
+                                Display = contraindication.Text
+                            })
+                            .ToList()
+                    }
+                });
+            }
+        }
+
+        private static void IfProtoType3(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAInappropriateGenderGroups,
+                Value =
+                    new FhirString(
+                        vosMedication
+                            .DiGANonIndexedGenderCharacteristics)
+            }); // z.B. Mann
+        }
+
+        private static void IfProtoType4(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAAgeGroups,
+                Value = new FhirString(vosMedication.DiGAAgeGroups) // z.B. 18;50-65 ; relevant
+            });
+        }
+
+        private static void IfProtoType5(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAUseDuration,
+                Value = new FhirString(vosMedication.DiGAUseDuration) // relevant
+            });
+        }
+
+        private static void IfProtoType6(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            if (vosMedication.DiGAStatus != DiGAStatus.Unknown)
+            {
+                digaExtension.Extension.Add(new Extension
+                {
+                    Url = VosMedication.ExtensionUrlMedicationPZNDiGAStatus,
+                    Value = new CodeableConcept
+                    {
+                        Coding = new List<Coding>()
+                        {
+                            new Coding()
+                            {
+                                System = VosMedication.SystemUrlMedicationPZNDiGAStatus,
+                                Code = vosMedication.DiGAStatus.ToString().ToLower(),
+                                Display = vosMedication.DiGAStatus.GetDescription()
+                            }
+                        }
+                    }
+                });
+            }
+        }
+
+        private static void IfProtoType7(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAOptionalDevicesNecessity,
+                Value = new CodeableConcept
+                {
+                    Coding = new List<Coding>
+                    {
+                        new Coding()
+                        {
+                            System = VosMedication.SystemUrlMedicationPZNDiGAOptionalDevicesNecessity,
+                            Code = vosMedication.DiGAOptionalDevicesNecessity.GetDescription() // relevant
+                        }
+                    }
+                }
+            });
+        }
+
+        private static void IfProtoType8(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGARequiredOptionalDevices,
+                Value = new FhirString(vosMedication.DiGARequiredOptionalDevices) // relevant
+            });
+        }
+
+        private static void IfProtoType9(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerName,
+                Value = new FhirString(vosMedication.DiGAManufacturerName)
+            });
+        }
+
+        private static void IfProtoType10(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerContactPerson,
+                Value = new FhirString(vosMedication.DiGAManufacturerContactPerson)
+            });
+        }
+
+        private static void IfProtoType11(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerContactDetails,
+                Value = new FhirString(vosMedication.DiGAManufacturerContactDetails)
+            });
+        }
+
+        private static void IfProtoType12(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAExclusionCriteria,
+                Value = new FhirString(vosMedication.DiGAExclusionCriteria) // relevant
+            });
+        }
+
+        private static void IfProtoType13(Extension digaExtension, ref VosMedication vosMedication)
+        {
+            digaExtension.Extension.Add(new Extension
+            {
+                Url = VosMedication.ExtensionUrlMedicationPZNDiGAAvailableLanguageVersions,
+                Value = new FhirString(vosMedication.DiGAAvailableLanguageVersions) // relevant
+            });
+        }
+        #endregion
+    }
+    #endregion
+}

@@ -1,0 +1,11 @@
+namespace ValbeRia.Fhir.Entities.Stu3
+{
+    public enum GalsavanMedicationStatementTimingCode
+    {
+        None,
+        CM,
+        CD,
+        CV,
+        HS
+    }
+}

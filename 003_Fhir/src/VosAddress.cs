@@ -3,7 +3,7 @@ namespace ValbeRia.Fhir.Entities.Stu3
     using System.Collections.ObjectModel;
     using Hl7.Fhir.Model;
     using Newtonsoft.Json;
-    using VosFramework.Extensions;
+    using GalsavanFramework.Extensions;
     using ValbeRia.Data;
     using ValbeRia.Fhir.Entities.Stu3.Base;
 

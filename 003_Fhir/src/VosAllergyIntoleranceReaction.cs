@@ -1,8 +1,8 @@
 namespace ValbeRia.Fhir.Entities.Stu3
 {
     using Newtonsoft.Json;
-    using VosFramework;
-    using VosFramework.Extensions;
+    using GalsavanFramework;
+    using GalsavanFramework.Extensions;
     using ValbeRia.Data;
     using ValbeRia.Fhir.Entities.Stu3.Base;
     using ValbeRia.Localization;

@@ -4,8 +4,8 @@ namespace ValbeRia.Fhir.Entities.Stu3
     using System.Collections.Generic;
     using System.Linq;
     using Newtonsoft.Json;
-    using VosFramework;
-    using VosFramework.Extensions;
+    using GalsavanFramework;
+    using GalsavanFramework.Extensions;
     using ValbeRia.Localization;
     using ValbeRia.Fhir.Entities.Stu3.Base;
 

@@ -1,7 +1,7 @@
 using System.CodeDom;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Stu3.Base;
 
 namespace ValbeRia.Fhir.Entities.Stu3

@@ -2,7 +2,7 @@ namespace ValbeRia.Fhir.Entities.Stu3
 {
     using Hl7.Fhir.Model;
     using Newtonsoft.Json;
-    using VosFramework.Extensions;
+    using GalsavanFramework.Extensions;
     using ValbeRia.Data;
     using ValbeRia.Fhir.Entities.Stu3.Base;
 

@@ -1,7 +1,7 @@
 namespace ValbeRia.Fhir.Helper
 {
     using System;
-    using VosFramework.Extensions;
+    using GalsavanFramework.Extensions;
     using ValbeRia.Data;
 
     public static class VosEntityHelper

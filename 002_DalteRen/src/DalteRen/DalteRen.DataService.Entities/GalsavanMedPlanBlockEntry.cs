@@ -211,7 +211,7 @@ namespace DalteRen.DataService.Entities
 			set
 			{
 				var isSameDosage = Compare(_Dosage, value);
-				if (_Dosage != null && _Dosage.Mode != GalsavanMedPlanEntryDosageMode.TextOnly && ! isSameDosage)
+				if (_Dosage != null && _Dosage.Mode != DosageMode.Text && ! isSameDosage)
 				{
 					EmpLastChangeDate = DateTime.Now;
 				}

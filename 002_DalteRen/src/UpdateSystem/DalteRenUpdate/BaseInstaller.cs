@@ -1,8 +1,8 @@
 using System;
 using DalteRen.Configuration;
-using VosFramework;
-using VosFramework.Extensions;
-using VosFramework.IO;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
+using GalsavanFramework.IO;
 
 namespace DalteRen.Update;
 

@@ -3,7 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 namespace DalteRen
 {

@@ -4,7 +4,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// sales status of a packages
     /// </summary>
-    public enum VosSalesStatus {
+    public enum GalsavanSalesStatus {
         [Description("Im Vertrieb")]
         OnMarket,
         [Description("Außer Vertrieb")]

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Hl7.Fhir.Model;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using FhirEntities = ValbeRia.Fhir.Entities;
 using Entities = ValbeRia.Fhir.Entities.Stu3;

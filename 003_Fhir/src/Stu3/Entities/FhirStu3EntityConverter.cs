@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net.Http;
 using Hl7.Fhir.Model;
 using Hl7.Fhir.Serialization;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Base;
 using ValbeRia.Fhir.Entities.Helper;
 using ValbeRia.Fhir.Entities.Stu3;

@@ -3,7 +3,7 @@ using log4net.Config;
 using log4net.Repository.Hierarchy;
 using System;
 using System.Diagnostics;
-using VosFramework;
+using GalsavanFramework;
 using ValbeRia.Properties;
 
 namespace ValbeRia.Logging
@@ -33,7 +33,12 @@ namespace ValbeRia.Logging
 		[System.ComponentModel.Description("fhir")] Fhir,
 		[System.ComponentModel.Description("easyti")] EasyTI,
 		[System.ComponentModel.Description("easyticards")] EasyTICards,
-		[System.ComponentModel.Description("updateservice")] UpdateService
+		[System.ComponentModel.Description("updateservice")] UpdateService,
+		[System.ComponentModel.Description("eone")] eOne,
+		[System.ComponentModel.Description("dalverex")] Dalverex,
+		[System.ComponentModel.Description("all")] all,
+		[System.ComponentModel.Description("service")] Service,
+		[System.ComponentModel.Description("unknown")] UnknownModule
 	}
 
 	/// <summary>
@@ -45,7 +50,12 @@ namespace ValbeRia.Logging
 		[System.ComponentModel.Description("error")] Error = 2,
 		[System.ComponentModel.Description("warning")] Warning = 4,
 		[System.ComponentModel.Description("info")] Information = 8,
-		[System.ComponentModel.Description("verbose")] Verbose = 16
+		[System.ComponentModel.Description("verbose")] Verbose = 16,
+		[System.ComponentModel.Description("info")] Info = Information,
+		[System.ComponentModel.Description("debug")] Debug = 32,
+		[System.ComponentModel.Description("debug2")] Debug2 = 64,
+		[System.ComponentModel.Description("debug3")] Debug3 = 128,
+		[System.ComponentModel.Description("exception")] Exception = 256
 	}
 
 	/// <summary>
@@ -59,5 +69,8 @@ namespace ValbeRia.Logging
 		[System.ComponentModel.Description("throw")] MethodThrows,
 		[System.ComponentModel.Description("new")] ObjectCreated,
 		[System.ComponentModel.Description("ex")] Exception,
-		[System.ComponentModel.Description("st")] StackTrace
+		[System.ComponentModel.Description("st")] StackTrace,
+		[System.ComponentModel.Description("none")] None,
+		[System.ComponentModel.Description("default")] Default,
+		[System.ComponentModel.Description("normal")] Normal
 	}}

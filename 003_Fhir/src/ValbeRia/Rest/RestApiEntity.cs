@@ -18,7 +18,11 @@ namespace ValbeRia.Rest
         [System.ComponentModel.Description("OPTIONS")] Options,
         [System.ComponentModel.Description("PATCH")] Patch,
         [System.ComponentModel.Description("MERGE")] Merge,
-        [System.ComponentModel.Description("COPY")] Copy
+        [System.ComponentModel.Description("COPY")] Copy,
+        [System.ComponentModel.Description("GET")] GET = Get,
+        [System.ComponentModel.Description("POST")] POST = Post,
+        [System.ComponentModel.Description("PUT")] PUT = Put,
+        [System.ComponentModel.Description("PATCH")] PATCH = Patch
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
-using VosFramework;
-using VosFramework.Interfaces;
+using GalsavanFramework;
 using Npgsql;
 using System.Net.NetworkInformation;
 using ValbeRia.Logging;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 namespace ValbeRia.Fhir
 {

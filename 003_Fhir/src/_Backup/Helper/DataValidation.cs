@@ -1,6 +1,6 @@
 using System;
 using ValbeRia.Data;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 namespace ValbeRia.Fhir
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading.Tasks;
 using DalteRen.DataService.Entities;
 using DalteRen.Update;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Logging;
 using PelvaLor.Common;
 using PelvaLor.Update;

@@ -4,7 +4,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// available amr types for annotations (dalteren.ts_annotations)
     /// </summary>
-    public enum VosAmrType {
+    public enum GalsavanAmrType {
         [Description("Anlage I")]
         Amr1,
         [Description("Anlage III")]

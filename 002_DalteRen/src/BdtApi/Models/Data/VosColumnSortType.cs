@@ -2,7 +2,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// Method to order query results
     /// </summary>
-    public enum VosColumnSortType {
+    public enum GalsavanColumnSortType {
         /// <summary>
         /// no odering
         /// </summary>

@@ -2,7 +2,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// contact types, somehow the same as in vosFrameworks: VosFramework.Data.ContactInfoType
     /// </summary>
-    public enum VosContactType {
+    public enum GalsavanContactType {
         /// <summary>
         /// Notfall telephone
         /// </summary>

@@ -4,7 +4,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// dispensing type of the package (from PZNAK)
     /// </summary>
-    public enum VosDispensingType {
+    public enum GalsavanDispensingType {
         /// <summary>
         /// Nicht ApoPfl.
         /// </summary>

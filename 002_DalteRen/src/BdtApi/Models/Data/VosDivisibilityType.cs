@@ -2,7 +2,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// defines how the product may be divided
     /// </summary>
-    public enum VosDivisibilityType {
+    public enum GalsavanDivisibilityType {
         /// <summary>
         /// can be broken in equal parts
         /// </summary>

@@ -1,11 +1,11 @@
-using VosFramework.Data;
+using GalsavanFramework.Data;
 using System.ComponentModel;
 
 namespace DalteRen.DataService.Enums {
     /// <summary>
     /// available document types for products of DB: dalteren
     /// </summary>
-    public enum VosDocumentType {
+    public enum GalsavanDocumentType {
         /// <summary>
         /// basisinformation
         /// </summary>

@@ -4,7 +4,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// interaction seriousnesses for drug interactions
     /// </summary>
-    public enum VosInteractionSeverity {
+    public enum GalsavanInteractionSeverity {
         [Description("kontraindiziert")]
         Contraindicated = 1,
         /// <summary>

@@ -1,4 +1,4 @@
-using VosFramework.Data;
+using GalsavanFramework.Data;
 using System.ComponentModel;
 
 namespace DalteRen.DataService.Enums {
@@ -6,7 +6,7 @@ namespace DalteRen.DataService.Enums {
     /// enum for available types of a MedPlan block entry
     /// => (SELECT * FROM medplanblockentrytypes ORDER BY type_id)
     /// </summary>
-    public enum VosMedPlanBlockEntryType {
+    public enum GalsavanMedPlanBlockEntryType {
         [Description("Fertigarzneimittel")]
         [Description2("LABELEDDRUG")]
         LabeledDrug,
@@ -24,6 +24,18 @@ namespace DalteRen.DataService.Enums {
         FreeText,
         [Description("")]
         [Description2("")]
-        Unknown
+        Unknown,
+        /// <summary>
+        /// drug entry (with or without PZN), same as LabeledDrug
+        /// </summary>
+        [Description("Fertigarzneimittel")]
+        [Description2("LABELEDDRUG")]
+        Drug = LabeledDrug,
+        /// <summary>
+        /// drug entry identified by its PZN, same as LabeledDrug
+        /// </summary>
+        [Description("Fertigarzneimittel")]
+        [Description2("LABELEDDRUG")]
+        Pzn = LabeledDrug
     }
 }

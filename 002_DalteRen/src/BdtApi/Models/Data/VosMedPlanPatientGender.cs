@@ -1,11 +1,11 @@
-using VosFramework.Data;
+using GalsavanFramework.Data;
 using System.ComponentModel;
 
 namespace DalteRen.DataService.Enums {
     /// <summary>
     /// patient gender
     /// </summary>
-    public enum VosMedPlanPatientGender {
+    public enum GalsavanMedPlanPatientGender {
         /// <summary>
         /// unassigned
         /// </summary>

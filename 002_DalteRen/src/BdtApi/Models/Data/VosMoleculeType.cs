@@ -4,7 +4,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// molecule types for product molecule
     /// </summary>
-    public enum VosMoleculeType {
+    public enum GalsavanMoleculeType {
         /// <summary>
         /// Wirkstoff
         /// </summary>

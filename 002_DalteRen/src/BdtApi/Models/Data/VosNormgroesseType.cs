@@ -4,39 +4,39 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// sizes according to the German law
     /// </summary>
-    public enum VosPackageNormSize {
+    public enum GalsavanPackageNormSize {
         /// <summary>
         /// N1 - smallest sizes
         /// </summary>
-        [VosFramework.Data.Description2("N1")]
+        [GalsavanFramework.Data.Description2("N1")]
         [Description("N1")]
         N1,
         /// <summary>
         /// N2 - medium sizes
         /// </summary>
-        [VosFramework.Data.Description2("N2")]
+        [GalsavanFramework.Data.Description2("N2")]
         [Description("N2")]
         N2,
         /// <summary>
         /// N3 - largest sizes
         /// </summary>
-        [VosFramework.Data.Description2("N3")]
+        [GalsavanFramework.Data.Description2("N3")]
         [Description("N3")]
         N3,
         /// <summary>
         /// KP - clinic package
         /// </summary>
-        [VosFramework.Data.Description2("Klinikpackung")]
+        [GalsavanFramework.Data.Description2("Klinikpackung")]
         [Description("KP")]
         ClinicalPackage,
         /// <summary>
         /// notP - no therapy conformity
         /// </summary>
-        [VosFramework.Data.Description2("Keine therapiegerechte Packungsgröße")]
+        [GalsavanFramework.Data.Description2("Keine therapiegerechte Packungsgröße")]
         [Description("notP")]
         NoTherapeuticalConformity,
         [Description("")]
-        [VosFramework.Data.Description2("")]
+        [GalsavanFramework.Data.Description2("")]
         Unknown
     }
 

@@ -2,7 +2,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// available pricing types
     /// </summary>
-    public enum VosPriceType {
+    public enum GalsavanPriceType {
         Discount130B,
         /// <summary>
         /// unknown

@@ -4,7 +4,7 @@ namespace DalteRen.DataService.Enums {
     /// <summary>
     /// WELDELOR categories
     /// </summary>
-    public enum VosWeldelorCategory {
+    public enum GalsavanWeldelorCategory {
         [Description("Gruen")]
         Green,
         [Description("GruenBerechnet")]

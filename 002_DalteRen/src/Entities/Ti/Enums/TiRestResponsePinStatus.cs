@@ -8,5 +8,5 @@ namespace DalteRen.Ti.Results;
 public class TiRestResponsePinStatus
 {
     public int leftTries { get; set; }
-    public TiPinStatus status { get; set; }
+    public Enums.TiPinStatus status { get; set; }
 }

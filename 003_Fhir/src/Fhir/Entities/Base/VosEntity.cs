@@ -1,7 +1,7 @@
 using System;
 using Newtonsoft.Json;
-using VosFramework.Extensions;
-using VosFramework.UI.Data;
+using GalsavanFramework.Extensions;
+using GalsavanFramework.UI.Data;
 using ValbeRia.Fhir.Entities.RestHttp;
 
 namespace ValbeRia.Fhir.Entities.Base

@@ -1,7 +1,7 @@
 using Hl7.Fhir.Model;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 namespace ValbeRia.Fhir.Entities.R4
 {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using ValbeRia.Fhir.Entities.R4.Base;
 

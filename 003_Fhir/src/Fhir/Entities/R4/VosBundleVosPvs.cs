@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.R4.Base;
 
 namespace ValbeRia.Fhir.Entities.R4

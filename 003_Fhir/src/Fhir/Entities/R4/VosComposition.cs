@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Helper;

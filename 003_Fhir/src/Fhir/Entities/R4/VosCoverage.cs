@@ -1,4 +1,4 @@
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using ValbeRia.Fhir.Entities.R4.Base;
 

@@ -23,7 +23,7 @@ namespace ValbeRia.Fhir.Entities.Stu3
 
     public string PatientIdentifier { get; set; }
     [Newtonsoft.Json.JsonIgnore]
-    public string PatientIdentifierReference => !VosFramework.Extensions.StringExtensions.IsNullOrEmpty(PatientIdentifier) ? $"{Fhir.Entities.Stu3.VosPatient.FhirObjectName}/{PatientIdentifier}" : null;
+    public string PatientIdentifierReference => !GalsavanFramework.Extensions.StringExtensions.IsNullOrEmpty(PatientIdentifier) ? $"{Fhir.Entities.Stu3.VosPatient.FhirObjectName}/{PatientIdentifier}" : null;
 
     #endregion
 

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using System;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 
 namespace ValbeRia.Fhir.Entities.Stu3

@@ -3,7 +3,7 @@ using Hl7.Fhir.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Stu3;
 using ValbeRia.Fhir.Entities.Stu3.Base;
 using static Hl7.Fhir.Model.Bundle;

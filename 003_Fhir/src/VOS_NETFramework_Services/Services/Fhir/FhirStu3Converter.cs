@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities;
 using Hl7.Fhir.Model;
 using ValbeRia.Fhir.Entities.Stu3;

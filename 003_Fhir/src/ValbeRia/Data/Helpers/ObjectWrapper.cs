@@ -1,7 +1,7 @@
 using System.Diagnostics;
-using VosFramework;
-using VosFramework.Text;
-using VosFramework.UI.Data;
+using GalsavanFramework;
+using GalsavanFramework.Text;
+using GalsavanFramework.UI.Data;
 
 namespace ValbeRia.Data
 {

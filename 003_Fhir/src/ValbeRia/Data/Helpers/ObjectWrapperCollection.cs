@@ -1,4 +1,4 @@
-using VosFramework;
+using GalsavanFramework;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;

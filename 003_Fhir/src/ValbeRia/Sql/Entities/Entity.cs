@@ -4,8 +4,8 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Newtonsoft.Json;
-using VosFramework.Extensions;
-using VosFramework.UI.Data;
+using GalsavanFramework.Extensions;
+using GalsavanFramework.UI.Data;
 
 #endregion
 
@@ -73,7 +73,7 @@ namespace ValbeRia.Entities
         #region Debug Properties
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string DebuggerDisplay => VosFramework.CSharp.DebuggerDisplay(this.GetType(), "Id = {0}", new object[] { this.Id });
+        private string DebuggerDisplay => GalsavanFramework.CSharp.DebuggerDisplay(this.GetType(), "Id = {0}", new object[] { this.Id });
 
         #endregion
 
@@ -109,13 +109,13 @@ namespace ValbeRia.Entities
         /// Nachbehandlung eines Textes.
         /// </summary>
         /// <param name="str">Zeichenfolge zur Nachbehandlung.</param>
-        /// <param name="toNullIfEmpty">Gibt an, ob bei einer leeren Zeichenfolge <see langword="null"/> zurückgegeben werden soll.</param>
+        /// <param name="allowNull">Gibt an, ob bei einer leeren Zeichenfolge <see langword="null"/> zurückgegeben werden soll.</param>
         /// <param name="maxLength">Maximale Länge der Zeichenfolge.</param>
-        public static string WellformString(string str, Boolean toNullIfEmpty, int? maxLength)
+        public static string WellformString(string str, Boolean allowNull = true, int? maxLength = null)
         {
             str = str?.Trim();
 
-            if (toNullIfEmpty)
+            if (allowNull)
                 str = str.ToNullIfEmpty();
 
             if (maxLength != null)

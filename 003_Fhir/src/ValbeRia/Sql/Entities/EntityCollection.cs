@@ -45,6 +45,13 @@ namespace ValbeRia.Entities
         {
         }
 
+        /// <summary>
+        /// Initialisiert eine neue Instanz der <see cref="EntityCollection{T}"/> Klasse mit den Elementen.
+        /// </summary>
+        protected EntityCollection(IEnumerable<T> items) : base(items)
+        {
+        }
+
         #endregion
 
         #region Public Methods

@@ -4,7 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 #endregion
 

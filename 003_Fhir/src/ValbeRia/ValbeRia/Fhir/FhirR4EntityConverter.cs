@@ -3,7 +3,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Base;
 using ValbeRia.Fhir.Entities.R4;
 using ValbeRia.Fhir.Entities.R4.Base;

@@ -1,5 +1,5 @@
 using Hl7.Fhir.Model;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

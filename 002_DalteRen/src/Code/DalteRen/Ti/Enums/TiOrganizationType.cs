@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace DalteRen.Ti.Enums;
 
-public enum TiOrganizationType
+public enum TiOrganizationIdentifierType
 {
     [Description("IKNR")]
     Iknr,
@@ -10,4 +10,6 @@ public enum TiOrganizationType
     Bsnr,
     [Description("KZVA")]
     Kzva,
+    [Description("KSN")]
+    Ksn,
 }

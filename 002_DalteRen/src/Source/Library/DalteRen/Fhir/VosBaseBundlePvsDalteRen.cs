@@ -4,8 +4,8 @@ using System;
 
 using DalteRen.Ti.Enums;
 
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 
 using ValbeRia.Fhir.Entities;
 using ValbeRia.Fhir.Entities.R4.Helper;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DalteRen.Configuration;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Entities;
 
 namespace DalteRen.UserManagement.Entities;

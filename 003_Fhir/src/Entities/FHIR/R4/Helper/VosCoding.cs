@@ -1,4 +1,4 @@
-using VosFramework;
+using GalsavanFramework;
 
 
 namespace ValbeRia.Fhir.Entities.R4.Helper

@@ -1,4 +1,4 @@
-using VosFramework;
+using GalsavanFramework;
 using ValbeRia.Fhir.Entities.R4.Base;
 
 

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using VosFramework;
+using GalsavanFramework;
 using ValbeRia.Fhir.Entities.R4.Base;
 
 

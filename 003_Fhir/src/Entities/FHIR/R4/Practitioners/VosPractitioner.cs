@@ -1,6 +1,6 @@
 using System.Linq;
 using Newtonsoft.Json;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Helper;
 using System.Collections.ObjectModel;

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 namespace ValbeRia.Fhir.Entities.Stu3.Base
 {

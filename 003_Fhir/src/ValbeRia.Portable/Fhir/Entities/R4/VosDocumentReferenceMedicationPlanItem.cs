@@ -1,6 +1,6 @@
 using Hl7.Fhir.Model;
 
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 using ValbeRia.Fhir.Entities.R4.Base;
 

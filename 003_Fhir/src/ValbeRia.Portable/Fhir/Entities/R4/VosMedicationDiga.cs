@@ -1,7 +1,7 @@
 using Hl7.Fhir.Model;
 using System.Collections.ObjectModel;
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Helper;
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Helper;

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 
 namespace ValbeRia.Fhir.Entities.R4
 {

@@ -3,8 +3,8 @@ using Newtonsoft.Json;
 
 using System.Collections.ObjectModel;
 
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 
 using ValbeRia.Fhir.Entities.Helper;
 using ValbeRia.Fhir.Entities.R4.Converter;

@@ -6,8 +6,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Converter;

@@ -4,8 +4,8 @@ using Newtonsoft.Json;
 
 using System.Collections.ObjectModel;
 
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Converter;

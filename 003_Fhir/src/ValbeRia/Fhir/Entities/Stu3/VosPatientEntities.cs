@@ -2,7 +2,7 @@ using Hl7.Fhir.Serialization;
 using Hl7.Fhir.Model;
 using RestSharp;
 using System.Xml.Serialization;
-using VosFramework;
+using GalsavanFramework;
 using ValbeRia.Properties;
 using ValbeRia.Rest;
 

@@ -2,8 +2,8 @@
 
 using System;
 using System.Runtime.Serialization;
-using VosFramework;
-using VosFramework.Extensions;
+using GalsavanFramework;
+using GalsavanFramework.Extensions;
 
 #endregion
 

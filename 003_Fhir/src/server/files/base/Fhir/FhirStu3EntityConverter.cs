@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Hl7.Fhir.Model;
 using Hl7.Fhir.Support;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using ValbeRia.Fhir.Entities;
 using ValbeRia.Fhir.Entities.Stu3;

@@ -11,8 +11,8 @@ namespace ValbeRia.Fhir
 
   using Hl7.Fhir.Model;
 
-  using VosFramework;
-  using VosFramework.Extensions;
+  using GalsavanFramework;
+  using GalsavanFramework.Extensions;
 
   using VosDocumentReferenceMedicationPlanItem = Entities.Stu3.VosDocumentReferenceMedicationPlanItem;
 

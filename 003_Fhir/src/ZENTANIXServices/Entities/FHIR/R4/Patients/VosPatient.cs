@@ -1,7 +1,7 @@
 using System;
 using Hl7.Fhir.Model;
 using Newtonsoft.Json;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Helper;

@@ -11,7 +11,7 @@ namespace DalteRen.DataService.Entities
 	{
 		#region Public Properties
 
-		private string DebuggerDisplay { get { return this.DebuggerDisplay("Id = {0}", Id); } }
+		private string DebuggerDisplay { get { return CSharp.DebuggerDisplay(this, "Id = {0}", Id); } }
 
 		public int? PACKAGECOUNT { get; set; }
 		public GalsavanArvPackageGroupCollection PackageList { get; set; }

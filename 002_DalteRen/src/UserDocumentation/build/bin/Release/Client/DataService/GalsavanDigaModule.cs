@@ -31,7 +31,7 @@ namespace DalteRen.DataService.Entities
 
 		#region Public Properties
 
-		private string DebuggerDisplay { get { return this.DebuggerDisplay("Id = {0}, Name = {1}", Id, Name.QuotedString()); } }
+		private string DebuggerDisplay { get { return GalsavanFramework.CSharp.DebuggerDisplay(this, "Id = {0}, Name = {1}", Id, Name.QuotedString()); } }
 		
 		public string Name
 		{

@@ -1,5 +1,5 @@
 using System;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using Newtonsoft.Json;
 using ValbeRia.Fhir.Entities.Stu3.Base;
 

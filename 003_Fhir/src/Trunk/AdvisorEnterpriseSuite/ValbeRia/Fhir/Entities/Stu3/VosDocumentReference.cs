@@ -1,4 +1,4 @@
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Stu3.Base;
 using Newtonsoft.Json;
 using System;

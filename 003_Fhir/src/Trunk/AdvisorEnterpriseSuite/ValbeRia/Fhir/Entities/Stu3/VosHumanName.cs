@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Stu3.Base;
 using Newtonsoft.Json;
 
@@ -66,7 +66,7 @@ namespace ValbeRia.Fhir.Entities.Stu3
         {
             get
             {
-                if (!VosFramework.Extensions.EnumExtensions.GetDescription(Use).IsNullOrEmpty())
+                if (!GalsavanFramework.Extensions.EnumExtensions.GetDescription(Use).IsNullOrEmpty())
                 {
                     return false;
                 }
@@ -74,7 +74,7 @@ namespace ValbeRia.Fhir.Entities.Stu3
                 {
                     return false;
                 }
-                if (!VosFramework.Extensions.EnumExtensions.GetDescription(PrefixPartQualifier).IsNullOrEmpty())
+                if (!GalsavanFramework.Extensions.EnumExtensions.GetDescription(PrefixPartQualifier).IsNullOrEmpty())
                 {
                     return false;
                 }

@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using ValbeRia.Fhir.Entities.Helper;
 
 namespace ValbeRia.Fhir.Entities.Stu3

@@ -1,5 +1,5 @@
 using ValbeRia.Fhir.Entities.Stu3.Base;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 using Newtonsoft.Json;
 
 namespace ValbeRia.Fhir.Entities.Stu3

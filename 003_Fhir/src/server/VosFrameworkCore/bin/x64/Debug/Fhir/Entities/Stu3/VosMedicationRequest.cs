@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using System;
-using VosFramework.Extensions;
+using GalsavanFramework.Extensions;
 
 namespace ValbeRia.Fhir.Entities.Stu3
 {

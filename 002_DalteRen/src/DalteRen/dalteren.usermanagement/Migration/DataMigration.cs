@@ -218,7 +218,7 @@ namespace DalteRen.UserManagement.Migration
             }
         }
 
-        private static void SeedData(UserManagementModel context)
+        internal static void SeedData(UserManagementModel context)
         {
             SeedPrivileges(context);
             SeedRoles(context);

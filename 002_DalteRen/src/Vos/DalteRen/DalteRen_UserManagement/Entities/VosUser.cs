@@ -7,7 +7,7 @@ using ValbeRia.Entities;
 
 namespace DalteRen.UserManagement.Entities;
 
-public sealed class VosUser : Entity
+public sealed class GalsavanUser : Entity
 {
     /// <summary>Gibt an, ob der Benutzer ein DALVEREX-Benutzer ist. Er wird sonst als Dritter-Benutzer behandelt.</summary>
     private bool _IsDalverex;
@@ -643,7 +643,7 @@ public sealed class VosUser : Entity
     public string FacilityName => UiConfig?.Facility?.Name ?? string.Empty;
 
     /// <summary>Initialisiert eine neue Instanz der <see cref="VosUser" />-Klasse.</summary>
-    public VosUser()
+    public GalsavanUser()
     {
         IsDalverex = true;
         IsActive = true;
@@ -652,7 +652,7 @@ public sealed class VosUser : Entity
         BusinessUnits = new VosBusinessUnitCollection();
     }
 
-    public VosUser(bool isCare)
+    public GalsavanUser(bool isCare)
     {
         IsActive = isCare;
         IsCare = isCare;

@@ -29,7 +29,7 @@ namespace PelvaLor.Converter
 									.Select(x => new { x.FieldInfo, Description = x.Attrib == null ? x.FieldInfo.Name : x.Attrib.Description }) 
 									.FirstOrDefault(x => string.Equals(x.Description, description, StringComparison.OrdinalIgnoreCase));
 			
-			return matchingField != null ? (T)Enum.Parse(type, matchingField.FieldInfo.Name) : default;
+			return matchingField != null ? (T)Enum.Parse(type, matchingField.FieldInfo.Name) : null;
 		}
 	}
 }

@@ -287,6 +287,15 @@ namespace DalteRen.Configuration
                             ProTimeout
                         )
                     }),
+                    new IniSection("care", new[]
+                    {
+                        new IniProperty("url",
+                            CareUrl
+                        ),
+                        new IniProperty("user_session",
+                            UserSessionModeEnabled
+                        )
+                    }),
                     new IniSection("fhir", new[]
                     {
                         new IniProperty("do_not_delete_bundle",

@@ -165,7 +165,7 @@ namespace DalteRen
                     var parametersKey = serviceKey.CreateSubKey("Parameters");
                     if (parametersKey != null)
                     {
-                        parametersKey.SetValue("Port", port, RegistryValueKind.String);
+                        parametersKey.SetValue("Port", port.ToString(), RegistryValueKind.String);
                         parametersKey.Close();
                     }
 

@@ -50,7 +50,7 @@ namespace DalteRen
                     var parametersKey = serviceKey.CreateSubKey("Parameters");
                     if (parametersKey != null)
                     {
-                        parametersKey.SetValue("D4DPort", port, RegistryValueKind.String);
+                        parametersKey.SetValue("D4DPort", port.ToString(), RegistryValueKind.String);
                         parametersKey.Close();
                     }
 

@@ -60,26 +60,9 @@ namespace Npgsql
             }
         }
 
-        protected override string GetDbProviderManifestToken(DbConnection connection)
-        {
-            try
-            {
-                using (var open = Clone(connection, null))
-                {
-                    open.Open();
-                    return open.PostgreSqlVersion.ToString();
-                }
-            }
-            catch (Exception)
-            {
-                // The database may not exist yet: ask the maintenance database.
-                using (var open = Clone(connection, "postgres"))
-                {
-                    open.Open();
-                    return open.PostgreSqlVersion.ToString();
-                }
-            }
-        }
+        // The manifest is the same for every server version, so the token names it without asking the server:
+        // a model (and the target model of a migration) is built without opening a connection.
+        protected override string GetDbProviderManifestToken(DbConnection connection) => "PostgreSQL";
 
         protected override DbProviderManifest GetDbProviderManifest(string manifestToken)
             => new NpgsqlProviderManifest(manifestToken);

@@ -42,7 +42,7 @@ internal sealed class InitialCreate : DbMigration, IMigrationMetadata
 		get
 		{
 			// Das Modell ist beim Migrieren bereits gebaut: der Kontext verbindet sich dafür nicht.
-			using (var context = new UserManagementModel(new SqlConnectionString(), false))
+			using (var context = new UserManagementModel(new SqlConnectionString { Host = "localhost" }, false))
 			using (var stream = new MemoryStream())
 			{
 				using (var gzip = new GZipStream(stream, CompressionMode.Compress))

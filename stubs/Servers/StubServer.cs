@@ -35,12 +35,13 @@ namespace Servers
         {
             Port = port;
             var dataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+            var dalverex = new DalverexService(dataFolder);
             _Services = new Dictionary<string, IStubService>(StringComparer.OrdinalIgnoreCase)
             {
                 ["pro"] = new ProService(dataFolder),
-                ["medic"] = new MedicService(dataFolder),
-                ["dalverex"] = new DalverexService(dataFolder),
-                ["gelbeliste"] = new GelbeListeService(),
+                ["medic"] = new MedicService(dataFolder, dalverex),
+                ["dalverex"] = dalverex,
+                ["gelbeliste"] = new GelbeListeService(dalverex),
                 ["update"] = new UpdateServer(updateFolder ?? Path.Combine(dataFolder, "update"))
             };
             _Listener.Prefixes.Add(BaseUrl);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Text;
+using DalteRen.GelbeListeNewsletter;
 using DalteRen.Medic;
 using Newtonsoft.Json.Linq;
 using Servers;
@@ -16,14 +17,16 @@ namespace Enterprise.Tests
 
         public void Dispose() => Server.Dispose();
 
-        private string AutoLoginKey()
+        private JObject LoggedInUser()
         {
             using var web = new WebClient();
             web.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
             web.UploadString(Server.BaseUrl + "dalverex/api/v2/users/generic/?token=t", "email_user=a%40b.de&password_user=pw");
             web.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-            return (string)JObject.Parse(web.UploadString(Server.BaseUrl + "dalverex/api/v2/users/login/?token=t", "email_user=a%40b.de&password_user=pw"))["autolog_key_user"];
+            return JObject.Parse(web.UploadString(Server.BaseUrl + "dalverex/api/v2/users/login/?token=t", "email_user=a%40b.de&password_user=pw"));
         }
+
+        private string AutoLoginKey() => (string)LoggedInUser()["autolog_key_user"];
 
         private MedicClient Medic() => new MedicClient(Server.BaseUrl + "medic/1/", "partner", Server.BaseUrl + "dalverex/api/v2/", "token");
 
@@ -68,6 +71,25 @@ namespace Enterprise.Tests
             Assert.Equal("Wirkstoff C", letter.NameShort);
             Assert.Equal(new DateTime(2023, 11, 20), letter.ValidFrom.Date);
             Assert.Equal("Wirkstoff B", medic.GetRedHandLetters(session, 1, 2).ResultObject.RedHandLetters[1].NameShort);
+        }
+    
+        [Fact]
+        public void Newsletter()
+        {
+            var guid = (string)LoggedInUser()["uuid_user"];
+            var newsletter = new GelbeListeClient(Server.BaseUrl + "gelbeliste/", "token");
+            Assert.False(newsletter.IsNewsletterOrdered(guid));
+            newsletter.OrderNewsletter(guid);
+            Assert.True(newsletter.IsNewsletterOrdered(guid));
+            newsletter.OrderNewsletter(guid, false);
+            Assert.False(newsletter.IsNewsletterOrdered(guid));
+        }
+
+        [Fact]
+        public void HttpErrorBecomesRestExceptionWithTheBody()
+        {
+            var exception = Assert.Throws<RestException>(() => new GelbeListeClient(Server.BaseUrl + "gelbeliste/", "token").IsNewsletterOrdered(Guid.NewGuid().ToString()));
+            Assert.Contains("ERR_USER_NOT_EXIST", exception.ResponseContent);
         }
     }
 }

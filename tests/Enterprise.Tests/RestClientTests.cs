@@ -1,10 +1,11 @@
 using System;
 using System.Linq;
-using System.Net;
 using System.Text;
+using DalteRen.Dalverex;
+using DalteRen.Dalverex.Entities;
+using DalteRen.Dalverex.Results;
 using DalteRen.GelbeListeNewsletter;
 using DalteRen.Medic;
-using Newtonsoft.Json.Linq;
 using Servers;
 using ValbeRia.Rest;
 using Xunit;
@@ -17,25 +18,60 @@ namespace Enterprise.Tests
 
         public void Dispose() => Server.Dispose();
 
-        private JObject LoggedInUser()
+        private DalverexClient Dalverex() => new DalverexClient(Server.BaseUrl + "dalverex/api/v2/", "token");
+
+        private DalverexUser LoggedInUser()
         {
-            using var web = new WebClient();
-            web.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-            web.UploadString(Server.BaseUrl + "dalverex/api/v2/users/generic/?token=t", "email_user=a%40b.de&password_user=pw");
-            web.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-            return JObject.Parse(web.UploadString(Server.BaseUrl + "dalverex/api/v2/users/login/?token=t", "email_user=a%40b.de&password_user=pw"));
+            Dalverex().CreateUser(new DalverexUser { Email = "a@b.de", LastName = "Müller", SalutationId = 2 }, "pw");
+            return Dalverex().Login("a@b.de", "pw").User;
         }
 
-        private string AutoLoginKey() => (string)LoggedInUser()["autolog_key_user"];
-
         private MedicClient Medic() => new MedicClient(Server.BaseUrl + "medic/1/", "partner", Server.BaseUrl + "dalverex/api/v2/", "token");
+
+        [Fact]
+        public void DalverexAccount()
+        {
+            var dalverex = Dalverex();
+            Assert.Equal(new[] { "Herr", "Frau", "Divers" }, dalverex.GetSalutations().Select(title => title.Name));
+            var user = new DalverexUser { Email = "a@b.de", FirstName = "Eva", LastName = "Müller & Co", SalutationId = 2, TitleId = 11, ProfessionId = 3 };
+            var created = dalverex.CreateUser(user, "pw");
+            Assert.Equal(DalverexCreateUserResult.Success, created.Result);
+            Assert.Equal(DalverexCreateUserResult.UserExists, dalverex.CreateUser(user, "other").Result);
+            Assert.Equal(DalverexLoginResult.LoginInvalid, dalverex.Login("a@b.de", "wrong").Result);
+
+            var login = dalverex.Login("a@b.de", "pw");
+            Assert.Equal(DalverexLoginResult.Success, login.Result);
+            Assert.Equal(("Müller & Co", "Frau", "Dr.", created.User.Guid), (login.User.LastName, login.User.Salutation, login.User.Title, login.User.Guid));
+            Assert.True(login.User.IsActive);
+
+            login.User.City = "Köln";
+            login.User.DisciplineId = 7;
+            Assert.Equal(DalverexUpdateUserResult.Success, dalverex.UpdateUser(login.User));
+            Assert.True(dalverex.ChangePassword(login.User, "new"));
+            Assert.Equal(DalverexLoginResult.LoginInvalid, dalverex.Login("a@b.de", "pw").Result);
+            var changed = dalverex.Login("a@b.de", "new").User;
+            Assert.Equal(("Köln", 7, 3), (changed.City, changed.DisciplineId, changed.ProfessionId));
+
+            Assert.Equal(DalverexResetPasswordResult.Success, dalverex.ResetPassword("a@b.de"));
+            Assert.Equal(DalverexResetPasswordResult.UserNotFound, dalverex.ResetPassword("x@b.de"));
+            Assert.Equal(DalverexUpdateUserResult.Error, dalverex.UpdateUser(new DalverexUser { Id = 99 }));
+        }
+
+        [Fact]
+        public void DalverexLicensesRefused()
+        {
+            var guid = LoggedInUser().Guid;
+            Assert.Empty(Dalverex().GetUserLicenses(guid, true));
+            var license = new DalverexLicense { Product = DalverexLicenseNames.Base, CreatedDate = DateTime.Today, ExpiryDate = DateTime.Today.AddYears(1) };
+            Assert.Throws<RestException>(() => Dalverex().CreateUserLicense(guid, license));
+        }
 
         [Fact]
         public void MedicSession()
         {
             var medic = Medic();
             Assert.Null(medic.Login("unknown"));
-            var session = medic.Login(AutoLoginKey());
+            var session = medic.Login(LoggedInUser().AutoLoginKey);
             Assert.Equal(1, medic.CheckSessionId(session).ResultObject);
             Assert.Equal(0, medic.CheckSessionId("other").ResultObject);
             Assert.Equal("1.0.0", medic.GetMetadata(session).Metadata.Single(entry => entry.Id == "APPLICATION_VERSION").Value);
@@ -50,7 +86,7 @@ namespace Enterprise.Tests
         public void MedicInteractions()
         {
             var medic = Medic();
-            var session = medic.Login(AutoLoginKey());
+            var session = medic.Login(LoggedInUser().AutoLoginKey);
             var result = medic.GetInteractions(session, new[] { 1002, 1001, 1003 });
             Assert.Equal(200, result.Status.Code);
             var message = Assert.Single(result.ResultObjectInner.DrugSafety.Messages);
@@ -64,19 +100,19 @@ namespace Enterprise.Tests
         public void MedicRedHandLetters()
         {
             var medic = Medic();
-            var session = medic.Login(AutoLoginKey());
+            var session = medic.Login(LoggedInUser().AutoLoginKey);
             Assert.Equal(3, medic.GetRedHandLettersMaxCount(session).ResultObject.Count);
             var page = medic.GetRedHandLetters(session, 2, 2).ResultObject;
             var letter = Assert.Single(page.RedHandLetters);
             Assert.Equal("Wirkstoff C", letter.NameShort);
-            Assert.Equal(new DateTime(2023, 11, 20), letter.ValidFrom.Date);
+            Assert.Equal(new DateTime(2023, 11, 20), letter.ValidFrom.ToUniversalTime());
             Assert.Equal("Wirkstoff B", medic.GetRedHandLetters(session, 1, 2).ResultObject.RedHandLetters[1].NameShort);
         }
-    
+
         [Fact]
         public void Newsletter()
         {
-            var guid = (string)LoggedInUser()["uuid_user"];
+            var guid = LoggedInUser().Guid;
             var newsletter = new GelbeListeClient(Server.BaseUrl + "gelbeliste/", "token");
             Assert.False(newsletter.IsNewsletterOrdered(guid));
             newsletter.OrderNewsletter(guid);

@@ -13,6 +13,8 @@ namespace GalsavanFramework.Extensions
 
         public static string ToNullIfEmpty(this string value) => string.IsNullOrEmpty(value) ? null : value;
 
+        public static string ToNullIfEmptyOrWhiteSpace(this string value) => string.IsNullOrWhiteSpace(value) ? null : value;
+
         public static bool Contains(this string value, string part, StringComparison comparison) => value.IndexOf(part, comparison) >= 0;
 
         public static string Left(this string value, int length) => value.Length <= length ? value : value.Substring(0, length);

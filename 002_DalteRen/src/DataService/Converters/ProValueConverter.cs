@@ -32,19 +32,19 @@ namespace DalteRen.DataService.Converters
         }
 
 
-        public static bool Boolean(int? value)
+        public static bool Boolean(this int? value)
         {
             return value > 0;
         }
 
 
-        public static bool Boolean([CanBeNull] string value)
+        public static bool Boolean([CanBeNull] this string value)
         {
             return !value.IsNullOrEmpty() && value != "0";
         }
 
 
-        public static bool? NullableBoolean(int? value)
+        public static bool? NullableBoolean(this int? value)
         {
             if (value > 0)
                 return true;
@@ -56,7 +56,7 @@ namespace DalteRen.DataService.Converters
         }
 
 
-        public static DateTime? DateTime(long? value)
+        public static DateTime? DateTime(this long? value)
         {
             if (value.HasValue)
                 return DateTimeEx.ConvertUnixTimeStamp((uint)(value.Value / 1000)).ToLocalTime();
@@ -65,7 +65,7 @@ namespace DalteRen.DataService.Converters
         }
 
 
-        public static DateTime? DateTime([CanBeNull] string value, DateTimeFormat format)
+        public static DateTime? DateTime([CanBeNull] this string value, DateTimeFormat format)
         {
             // ProValueConverter seriell - DATETIME_S als Unix Timestamp
             // Product.d3.json - z. B. "deletion_date":"1388534400000"
@@ -83,7 +83,7 @@ namespace DalteRen.DataService.Converters
         }
 
 
-        public static PartialDate PartialDate([CanBeNull] string value, PartialDateFormat format)
+        public static PartialDate PartialDate([CanBeNull] this string value, PartialDateFormat format)
         {
             return ValbeRia.Data.PartialDate.TryParse(value, format, out var result)
                 ? result
@@ -96,7 +96,7 @@ namespace DalteRen.DataService.Converters
         /// </summary>
         /// <param name="value">Besonderer Preis</param>
         /// <returns>Besonderer Preis oder null</returns>
-        public static decimal? Price(decimal? value)
+        public static decimal? Price(this decimal? value)
         {
             const int fallbackValue = -1;
             return value == fallbackValue ? default : value;
@@ -104,7 +104,7 @@ namespace DalteRen.DataService.Converters
 
 
         [CanBeNull]
-        public static Dosage Dosage([CanBeNull] string value)
+        public static Dosage Dosage([CanBeNull] this string value)
         {
             var tokens = value?.Split('-');
             if (tokens is { Length: 4 })
@@ -148,7 +148,7 @@ namespace DalteRen.DataService.Converters
         }
 
 
-        public static string? UnescapeTilde([CanBeNull] string? value)
+        public static string? UnescapeTilde([CanBeNull] this string? value)
         {
             var placeholder = Create.Guid().Left(8);
             return value?.Replace("\\~", placeholder).Replace("~", "\r\n").Replace(placeholder, "~");
@@ -196,7 +196,7 @@ namespace DalteRen.DataService.Converters
             }
 
 
-            public static string PartialDateToString(PartialDate value, PartialDateFormat format)
+            public static string PartialDateToString(PartialDate value, PartialDateFormat format = PartialDateFormat.YMD)
             {
                 return value?.AsString(format);
             }

@@ -19,6 +19,11 @@ namespace DalteRen.DataService.Enums {
         /// No category
         /// </summary>
         [Description("Keine")]
-        None
+        None,
+        /// <summary>
+        /// No category, same as None
+        /// </summary>
+        [Description("Keine")]
+        NotDefined = None
     }
 }

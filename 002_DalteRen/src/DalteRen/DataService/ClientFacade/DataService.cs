@@ -388,7 +388,7 @@ namespace DalteRen.DataService
                         }
                     },
                     houseListName: houseListName,
-                    includeSamples: includeSamples,
+                    includeSampleProducts: includeSamples,
                     searchInProductName: false,
                     searchInActiveComponents: false,
                     searchInCompanyName: false);

@@ -40,7 +40,7 @@ namespace DalteRen.Pro.Entities
         public int? TEXT_SPC_ID { get; set; }
         public int? TEXT_SPC_ORIGINAL_ID { get; set; }
         public ProItem[] ITEM_LIST { get; set; }
-        public ProPackage[] PACKAGE_LIST { get; set; }
+        public ProProductPackage[] PACKAGE_LIST { get; set; }
         public ProCatalogEntry[] ICD10CODE_LIST { get; set; }
     }
 }

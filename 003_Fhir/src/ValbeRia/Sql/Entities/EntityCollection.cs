@@ -48,7 +48,7 @@ namespace ValbeRia.Entities
         /// <summary>
         /// Initialisiert eine neue Instanz der <see cref="EntityCollection{T}"/> Klasse mit den Elementen.
         /// </summary>
-        protected EntityCollection(IEnumerable<T> items) : base(items)
+        protected EntityCollection(IEnumerable<T> items) : base(items ?? new T[0])
         {
         }
 

@@ -14,9 +14,9 @@ namespace PelvaLor.Jobs
 		public static string JobName => nameof(CheckForProUpdateJob);
 		public async Task Execute(IJobExecutionContext context)
 		{
-			var proVersion = GalsavanUpdate.GetInstalledVersion(GalsavanUpdateSystem.GalsavanPro, Common.Service.ProServiceName);
-			var databaseVersion = GalsavanUpdate.GetCurrentVersion(GalsavanUpdateSystem.GalsavanPro, Common.Service.UpdateConfig.ProBranch);
-			var databaseDate = GalsavanUpdate.GetReleaseDate(GalsavanUpdateSystem.GalsavanPro, Common.Service.UpdateConfig.ProBranch);
+			var proVersion = GalsavanUpdate.GetInstalledVersion(GalsavanUpdateSystem.Pro7, Common.Service.ProServiceName);
+			var databaseVersion = GalsavanUpdate.GetCurrentVersion(GalsavanUpdateSystem.Pro7, Common.Service.UpdateConfig.ProBranch);
+			var databaseDate = GalsavanUpdate.GetReleaseDate(GalsavanUpdateSystem.Pro7, Common.Service.UpdateConfig.ProBranch);
 			if (proVersion.IsNullOrEmpty())
 			{
 				proVersion = Common.Service.UpdateConfig.ProMetaData?.Version.SubstringUntil(" ");

@@ -16,8 +16,8 @@ namespace PelvaLor.Jobs
 
 		public async Task Execute(IJobExecutionContext context)
 		{
-			Version currentVersion = new Version(VosUpdate.GetCurrentVersion(VosUpdateSystem.Vos, Service.UpdateConfig.VosBranch));
-			DateTime? releaseDate = VosUpdate.GetReleaseDate(VosUpdateSystem.Vos, Service.UpdateConfig.VosBranch);
+			Version currentVersion = new Version(VosUpdate.GetCurrentVersion(VosUpdateSystem.Galsavan, Service.UpdateConfig.VosBranch));
+			DateTime? releaseDate = VosUpdate.GetReleaseDate(VosUpdateSystem.Galsavan, Service.UpdateConfig.VosBranch);
 			Version installedVosVersion = new Version(FileVersionInfo.GetVersionInfo(Path.Combine(Service.UpdateConfig.MainAppDirectory, (Service.UpdateConfig.MainAppSystem == VosUpdateSystem.AlreTo) ? "alreto.exe" : "data4doc.exe")).ProductVersion);
 			if (currentVersion <= installedVosVersion)
 			{

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using DalteRen.UserManagement.Entities;
 using ValbeRia.Sql;
 
 namespace DalteRen.UserManagement.Sql
@@ -20,5 +21,33 @@ namespace DalteRen.UserManagement.Sql
 
         [StringLength(1000)]
         public String Message { get; set; }
+
+        public static explicit operator GalsavanMaintenance(DbMaintenance maintenance)
+        {
+            return new GalsavanMaintenance
+            {
+                Id = maintenance.Id,
+                StartTime = maintenance.StartTime,
+                EndTime = maintenance.EndTime,
+                Exit = maintenance.Exit,
+                CanAdminLogin = maintenance.CanAdminLogin,
+                Timer = maintenance.Timer,
+                Message = maintenance.Message
+            };
+        }
+
+        public static explicit operator DbMaintenance(GalsavanMaintenance maintenance)
+        {
+            return new DbMaintenance
+            {
+                Id = maintenance.Id,
+                StartTime = maintenance.StartTime,
+                EndTime = maintenance.EndTime,
+                Exit = maintenance.Exit,
+                CanAdminLogin = maintenance.CanAdminLogin,
+                Timer = maintenance.Timer,
+                Message = maintenance.Message
+            };
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace DalteRen.Update
         private ServerConfig _ServerConfig;
         private readonly string _ProductName;
 
-        public GalsavanInstaller(string applicationBasePath, GalsavanUpdateSystem system, ServerConfig serverConfig) : base(applicationBasePath, system, "")
+        public GalsavanInstaller(string applicationBasePath, GalsavanUpdateSystem system, ServerConfig serverConfig = null) : base(applicationBasePath, system, "")
         {
             _ServerConfig = serverConfig;
             _ProductName = system == GalsavanUpdateSystem.GalsavanCare ? "data4care" : "data4doc";
@@ -109,7 +109,7 @@ namespace DalteRen.Update
 
                 try
                 {
-                    DirectoryEx.CopyTo(Path.Combine(downloadPath, "app\\app_0"), appDirectory);
+                    DirectoryEx.CopyTo(Path.Combine(downloadPath, "app", "app_0"), appDirectory);
                     Log.Write(LogEntrySeverity.Debug, LogEntrySource.Configuration, LogEntryType.None, $"Directory contents written: {appDirectory}");
                 }
                 catch (Exception ex)

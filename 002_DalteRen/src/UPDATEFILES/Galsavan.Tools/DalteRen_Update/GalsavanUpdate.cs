@@ -17,8 +17,8 @@ namespace DalteRen.Update
     public static class GalsavanUpdate
     {
         private const string ProductName = "data4doc";
-        private const string UpdateUrl = "http://download.updates.example/";
-        private const string UpdateCdnUrl = "https://cdn.updates.example/";
+        public static string UpdateUrl { get; set; } = "http://download.updates.example/";
+        public static string UpdateCdnUrl { get; set; } = "https://cdn.updates.example/";
         private const string ProFileNameStartWith = "GALRAVIO-Pharmindex-Pro-";
 
         public static string GetCurrentVersion(GalsavanUpdateSystem system, UpdateBranch branch)

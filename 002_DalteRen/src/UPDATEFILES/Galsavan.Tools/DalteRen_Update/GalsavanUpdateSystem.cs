@@ -9,6 +9,8 @@ namespace DalteRen.Update
         GalsavanCare,
         Pro7,
         EasyTi,
-        UpdateService
+        UpdateService,
+        /// <summary>Die Anwendung alreto (alreto.exe): sie wird mit dem Paket Galsavan aktualisiert.</summary>
+        AlreTo
     }
 }

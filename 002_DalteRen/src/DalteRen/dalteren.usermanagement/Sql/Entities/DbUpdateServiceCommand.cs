@@ -17,5 +17,17 @@ namespace DalteRen.UserManagement.Sql.Entities
         public Boolean HasErros { get; set; }
 
         public DateTime CreationDate { get; set; }
+
+        public static explicit operator DbUpdateServiceCommand(UpdateServiceCommand command)
+        {
+            return new DbUpdateServiceCommand
+            {
+                Type = command.Type,
+                Content = command.Content,
+                Time = command.Time,
+                HasErros = command.HasErros,
+                CreationDate = DateTime.Now
+            };
+        }
     }
 }

@@ -59,6 +59,9 @@ public static class Service
         UserManagementClient = new UserManagementClient(databaseConfig.ConnectionString);
         CommunicationServer = new CommunicationServer();
         ErrorCount = 0;
+        CurrentProUpdate = null;
+        CurrentVosUpdate = null;
+        CurrentMaintenance = null;
 
         // Die Jobs teilen updateStore.json, die Downloads und das Wartungsfenster: sie laufen nacheinander;
         // ein Job, der auf einen anderen wartet, läuft danach (bis zu einer Stunde später).

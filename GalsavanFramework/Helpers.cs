@@ -51,7 +51,8 @@ namespace GalsavanFramework
         /// <summary>32 Ziffern ohne Bindestriche.</summary>
         Digits,
         /// <summary>32 Ziffern mit Bindestrichen.</summary>
-        Hyphens
+        Hyphens,
+        DigitsWithDashesNoBrackets = Hyphens
     }
 
     /// <summary>

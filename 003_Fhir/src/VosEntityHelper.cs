@@ -11,7 +11,7 @@ namespace ValbeRia.Fhir.Helper
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static string? GetIdFromString(string? value)
+        public static string? GetIdFromString(this string? value)
         {
             if (value.IsNullOrEmpty())
             {
@@ -30,7 +30,7 @@ namespace ValbeRia.Fhir.Helper
         /// </summary>
         /// <param name="fhirPatientBirtDate"></param>
         /// <returns>a partial date object.</returns>
-        public static PartialDate StringToPartialDate(string? fhirPatientBirtDate)
+        public static PartialDate StringToPartialDate(this string? fhirPatientBirtDate)
         {
             var partialDate = new PartialDate();
 

@@ -67,7 +67,7 @@ namespace GalsavanFramework.Extensions
 
     public static class StringConvertExtensions
     {
-        public static int ToInt32OrDefault(this string value) => value.ToInt32OrNull() ?? 0;
+        public static int ToInt32OrDefault(this string value, int defaultValue = 0) => value.ToInt32OrNull() ?? defaultValue;
 
         public static int? ToInt32OrNull(this string value) => int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : (int?)null;
 

@@ -7,7 +7,6 @@ using ValbeRia.Fhir.Entities.Base;
 using System.Reflection;
 using ValbeRia.Fhir.Entities.R4;
 using Extension = Hl7.Fhir.Model.Extension;
-using GalsavanEntity = ValbeRia.Fhir.Entities.Base.GalsavanEntity;
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.R4.Helper;
 using ValbeRia.Fhir.Entities.Helper;
@@ -109,7 +108,7 @@ namespace ValbeRia.Fhir
                         {GalsavanMedicationStatement.Profile + "|" + galsavanMedicationStatement.ProfileVersion},
                     LastUpdated = DateTime.Now
                 },
-                Status = MedicationStatement.MedicationStatusCodes.Active,
+                Status = MedicationStatement.MedicationStatementStatusCodes.Active,
                 Medication = new ResourceReference
                 {
                     Reference = galsavanMedicationStatement.MedicationIdentifierReference
@@ -231,19 +230,19 @@ namespace ValbeRia.Fhir
             var coding = fhirObservation.Code.Coding;
 
             if (coding.Any(item => item.System == GalsavanEntity.SystemUrlLoincOrg && item.Code == GalsavanObservationBreastFeeding.CodeObservationLoincOrg))
-                return nameof(GalsavanObservationBreastFeeding);
+                return nameof(VosObservationBreastFeeding);
 
             if (coding.Any(item => item.System == GalsavanEntity.SystemUrlLoincOrg && item.Code == GalsavanObservationCreatinineValue.CodeObservationLoincOrg))
-                return nameof(GalsavanObservationCreatinineValue);
+                return nameof(VosObservationCreatinineValue);
 
             if (coding.Any(item => item.System == GalsavanEntity.SystemUrlLoincOrg && item.Code == GalsavanObservationHeight.CodeObservationLoincOrg))
-                return nameof(GalsavanObservationHeight);
+                return nameof(VosObservationHeight);
 
             if (coding.Any(item => item.System == GalsavanEntity.SystemUrlLoincOrg && item.Code == GalsavanObservationPregnant.CodeObservationLoincOrg))
-                return nameof(GalsavanObservationPregnant);
+                return nameof(VosObservationPregnant);
 
             if (coding.Any(item => item.System == GalsavanEntity.SystemUrlLoincOrg && item.Code == GalsavanObservationWeight.CodeObservationLoincOrg))
-                return nameof(GalsavanObservationWeight);
+                return nameof(VosObservationWeight);
 
             return null;
 
@@ -264,7 +263,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        internal static bool IsNotLoaded(Entities.R4.Base.GalsavanEntity galsavanEntity)
+        internal static bool IsNotLoaded(Entities.R4.Base.VosEntity galsavanEntity)
         {
             return galsavanEntity == null || !galsavanEntity.IsLoaded;
         }

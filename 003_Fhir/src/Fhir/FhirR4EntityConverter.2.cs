@@ -22,7 +22,7 @@ namespace ValbeRia.Fhir
     /// </remarks>
     public partial class FhirR4EntityConverter
     {
-        public GalsavanObservationCreatinineValue GalsavanObservationCreatineValue(Observation fhirObservation)
+        public VosObservationCreatinineValue VosObservationCreatineValue(Observation fhirObservation)
         {
             try
             {
@@ -46,7 +46,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanObservationHeight GalsavanObservationHeight(Observation fhirObservation)
+        public VosObservationHeight VosObservationHeight(Observation fhirObservation)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanObservationPregnant GalsavanObservationPregnant(Observation fhirObservation)
+        public VosObservationPregnant VosObservationPregnant(Observation fhirObservation)
         {
             try
             {
@@ -94,7 +94,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanObservationWeight GalsavanObservationWeight(Observation fhirObservation)
+        public VosObservationWeight VosObservationWeight(Observation fhirObservation)
         {
             try
             {
@@ -118,7 +118,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanOrganization GalsavanOrganization(Organization fhirOrganization)
+        public VosOrganization VosOrganization(Organization fhirOrganization)
         {
             try
             {
@@ -131,37 +131,37 @@ namespace ValbeRia.Fhir
 
                 foreach (var item in fhirOrganization.Identifier)
                 {
-                    if (item.System == Entities.R4.GalsavanOrganization.IdentifierSystemUrlBetriebsstaettennummer && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.GalsavanOrganization.IdentifierTypeCodeBetriebsstaettennummer && elem.System == Entities.R4.GalsavanOrganization.IdentifierTypeSystemUrlBetriebsstaettennummer) == true)
+                    if (item.System == Entities.R4.VosOrganization.IdentifierSystemUrlBetriebsstaettennummer && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.VosOrganization.IdentifierTypeCodeBetriebsstaettennummer && elem.System == Entities.R4.VosOrganization.IdentifierTypeSystemUrlBetriebsstaettennummer) == true)
                     {
                         galsavanOrganization.OrganizationIdentifier = item.Value;
-                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.Bsnr;
+                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.BSNR;
                         continue;
                     }
 
-                    if (item.System == Entities.R4.GalsavanOrganization.IdentifierSystemUrlInstitutionskennzeichen && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.GalsavanOrganization.IdentifierTypeCodeInstitutionskennzeichen && elem.System == Entities.R4.GalsavanOrganization.IdentifierTypeSystemUrlInstitutionskennzeichen) == true)
+                    if (item.System == Entities.R4.VosOrganization.IdentifierSystemUrlInstitutionskennzeichen && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.VosOrganization.IdentifierTypeCodeInstitutionskennzeichen && elem.System == Entities.R4.VosOrganization.IdentifierTypeSystemUrlInstitutionskennzeichen) == true)
                     {
                         galsavanOrganization.OrganizationIdentifier = item.Value;
-                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.Iknr;
+                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.IKNR;
                         continue;
                     }
 
-                    if (item.System == Entities.R4.GalsavanOrganization.IdentifierSystemUrlKzvAbrechnungsnummer && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.GalsavanOrganization.IdentifierTypeCodeKzvAbrechnungsnummer && elem.System == Entities.R4.GalsavanOrganization.IdentifierTypeSystemUrlKzvAbrechnungsnummer) == true)
+                    if (item.System == Entities.R4.VosOrganization.IdentifierSystemUrlKzvAbrechnungsnummer && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.VosOrganization.IdentifierTypeCodeKzvAbrechnungsnummer && elem.System == Entities.R4.VosOrganization.IdentifierTypeSystemUrlKzvAbrechnungsnummer) == true)
                     {
                         galsavanOrganization.OrganizationIdentifier = item.Value;
-                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.Kzva;
+                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.KZVA;
                         continue;
                     }
 
-                    if (item.System == Entities.R4.GalsavanOrganization.IdentifierSystemUrlTelematikId && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.GalsavanOrganization.IdentifierTypeCodeTelematikId && elem.System == Entities.R4.GalsavanOrganization.IdentifierTypeSystemUrlTelematikId) == true)
+                    if (item.System == Entities.R4.VosOrganization.IdentifierSystemUrlTelematikId && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.VosOrganization.IdentifierTypeCodeTelematikId && elem.System == Entities.R4.VosOrganization.IdentifierTypeSystemUrlTelematikId) == true)
                     {
                         galsavanOrganization.TelematikId = item.Value;
                         continue;
                     }
 
-                    if (item.System == Entities.R4.GalsavanOrganization.IdentifierSystemUrlStandortnummer && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.GalsavanOrganization.IdentifierTypeCodeStandortnummer && elem.System == Entities.R4.GalsavanOrganization.IdentifierTypeSystemUrlStandortnummer) == true)
+                    if (item.System == Entities.R4.VosOrganization.IdentifierSystemUrlStandortnummer && item.Type?.Coding?.Any(elem => elem.Code == Entities.R4.VosOrganization.IdentifierTypeCodeStandortnummer && elem.System == Entities.R4.VosOrganization.IdentifierTypeSystemUrlStandortnummer) == true)
                     {
                         galsavanOrganization.OrganizationIdentifier = item.Value;
-                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.Ksn;
+                        galsavanOrganization.OrganizationIdentifierType = GalsavanOrganizationIdentifierType.KSN;
                     }
                 }
 
@@ -169,7 +169,7 @@ namespace ValbeRia.Fhir
 
                 if (fhirOrganization.Address.Any())
                 {
-                    galsavanOrganization.Address = GalsavanAddress(fhirOrganization.Address[0]);
+                    galsavanOrganization.Address = VosAddress(fhirOrganization.Address[0]);
                 }
 
                 if (fhirOrganization.Telecom?.Any() == true)
@@ -216,7 +216,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanPatient GalsavanPatient(Patient fhirPatient)
+        public VosPatient VosPatient(Patient fhirPatient)
         {
             try
             {
@@ -229,13 +229,13 @@ namespace ValbeRia.Fhir
 
                 foreach (var item in fhirPatient.Identifier)
                 {
-                    if (galsavanPatient.PatientId.IsNullOrEmpty() && item.Type?.Coding.Any(elem => elem.System == Entities.R4.GalsavanPatient.SystemUrlPatientId && elem.Code == Entities.R4.GalsavanPatient.CodePatientId) == true)
+                    if (galsavanPatient.PatientId.IsNullOrEmpty() && item.Type?.Coding.Any(elem => elem.System == Entities.R4.VosPatient.SystemUrlPatientId && elem.Code == Entities.R4.VosPatient.CodePatientId) == true)
                     {
                         galsavanPatient.PatientId = item.Value;
                         continue;
                     }
 
-                    if (galsavanPatient.InsuraceID.IsNullOrEmpty() && IdentifierTypeTryParse(item, out GalsavanIdentifierType outIdentifierType))
+                    if (galsavanPatient.InsuraceID.IsNullOrEmpty() && TryGetInsuranceIdentifierType(item, out GalsavanIdentifierType outIdentifierType))
                     {
                         galsavanPatient.InsuraceID = item.Value;
                         galsavanPatient.IdentifierType = outIdentifierType;
@@ -244,7 +244,7 @@ namespace ValbeRia.Fhir
 
                 if (fhirPatient.Name != null && fhirPatient.Name.Any())
                 {
-                    galsavanPatient.HumanName = GalsavanHumanName(fhirPatient.Name[0]);
+                    galsavanPatient.HumanName = VosHumanName(fhirPatient.Name[0]);
                 }
 
                 
@@ -256,7 +256,7 @@ namespace ValbeRia.Fhir
                     {
                         if (fhirPatient.GenderElement.Extension != null && fhirPatient.GenderElement.Extension.Any())
                         {
-                            if (fhirPatient.GenderElement.Extension[0].Url == Entities.R4.GalsavanPatient.ExtensionUrlGenderAmtlich)
+                            if (fhirPatient.GenderElement.Extension[0].Url == Entities.R4.VosPatient.ExtensionUrlGenderAmtlich)
                             {
                                 if (fhirPatient.GenderElement.Extension[0].Value is Coding coding)
                                 {
@@ -280,7 +280,7 @@ namespace ValbeRia.Fhir
 
                 if (fhirPatient.Address.Any())
                 {
-                    galsavanPatient.Address = GalsavanAddress(fhirPatient.Address[0]);
+                    galsavanPatient.Address = VosAddress(fhirPatient.Address[0]);
                 }
 
                 if (fhirPatient.Extension != null && fhirPatient.Extension.Any())
@@ -306,7 +306,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanAddress GalsavanAddress(Address fhirAddress)
+        public VosAddress VosAddress(Address fhirAddress)
         {
             try
             {
@@ -357,7 +357,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanPractitioner GalsavanPractitioner(Practitioner fhirPractitioner)
+        public VosPractitioner VosPractitioner(Practitioner fhirPractitioner)
         {
             bool IsQualificationType(Practitioner.QualificationComponent item)
             {
@@ -376,7 +376,7 @@ namespace ValbeRia.Fhir
                     return false;
                 }
 
-                if (item.Code.Coding[0].System != Entities.R4.GalsavanPractitioner.SystemUrlQualificationType)
+                if (item.Code.Coding[0].System != Entities.R4.VosPractitioner.SystemUrlQualificationType)
                 {
                     return false;
                 }
@@ -411,12 +411,12 @@ namespace ValbeRia.Fhir
                     return false;
                 }
 
-                if (item.Code.Coding[0].Code != Entities.R4.GalsavanPractitioner.CodeQualificationJobTitle)
+                if (item.Code.Coding[0].Code != Entities.R4.VosPractitioner.CodeQualificationJobTitle)
                 {
                     return false;
                 }
 
-                if (item.Code.Coding[0].System != Entities.R4.GalsavanPractitioner.SystemUrlQualificationJobTitle)
+                if (item.Code.Coding[0].System != Entities.R4.VosPractitioner.SystemUrlQualificationJobTitle)
                 {
                     return false;
                 }
@@ -441,7 +441,7 @@ namespace ValbeRia.Fhir
                     return false;
                 }
 
-                if (item.Code.Coding[0].System != Entities.R4.GalsavanPractitioner.SystemUrlQualificationASVTeamNumber)
+                if (item.Code.Coding[0].System != Entities.R4.VosPractitioner.SystemUrlQualificationASVTeamNumber)
                 {
                     return false;
                 }
@@ -478,7 +478,7 @@ namespace ValbeRia.Fhir
 
                 if (fhirPractitioner.Name != null && fhirPractitioner.Name.Any())
                 {
-                    galsavanPractitioner.HumanName = GalsavanHumanName(fhirPractitioner.Name[0]);
+                    galsavanPractitioner.HumanName = VosHumanName(fhirPractitioner.Name[0]);
                 }
 
                 if (fhirPractitioner.Qualification != null)
@@ -511,7 +511,7 @@ namespace ValbeRia.Fhir
 
         }
 
-        public GalsavanPractitionerRole GalsavanPractitionerRole(PractitionerRole fhitPractitionerRole)
+        public VosPractitionerRole VosPractitionerRole(PractitionerRole fhitPractitionerRole)
         {
             try
             {

@@ -413,7 +413,7 @@ namespace ValbeRia.Fhir
             {
                 Entities.R4.VosMedicationStatement result;
 
-                if (fhirMedicationStatement.Status != MedicationStatement.MedicationStatusCodes.Active)
+                if (fhirMedicationStatement.Status != MedicationStatement.MedicationStatementStatusCodes.Active)
                 {
                     // Only Active MedicationStatements are a valid therapy.
                     return new Entities.R4.VosMedicationStatement();

@@ -9,9 +9,9 @@ namespace ValbeRia.Fhir
 {
     public partial class FhirR4EntityConverter
     {
-        public Entities.R4.GalsavanProvenanceEPrescription GalsavanProvenanceEPrescription(Provenance fhirProvenanceEPrescription)
+        public Entities.R4.VosProvenanceEPrescription VosProvenanceEPrescription(Provenance fhirProvenanceEPrescription)
         {
-            var galsavanProvenanceEPrescription = new Entities.R4.GalsavanProvenanceEPrescription()
+            var galsavanProvenanceEPrescription = new Entities.R4.VosProvenanceEPrescription()
             {
                 Identifier = fhirProvenanceEPrescription.Id
                ,IsLoaded = true
@@ -22,7 +22,7 @@ namespace ValbeRia.Fhir
             {
                 foreach (var target in fhirProvenanceEPrescription.Target)
                 {
-                    galsavanProvenanceEPrescription.Targets.Add( new Entities.R4.Helper.GalsavanProvenanceTarget()
+                    galsavanProvenanceEPrescription.Targets.Add( new Entities.R4.Helper.VosProvenanceTarget()
                     {
                         ElementReference = target.Reference
                         ,Type = target.Type
@@ -38,7 +38,7 @@ namespace ValbeRia.Fhir
             {
                 foreach (var coding in fhirProvenanceEPrescription.Activity.Coding)
                 {
-                    galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.GalsavanCoding()
+                    galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.VosCoding()
                     {
                         Code = coding.Code
                         ,Display = coding.Display
@@ -50,12 +50,12 @@ namespace ValbeRia.Fhir
             #endregion
 
             #region Agent
-            if( fhirProvenanceEPrescription.Agent?.Any( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.GalsavanProvenanceEPrescription.SystemUrlAgentType ) == true ) == true )
+            if( fhirProvenanceEPrescription.Agent?.Any( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true ) == true )
             {
-                var fhirAgent = fhirProvenanceEPrescription.Agent.First( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.GalsavanProvenanceEPrescription.SystemUrlAgentType ) == true );
-                var coding = fhirAgent.Type.Coding.First( elem => elem.System == Entities.R4.GalsavanProvenanceEPrescription.SystemUrlAgentType );
+                var fhirAgent = fhirProvenanceEPrescription.Agent.First( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true );
+                var coding = fhirAgent.Type.Coding.First( elem => elem.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType );
 
-                galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.GalsavanCoding()
+                galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.VosCoding()
                 {
                     Code = coding.Code
                    ,Display = coding.Display
@@ -63,11 +63,11 @@ namespace ValbeRia.Fhir
                    ,Version = coding.Version
                 });
 
-                if( fhirAgent.Role?.Any( elem => elem.Coding?.Any( el => el.System == Entities.R4.GalsavanProvenanceEPrescription.SystemUrlAgentRole ) == true ) == true )
+                if( fhirAgent.Role?.Any( elem => elem.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentRole ) == true ) == true )
                 {
-                    var codingRole = fhirAgent.Role.First( elem => elem.Coding?.Any( el => el.System == Entities.R4.GalsavanProvenanceEPrescription.SystemUrlAgentRole ) == true ).Coding.First( el => el.System == Entities.R4.GalsavanProvenanceEPrescription.SystemUrlAgentRole );
+                    var codingRole = fhirAgent.Role.First( elem => elem.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentRole ) == true ).Coding.First( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentRole );
 
-                    galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.GalsavanCoding()
+                    galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.VosCoding()
                     {
                         Code = codingRole.Code
                        ,Display = codingRole.Display
@@ -99,11 +99,11 @@ namespace ValbeRia.Fhir
             return galsavanProvenanceEPrescription;
         }
 
-        public Entities.R4.GalsavanHumanName GalsavanHumanName(HumanName fhirHumanName)
+        public Entities.R4.VosHumanName VosHumanName(HumanName fhirHumanName)
         {
             try
             {
-                var dtoHumanName = new Entities.R4.GalsavanHumanName();
+                var dtoHumanName = new Entities.R4.VosHumanName();
 
                 dtoHumanName.Text = fhirHumanName.Text;
                 dtoHumanName.Use = fhirHumanName.Use;
@@ -119,15 +119,15 @@ namespace ValbeRia.Fhir
                 {
                     foreach (var extension in fhirHumanName.FamilyElement.Extension)
                     {
-                        if (extension.Url == Entities.R4.GalsavanHumanName.ExtensionUrlNameAddition)
+                        if (extension.Url == Entities.R4.VosHumanName.ExtensionUrlNameAddition)
                         {
                             dtoHumanName.NameAddition = extension.Value.ToString();
                         }
-                        else if (extension.Url == Entities.R4.GalsavanHumanName.HumanNameExtensionUrlPrefixWord)
+                        else if (extension.Url == Entities.R4.VosHumanName.HumanNameExtensionUrlPrefixWord)
                         {
                             dtoHumanName.PrefixWord = extension.Value.ToString();
                         }
-                        else if (extension.Url == Entities.R4.GalsavanHumanName.HumanNameExtensionUrlLastName)
+                        else if (extension.Url == Entities.R4.VosHumanName.HumanNameExtensionUrlLastName)
                         {
                             dtoHumanName.LastName = extension.Value.ToString();
                         }
@@ -142,7 +142,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public Bundle FhirBundleGalsavanPvs(Entities.R4.GalsavanBundleGalsavanPvs galsavanBundleGalsavanPvs)
+        public Bundle FhirBundleGalsavanPvs(Entities.R4.VosBundleVosPvs galsavanBundleGalsavanPvs)
         {
             var bundle = new Bundle();
             bundle.Id = galsavanBundleGalsavanPvs.Identifier ?? Create.Guid(GuidFormat.DigitsWithDashesNoBrackets);
@@ -150,7 +150,7 @@ namespace ValbeRia.Fhir
             bundle.Link = new List<Bundle.LinkComponent>();
             bundle.Meta = new Meta
             {
-                Profile = new List<string> { $"{Entities.R4.GalsavanBundleGalsavanPvs.Profile}|{galsavanBundleGalsavanPvs.ProfileVersion}" }
+                Profile = new List<string> { $"{Entities.R4.VosBundleVosPvs.Profile}|{galsavanBundleGalsavanPvs.ProfileVersion}" }
                ,LastUpdated = DateTime.Now
             };
             bundle.Timestamp = new DateTimeOffset(DateTime.Now);
@@ -159,19 +159,19 @@ namespace ValbeRia.Fhir
 
             var link = new Bundle.LinkComponent();
             link.Relation = "related";
-            link.Url = $"{BaseUrl}Bundle/{galsavanBundleGalsavanPvs.BundlePvsGalsavanIdentifier}";
+            link.Url = $"{BaseUrl}Bundle/{galsavanBundleGalsavanPvs.BundlePvsVosIdentifier}";
             link.Extension = new List<Extension>();
 
             var extensionSystemKontext = new Extension();
-            extensionSystemKontext.Url = Entities.R4.GalsavanBundleGalsavanPvs.ExtensionUrlSystemKontext;
+            extensionSystemKontext.Url = Entities.R4.VosBundleVosPvs.ExtensionUrlSystemKontext;
 
             var extensionKontext = new List<Extension>();
             extensionKontext.Add( new Extension()
             {
-                Url = Entities.R4.GalsavanBundleGalsavanPvs.ExtensionUrlNashipCheckNumber
+                Url = Entities.R4.VosBundleVosPvs.ExtensionUrlNashipCheckNumber
                ,Value = new Identifier()
                {
-                  System = Entities.R4.GalsavanBundleGalsavanPvs.SystemUrlNashipCheckNumber
+                  System = Entities.R4.VosBundleVosPvs.SystemUrlNashipCheckNumber
                  ,Value = galsavanBundleGalsavanPvs.DeviceNashipCheckNumber
                }
             });
@@ -184,7 +184,7 @@ namespace ValbeRia.Fhir
             {
                 extensionSystemKontext.Extension.Add( new Extension()
                 {
-                    Url = Entities.R4.GalsavanBundleGalsavanPvs.ExtensionUrlUserPrimarySystemPrimarySystemIdentifier
+                    Url = Entities.R4.VosBundleVosPvs.ExtensionUrlUserPrimarySystemPrimarySystemIdentifier
                    ,Value = new FhirString(galsavanBundleGalsavanPvs.UserPrimarySystemPrimarySystemIdentifier)
                 });
             }
@@ -321,7 +321,7 @@ namespace ValbeRia.Fhir
 
 
         private Provenance FhirProvenanceEPrescription(
-            Entities.R4.GalsavanProvenanceEPrescription galsavanProvenanceEPrescription)
+            Entities.R4.VosProvenanceEPrescription galsavanProvenanceEPrescription)
         {
             Provenance.AgentComponent agent = null;
 
@@ -353,8 +353,8 @@ namespace ValbeRia.Fhir
                {
                   new Coding()
                   {
-                      Code = Entities.R4.GalsavanProvenanceEPrescription.ActivityCode
-                     ,System = Entities.R4.GalsavanProvenanceEPrescription.SystemUrlActivity
+                      Code = Entities.R4.VosProvenanceEPrescription.ActivityCode
+                     ,System = Entities.R4.VosProvenanceEPrescription.SystemUrlActivity
                   }
                }
             };

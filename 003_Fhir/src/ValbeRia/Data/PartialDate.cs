@@ -10,6 +10,7 @@ namespace ValbeRia.Data
     {
         /// <summary>dd.MM.yyyy</summary>
         Dmy,
+        DmyShort = Dmy,
         /// <summary>yyyyMMdd</summary>
         YMD
     }

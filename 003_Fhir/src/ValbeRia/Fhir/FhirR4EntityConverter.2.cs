@@ -6,7 +6,6 @@ using ValbeRia.Fhir.Entities;
 using ValbeRia.Fhir.Entities.R4;
 using ValbeRia.Fhir.Entities.R4.Base;
 using ValbeRia.Fhir.Entities.Base;
-using GalsavanEntity = ValbeRia.Fhir.Entities.R4.Base.GalsavanEntity;
 
 namespace ValbeRia.Fhir
 {
@@ -69,7 +68,7 @@ namespace ValbeRia.Fhir
                 medicationRequest.Extension.Add(new Extension()
 
                 {
-                    Url = Entities.Base.GalsavanEntity.ExtensionUrlAdditionalInformationConsultationHoursRequired,
+                    Url = Entities.Base.VosEntity.ExtensionUrlAdditionalInformationConsultationHoursRequired,
                     Value = new FhirBoolean(galsavanMedicationRequest.ConsultationHoursRequired)
                 });
             }
@@ -155,7 +154,7 @@ namespace ValbeRia.Fhir
                     Extension = [extensionKennzeichen]
                 });
             }
-            if (galsavanMedicationRequest.Codings.Any(item => item.ValueCoding.Code == GalsavanMedicationRequest.AccidentCodeValue)
+            if (galsavanMedicationRequest.Codings.Any(item => item.ExtensionUrl == GalsavanEntity.ExtensionUrlAccidentFlag)
 
                 || !galsavanMedicationRequest.AccidentPlace.IsNullOrEmpty() || galsavanMedicationRequest.AccidentDate != null)
 
@@ -167,7 +166,7 @@ namespace ValbeRia.Fhir
                     Extension = []
                 };
 
-                var accidentFlag = galsavanMedicationRequest.Codings.FirstOrDefault(item => item.ValueCoding.Code == GalsavanMedicationRequest.AccidentCodeValue);
+                var accidentFlag = galsavanMedicationRequest.Codings.FirstOrDefault(item => item.ExtensionUrl == GalsavanEntity.ExtensionUrlAccidentFlag);
 
                 if (accidentFlag != null)
 

@@ -10,7 +10,7 @@ using ValbeRia.Fhir.Entities.R4.Helper;
 
 namespace ValbeRia.Fhir
 {
-	public class FhirR4EntityConverter
+	public partial class FhirR4EntityConverter
 	{
 		public Medication FhirMedication( GalsavanMedicationFreeText galsavanMedicationFreeText )
 		{

@@ -25,6 +25,11 @@ namespace ValbeRia.Fhir.Entities.R4
     public static string CodeSectionMedications => "Medications";
     public static string CodeSectionDocuments => "Documents";
 
+    public static string SystemUrlSection => SystemUrlSectionType;
+    public static string CodingUrlSectionAllergien => CodeSectionAdditionalPatientInformation;
+    public static string CodingUrlSectionMedikationVerordnung => CodeSectionDocuments;
+    public static string CodingUrlSectionMedikationsliste => CodeSectionMedications;
+
     public string RecievedProfile { get; set; }
 
     [Newtonsoft.Json.JsonIgnore]

@@ -12,26 +12,26 @@ namespace ValbeRia.Fhir
     public partial class FhirR4EntityConverter
     {
         
-        public GalsavanMedicationPZN GalsavanMedicationPZN(Medication fhirMedication)
+        public VosMedicationPZN VosMedicationPZN(Medication fhirMedication)
         {
             try
             {
                 GalsavanRatio galsavanRatio = null;
 
-                var galsavanMedication = new GalsavanMedicationPZN(GalsavanMedicationFreeText(fhirMedication));
+                var galsavanMedication = new GalsavanMedicationPZN(VosMedicationFreeText(fhirMedication));
 
                 // Extensions & Amount (Ratio) konvertieren
-                if (fhirMedication.Extension?.Any(elem => elem.Url == Entities.R4.GalsavanMedicationFreeText.ExtensionUrlNormSize) == true)
+                if (fhirMedication.Extension?.Any(elem => elem.Url == Entities.R4.VosMedicationFreeText.ExtensionUrlNormSize) == true)
                 {
-                    var extNormSize = fhirMedication.Extension.First(elem => elem.Url == Entities.R4.GalsavanMedicationFreeText.ExtensionUrlNormSize).Value as Code;
+                    var extNormSize = fhirMedication.Extension.First(elem => elem.Url == Entities.R4.VosMedicationFreeText.ExtensionUrlNormSize).Value as Code;
                     if (extNormSize != null && Enum.IsDefined(typeof(GalsavanMedicationNormSize), extNormSize.Value))
                     {
                         galsavanMedication.NormSize = (GalsavanMedicationNormSize)Enum.Parse(typeof(GalsavanMedicationNormSize), extNormSize.Value);
                     }
                 }
-                if (fhirMedication.Amount?.Numerator?.Extension?.Any(elem => elem.Url == Entities.R4.GalsavanMedicationPZN.ExtensionUrlPackagingSize && !((elem.Value as FhirString)?.ToString()).IsNullOrEmpty()) == true)
+                if (fhirMedication.Amount?.Numerator?.Extension?.Any(elem => elem.Url == Entities.R4.VosMedicationPZN.ExtensionUrlPackagingSize && !((elem.Value as FhirString)?.ToString()).IsNullOrEmpty()) == true)
                 {
-                    var extPackagingSize = fhirMedication.Amount.Numerator.Extension.First(elem => elem.Url == Entities.R4.GalsavanMedicationPZN.ExtensionUrlPackagingSize && !((elem.Value as FhirString)?.ToString()).IsNullOrEmpty()).Value as FhirString;
+                    var extPackagingSize = fhirMedication.Amount.Numerator.Extension.First(elem => elem.Url == Entities.R4.VosMedicationPZN.ExtensionUrlPackagingSize && !((elem.Value as FhirString)?.ToString()).IsNullOrEmpty()).Value as FhirString;
                     galsavanRatio = new GalsavanRatio()
                     {
                         Numerator = new GalsavanQuantity()
@@ -57,23 +57,23 @@ namespace ValbeRia.Fhir
                     galsavanMedication.Ingredients = [];
                     foreach (var fhirIngredientComponent in fhirMedication.Ingredient)
                     {
-                        galsavanMedication.Ingredients.Add(GalsavanIngredient(fhirIngredientComponent));
+                        galsavanMedication.Ingredients.Add(VosIngredient(fhirIngredientComponent));
                     }
                 }
 
                 //Bezeichung Medikament (ist in PZN und FreeText identisch)
-                if (fhirMedication.Code?.Coding.Any(elem => elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlPZN) == true)
+                if (fhirMedication.Code?.Coding.Any(elem => elem.System == Entities.R4.VosMedicationPZN.SystemUrlPZN) == true)
                 {
                     galsavanMedication.PZN =
                         fhirMedication.Code.Coding.First(elem =>
-                            elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlPZN).Code;
+                            elem.System == Entities.R4.VosMedicationPZN.SystemUrlPZN).Code;
                     galsavanMedication.TradeName = fhirMedication.Code.Text;
                 }
 
                 //FormCode
-                if (fhirMedication.Form?.Coding?.Any(elem => elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlDosageForm && !elem.Code.IsNullOrEmpty()) == true)
+                if (fhirMedication.Form?.Coding?.Any(elem => elem.System == Entities.R4.VosMedicationPZN.SystemUrlDosageForm && !elem.Code.IsNullOrEmpty()) == true)
                 {
-                    galsavanMedication.Form = fhirMedication.Form?.Coding?.First(elem => elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlDosageForm && !elem.Code.IsNullOrEmpty()).Code;
+                    galsavanMedication.Form = fhirMedication.Form?.Coding?.First(elem => elem.System == Entities.R4.VosMedicationPZN.SystemUrlDosageForm && !elem.Code.IsNullOrEmpty()).Code;
                 }
 
                 return galsavanMedication;
@@ -84,7 +84,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        public GalsavanMedicationDiga GalsavanMedicationDiga(Medication fhirMedication)
+        public VosMedicationDiga VosMedicationDiga(Medication fhirMedication)
         {
             try
             {
@@ -95,11 +95,11 @@ namespace ValbeRia.Fhir
                 };
 
                 //Bezeichung Medikament (ist in PZN und FreeText identisch)
-                if (fhirMedication.Code?.Coding.Any(elem => elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlPZN) == true)
+                if (fhirMedication.Code?.Coding.Any(elem => elem.System == Entities.R4.VosMedicationPZN.SystemUrlPZN) == true)
                 {
                     galsavanMedication.PZN =
                         fhirMedication.Code.Coding.First(elem =>
-                            elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlPZN).Code;
+                            elem.System == Entities.R4.VosMedicationPZN.SystemUrlPZN).Code;
                 }
 
                 return galsavanMedication;
@@ -112,7 +112,7 @@ namespace ValbeRia.Fhir
 
         #region Helper
 
-        private GalsavanIngredient GalsavanIngredient(Medication.IngredientComponent fhirIngredientComponent)
+        private VosIngredient VosIngredient(Medication.IngredientComponent fhirIngredientComponent)
         {
             var galsavanIngredient = new GalsavanIngredient();
 
@@ -139,7 +139,7 @@ namespace ValbeRia.Fhir
             if (fhirIngredientComponent.Item is CodeableConcept codeableConcept)
             {
                 galsavanIngredient.ItemCode = codeableConcept.Coding.FirstOrDefault(elem => 
-                    elem.System == Entities.R4.Helper.GalsavanIngredient.SystemUrlAskCode || elem.System == Entities.R4.GalsavanMedicationPZN.SystemUrlPZN)?.Code;
+                    elem.System == Entities.R4.Helper.VosIngredient.SystemUrlAskCode || elem.System == Entities.R4.VosMedicationPZN.SystemUrlPZN)?.Code;
                 galsavanIngredient.ItemText = codeableConcept.Text.IsNullOrEmpty() ? null : codeableConcept.Text;
             }
 

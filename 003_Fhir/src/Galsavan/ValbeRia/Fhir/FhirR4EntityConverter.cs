@@ -18,7 +18,7 @@ namespace ValbeRia.Fhir
         /// <summary>
         /// Konvertik von FHIR Condition zu eigener GalsavanCondition
         /// </summary>
-        public GalsavanCondition GalsavanCondition(Condition fhirCondition)
+        public VosCondition VosCondition(Condition fhirCondition)
         {
             try
             {
@@ -55,7 +55,7 @@ namespace ValbeRia.Fhir
         /// <summary>
         /// Konvertik von FHIR Coverage zu eigener GalsavanCoverage
         /// </summary>
-        public GalsavanCoverage GalsavanCoverage(Coverage fhirCoverage)
+        public VosCoverage VosCoverage(Coverage fhirCoverage)
         {
             try
             {
@@ -84,12 +84,12 @@ namespace ValbeRia.Fhir
                 {
                     var galsavanIdentifier = fhirCoverage.Payor[0];
 
-                    if (galsavanIdentifier.Identifier?.System == Entities.R4.GalsavanCoverage.SystemUrlPayor)
+                    if (galsavanIdentifier.Identifier?.System == Entities.R4.VosCoverage.SystemUrlPayor)
                     {
                         galsavanCoverage.Iknr = galsavanIdentifier.Identifier?.Value;
                     }
 
-                    if (galsavanIdentifier.Identifier?.Extension?.Any() == true && galsavanIdentifier.Identifier?.Extension[0].Url == Entities.R4.GalsavanCoverage.ExtensionUrlPayorAlternativeIdentifier && galsavanIdentifier.Identifier?.Extension[0].Value is Identifier alternativeIdentifier)
+                    if (galsavanIdentifier.Identifier?.Extension?.Any() == true && galsavanIdentifier.Identifier?.Extension[0].Url == Entities.R4.VosCoverage.ExtensionUrlPayorAlternativeIdentifier && galsavanIdentifier.Identifier?.Extension[0].Value is Identifier alternativeIdentifier)
                     {
                         galsavanCoverage.AlternativeIknr = alternativeIdentifier.Value;
                     }
@@ -101,13 +101,13 @@ namespace ValbeRia.Fhir
                 {
                     foreach (var extension in fhirCoverage.Extension)
                     {
-                        if (extension.Url == Entities.R4.GalsavanCoverage.ExtensionUrlCopaymentState)
+                        if (extension.Url == Entities.R4.VosCoverage.ExtensionUrlCopaymentState)
                         {
                             if (extension.Extension?.Any() == true)
                             {
                                 foreach (var copaymentState in extension.Extension)
                                 {
-                                    if (copaymentState.Url == Entities.R4.GalsavanCoverage.ExtensionUrlCopaymentStateValue &&
+                                    if (copaymentState.Url == Entities.R4.VosCoverage.ExtensionUrlCopaymentStateValue &&
                                         copaymentState.Value is FhirBoolean copaymentStateValue)
                                     {
                                         galsavanCoverage.PatientPayment = copaymentStateValue.Value;
@@ -118,31 +118,31 @@ namespace ValbeRia.Fhir
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanCoverage.ExtensionUrlWop && extension.Value is Coding wopValue)
+                        if (extension.Url == Entities.R4.VosCoverage.ExtensionUrlWop && extension.Value is Coding wopValue)
                         {
                             galsavanCoverage.Wop = wopValue.Code;
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanCoverage.ExtensionUrlInsuranceType && extension.Value is Coding insuranceTypeValue && int.TryParse(insuranceTypeValue.Code, out var insuranceType) && Enum.IsDefined(typeof(GalsavanCoverageInsuranceType), insuranceType))
+                        if (extension.Url == Entities.R4.VosCoverage.ExtensionUrlInsuranceType && extension.Value is Coding insuranceTypeValue && int.TryParse(insuranceTypeValue.Code, out var insuranceType) && Enum.IsDefined(typeof(GalsavanCoverageInsuranceType), insuranceType))
                         {
                             galsavanCoverage.InsuranceType = (GalsavanCoverageInsuranceType)insuranceType;
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanCoverage.ExtensionUrlBpg && extension.Value is Coding bpgValue && int.TryParse(bpgValue.Code, out var bpg) && Enum.IsDefined(typeof(GalsavanCoveragePersonsSpecialGroup), bpg))
+                        if (extension.Url == Entities.R4.VosCoverage.ExtensionUrlBpg && extension.Value is Coding bpgValue && int.TryParse(bpgValue.Code, out var bpg) && Enum.IsDefined(typeof(GalsavanCoveragePersonsSpecialGroup), bpg))
                         {
                             galsavanCoverage.Bpg = (GalsavanCoveragePersonsSpecialGroup)bpg;
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanCoverage.ExtensionUrlDmp && extension.Value is Coding dmpValue && int.TryParse(dmpValue.Code, out var dmp) && Enum.IsDefined(typeof(GalsavanCoverageDmp), dmp))
+                        if (extension.Url == Entities.R4.VosCoverage.ExtensionUrlDmp && extension.Value is Coding dmpValue && int.TryParse(dmpValue.Code, out var dmp) && Enum.IsDefined(typeof(GalsavanCoverageDmp), dmp))
                         {
                             galsavanCoverage.Dmp = (GalsavanCoverageDmp)dmp;
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanCoverage.ExtensionUrlSkt && extension.Value is FhirString skt)
+                        if (extension.Url == Entities.R4.VosCoverage.ExtensionUrlSkt && extension.Value is FhirString skt)
                         {
                             galsavanCoverage.SKTAdditionalInformation = skt.ToString();
                         }
@@ -166,7 +166,7 @@ namespace ValbeRia.Fhir
         /// <summary>
         /// Konvertik von FHIR DocumentReference zu eigener GalsavanDocumentReference
         /// </summary>
-        public GalsavanDocumentReference GalsavanDocumentReference(DocumentReference fhirDocumentReference)
+        public VosDocumentReference VosDocumentReference(DocumentReference fhirDocumentReference)
         {
             try
             {
@@ -186,7 +186,7 @@ namespace ValbeRia.Fhir
                 {
                     foreach (var elem in fhirDocumentReference.Type.Coding)
                     {
-                        if (elem.System == Entities.R4.GalsavanDocumentReference.SystemUrlTypeDocument && Enum.IsDefined(typeof(GalsavanDocumentReferenceDocumentType), elem.Code.Replace("-", "_")))
+                        if (elem.System == Entities.R4.VosDocumentReference.SystemUrlTypeDocument && Enum.IsDefined(typeof(GalsavanDocumentReferenceDocumentType), elem.Code.Replace("-", "_")))
                         {
                             galsavanDocumentReference.DocumentType = (GalsavanDocumentReferenceDocumentType)Enum.Parse(typeof(GalsavanDocumentReferenceDocumentType), elem.Code.Replace("-", "_"));
                         }
@@ -234,11 +234,11 @@ namespace ValbeRia.Fhir
                 {
                     foreach (var elem in fhirDocumentReference.Author)
                     {
-                        if (elem.Type == Entities.R4.GalsavanDocumentReference.TypeAuthorPractitioner)
+                        if (elem.Type == Entities.R4.VosDocumentReference.TypeAuthorPractitioner)
                         {
                             galsavanDocumentReference.PractitionerIdentifierReference = GetIdFromResourceReference(elem);
                         }
-                        else if (elem.Type == Entities.R4.GalsavanDocumentReference.TypeAuthorDevice && elem.Identifier?.System == GalsavanBundleGalsavanPvs.SystemUrlNashipCheckNumber && elem.Identifier?.Value.IsNullOrEmpty() == false)
+                        else if (elem.Type == Entities.R4.VosDocumentReference.TypeAuthorDevice && elem.Identifier?.System == GalsavanBundleGalsavanPvs.SystemUrlNashipCheckNumber && elem.Identifier?.Value.IsNullOrEmpty() == false)
                         {
                             galsavanDocumentReference.CreatingDeviceIdentifierReference = elem.Identifier.Value;
                         }
@@ -305,16 +305,16 @@ namespace ValbeRia.Fhir
                 {
                     foreach (var extension in fhirDocumentReference.Extension)
                     {
-                        if (extension.Url == Entities.R4.GalsavanDocumentReference.ExtensionUrlERecipeAccess && extension.Extension != null)
+                        if (extension.Url == Entities.R4.VosDocumentReference.ExtensionUrlERecipeAccess && extension.Extension != null)
                         {
                             var galsavanERecipeAccess = new GalsavanDocumentReferenceERecipeAccess();
                             foreach (var extensionInner in extension.Extension)
                             {
-                                if (extensionInner.Url == Entities.R4.GalsavanDocumentReference.ExtensionUrlERecipeAccessCode)
+                                if (extensionInner.Url == Entities.R4.VosDocumentReference.ExtensionUrlERecipeAccessCode)
                                 {
                                     galsavanERecipeAccess.Code = extensionInner.Value.ToString();
                                 }
-                                else if (extensionInner.Url == Entities.R4.GalsavanDocumentReference.ExtensionUrlERecipeAccessTaskId)
+                                else if (extensionInner.Url == Entities.R4.VosDocumentReference.ExtensionUrlERecipeAccessTaskId)
                                 {
                                     galsavanERecipeAccess.TaskId = extensionInner.Value.ToString();
                                 }
@@ -344,7 +344,7 @@ namespace ValbeRia.Fhir
         /// <summary>
         /// Konvertik von FHIR Medication zu eigener GalsavanMedicationFreeText
         /// </summary>
-        public GalsavanMedicationFreeText GalsavanMedicationFreeText(Medication fhirMedication)
+        public VosMedicationFreeText VosMedicationFreeText(Medication fhirMedication)
         {
             try
             {
@@ -358,9 +358,9 @@ namespace ValbeRia.Fhir
                 {
                     foreach (var extension in fhirMedication.Extension)
                     {
-                        if (extension.Url == Entities.R4.GalsavanMedicationFreeText.ExtensionUrlMedicationCategory &&
+                        if (extension.Url == Entities.R4.VosMedicationFreeText.ExtensionUrlMedicationCategory &&
                                  extension.Value is Coding codingMedicationCategory &&
-                                 codingMedicationCategory.System == Entities.R4.GalsavanMedicationFreeText.SystemUrlMedicationCategory &&
+                                 codingMedicationCategory.System == Entities.R4.VosMedicationFreeText.SystemUrlMedicationCategory &&
                                  int.TryParse(codingMedicationCategory.Code, out var galsavanMedicationCategoryValue) &&
                                  Enum.IsDefined(typeof(GalsavanMedicationCategoryCode), (GalsavanMedicationCategoryCode)galsavanMedicationCategoryValue))
                         {
@@ -368,14 +368,14 @@ namespace ValbeRia.Fhir
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanMedicationFreeText.ExtensionUrlMedicationVaccine &&
+                        if (extension.Url == Entities.R4.VosMedicationFreeText.ExtensionUrlMedicationVaccine &&
                             extension.Value is FhirBoolean galsavanIsVaccineFhirBoolean)
                         {
                             galsavanMedication.IsMedicationVaccine = galsavanIsVaccineFhirBoolean.Value;
                             continue;
                         }
 
-                        if (extension.Url == Entities.R4.GalsavanMedicationFreeText.ExtensionUrlIsOverTheCounter &&
+                        if (extension.Url == Entities.R4.VosMedicationFreeText.ExtensionUrlIsOverTheCounter &&
                             extension.Value is FhirBoolean galsavanIsOverTheCounterFhirBoolean)
                         {
                             galsavanMedication.IsOverTheCounter = galsavanIsOverTheCounterFhirBoolean.Value;
@@ -383,7 +383,7 @@ namespace ValbeRia.Fhir
                     }
                 }
 
-                if (fhirMedication.Code?.Coding?.Any(elem => elem.System == Entities.R4.GalsavanMedicationFreeText.SystemUrlDescription && elem.Code == galsavanMedication.CodeDescription) == true)
+                if (fhirMedication.Code?.Coding?.Any(elem => elem.System == Entities.R4.VosMedicationFreeText.SystemUrlDescription && elem.Code == galsavanMedication.CodeDescription) == true)
                 {
                     galsavanMedication.Description = fhirMedication.Code.Text;
                 }

@@ -10,6 +10,7 @@ namespace ValbeRia.Fhir.Entities.R4.Helper
         public string System { get; set; }
         public string Version { get; set; }
         public string ExtensionUrl { get; set; }
+        public string Text { get; set; }
 
         public override int GetHashCode()
         {

@@ -1,4 +1,5 @@
 using Hl7.Fhir.Model;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using GalsavanFramework;
 using GalsavanFramework.Extensions;
@@ -102,6 +103,18 @@ namespace ValbeRia.Fhir.Entities.R4
         public ObservableCollection<string> AvailableLanguageVersions { get; set; }
         #endregion
 
+        #region DiGA-Element
+        public VosCoding ExtensionCode { get; set; }
+        public string ExpectedStartOfReimbursementFrom { get; set; }
+        public string ExpectedStartOfReimbursementTo { get; set; }
+        public bool? Dispensable { get; set; }
+        public string AdditionalInformation { get; set; }
+        public VosCoding BillableContents { get; set; }
+        public List<ResourceReference> Versions { get; set; }
+        public VosMedicationDigaStatus DigaStatus { get; set; }
+        public VosMedicationDigaUsageRestriction DigaUsageRestriction { get; set; }
+        #endregion
+
         public override int GetHashCode()
         {
             int hashCode = CSharp.GetHashCode(base.GetHashCode(), PrescriptionUnit, ModulName, Name, InappropriateGenderGroups, AgeGroups, UseDuration, Status.GetHashCode(), OptionalDevicesNecessity.GetHashCode(), RequiredOptionalDevices,
@@ -136,5 +149,27 @@ namespace ValbeRia.Fhir.Entities.R4
             OptionalDevicesNecessity = VosMedicationPZNDiGAOptionalDevicesNecessity.No;
             AvailableLanguageVersions = new ObservableCollection<string>();
         }
+    }
+
+    /// <summary>
+    /// Status des DiGA-Elements (vorläufig/dauerhaft aufgenommen)
+    /// </summary>
+    public class VosMedicationDigaStatus
+    {
+        public bool? StatusPermanent { get; set; }
+        public bool? StatusTemporary { get; set; }
+    }
+
+    /// <summary>
+    /// Einschränkungen der Anwendung des DiGA-Elements
+    /// </summary>
+    public class VosMedicationDigaUsageRestriction
+    {
+        public List<VosCoding> Observations { get; set; }
+        public decimal? AgeFrom { get; set; }
+        public decimal? AgeTo { get; set; }
+        public string Gender { get; set; }
+        public decimal? Expiry { get; set; }
+        public bool? Hospitalisation { get; set; }
     }
 }

@@ -75,6 +75,26 @@ namespace ValbeRia.Fhir.Entities.R4
         public string HmvJustification { get; set; }
         #endregion
 
+        #region DiGA - Extension URLs (Unterelemente von ExtensionUrlMedicationPZNDiGA)
+        public static string ExtensionUrlDigaCode => "http://solnorex.de/fhir/StructureDefinition/diga-code";
+        public static string ExtensionUrlDigaExpectedStartOfReimbursementFrom => "http://solnorex.de/fhir/StructureDefinition/diga-expected-start-of-reimbursement-from";
+        public static string ExtensionUrlDigaExpectedStartOfReimbursementTo => "http://solnorex.de/fhir/StructureDefinition/diga-expected-start-of-reimbursement-to";
+        public static string ExtensionUrlDigaDispensable => "http://solnorex.de/fhir/StructureDefinition/diga-dispensable";
+        public static string ExtensionUrlDigaAdditionalInformation => "http://solnorex.de/fhir/StructureDefinition/diga-additional-information";
+        public static string ExtensionUrlDigaBillableContents => "http://solnorex.de/fhir/StructureDefinition/diga-billable-contents";
+        public static string ExtensionUrlDigaVersions => "http://solnorex.de/fhir/StructureDefinition/diga-versions";
+        public static string ExtensionUrlDigaelementStatus => "http://solnorex.de/fhir/StructureDefinition/digaelement-status";
+        public static string ExtensionUrlDigaelementStatusStatusPermanent => "http://solnorex.de/fhir/StructureDefinition/digaelement-status-permanent";
+        public static string ExtensionUrlDigaelementStatusStatusTemporary => "http://solnorex.de/fhir/StructureDefinition/digaelement-status-temporary";
+        public static string ExtensionUrlDigaelementUsageRestriction => "http://solnorex.de/fhir/StructureDefinition/digaelement-usage-restriction";
+        public static string ExtensionUrlDigaelementUsageRestrictionObservation => "http://solnorex.de/fhir/StructureDefinition/digaelement-usage-restriction-observation";
+        public static string ExtensionUrlDigaAgeFrom => "http://solnorex.de/fhir/StructureDefinition/diga-age-from";
+        public static string ExtensionUrlDigaAgeTo => "http://solnorex.de/fhir/StructureDefinition/diga-age-to";
+        public static string ExtensionUrlDigaGender => "http://solnorex.de/fhir/StructureDefinition/diga-gender";
+        public static string ExtensionUrlDigaExpiry => "http://solnorex.de/fhir/StructureDefinition/diga-expiry";
+        public static string ExtensionUrlDigaHospitalisation => "http://solnorex.de/fhir/StructureDefinition/diga-hospitalisation";
+        #endregion
+
         public override int GetHashCode()
         {
             return CSharp.GetHashCode(MedicationCategoryCode, IsMedicationVaccine, IsOverTheCounter, Description, Form, HmvProductCode, HmvClassificationCode, HmvProductName, HmvPeriod, HmvCondition, HmvJustification);

@@ -50,7 +50,7 @@ namespace ValbeRia.Fhir
             #endregion
 
             #region Agent
-            if( fhirProvenanceEPrescription.Agent?.Any( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true ) == true )
+            if( fhirProvenanceEPrescription.Agent?.Any( elem => elem.Type?.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true ) == true )
             {
                 var fhirAgent = fhirProvenanceEPrescription.Agent.First( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true );
                 var coding = fhirAgent.Type.Coding.First( elem => elem.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType );

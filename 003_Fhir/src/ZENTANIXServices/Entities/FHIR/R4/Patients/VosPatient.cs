@@ -91,6 +91,7 @@ namespace ValbeRia.Fhir.Entities.R4
         {
             Address = new VosAddress();
             HumanName = new VosHumanName();
+            Birthday = new PartialDate();
             IdentifierType = VosIdentifierType.None;
         }
         

@@ -21,6 +21,8 @@ namespace ValbeRia.Fhir.Entities.R4
 
 		public VosProvenanceEPrescription()
         {
+            Targets = new ObservableCollection<VosProvenanceTarget>();
+            Codings = new ObservableCollection<VosCoding>();
         }
     }
 }

@@ -4,12 +4,12 @@ using Hl7.Fhir.Model;
 using GalsavanFramework.Extensions;
 using ValbeRia.Data;
 using FhirEntities = ValbeRia.Fhir.Entities;
-using Entities = ValbeRia.Fhir.Entities.Stu3;
+using Stu3Entities = ValbeRia.Fhir.Entities.Stu3;
 using Stu3 = Hl7.Fhir.Model;
 
 namespace ValbeRia.Fhir { 
   public partial class FhirStu3EntityConverter {
-    private void AddCompositionToVosBundle(ref Entities.VosBundlePvsVos vosBundle, Stu3.Composition composition, string fullUrl) {
+    private void AddCompositionToVosBundle(ref Stu3Entities.VosBundlePvsVos vosBundle, Stu3.Composition composition, string fullUrl) {
       vosBundle.CompositionId = composition.Id;
       vosBundle.CompositionDate = composition.Date;
       vosBundle.CompositionTitle = composition.Title;
@@ -18,17 +18,17 @@ namespace ValbeRia.Fhir {
       //author
       foreach (var author in composition.Author) {
         if (author.Identifier?.Type != null && author.Identifier.Type.Coding.Any()) {
-          if (author.Identifier.Type.Coding[0].Code == Entities.VosBundlePvsVos.CodeAuthorTypeUserPrimarySystem) {
-            vosBundle.VosUserPrimarySystem = new Entities.VosUserPrimarySystem(GetIdFromResourceReference(author));
+          if (author.Identifier.Type.Coding[0].Code == Stu3Entities.VosBundlePvsVos.CodeAuthorTypeUserPrimarySystem) {
+            vosBundle.VosUserPrimarySystem = new Stu3Entities.VosUserPrimarySystem(GetIdFromResourceReference(author));
           }
           else if (author.Identifier.Type.Coding[0].Code == "System") {
-            vosBundle.VosDevice = new Entities.VosDevice(GetIdFromResourceReference(author));
+            vosBundle.VosDevice = new Stu3Entities.VosDevice(GetIdFromResourceReference(author));
           }
         }
       }
       //custodian
       if (composition.Custodian != null) {
-        vosBundle.VosOrganization = new Entities.VosOrganization(GetIdFromResourceReference(composition.Custodian));
+        vosBundle.VosOrganization = new Stu3Entities.VosOrganization(GetIdFromResourceReference(composition.Custodian));
       }
       //section.entries
       if (composition.Section != null && composition.Section.Any() && composition.Section[0].Entry != null) {
@@ -37,50 +37,50 @@ namespace ValbeRia.Fhir {
             case "Practitioner":
               //den zurückgegebenen Practitioner nur hinzufügen, wenn noch nicht vorhanden
               if (!vosBundle.VosPractitioners.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosPractitioners.Add(new Entities.VosPractitioner(GetIdFromResourceReference(elem)));
+                vosBundle.VosPractitioners.Add(new Stu3Entities.VosPractitioner(GetIdFromResourceReference(elem)));
               break;
             case "PractitionerRole":
               if (vosBundle.VosPractitionerRole == null) {
-                vosBundle.VosPractitionerRole = new Entities.VosPractitionerRole(GetIdFromResourceReference(elem));
+                vosBundle.VosPractitionerRole = new Stu3Entities.VosPractitionerRole(GetIdFromResourceReference(elem));
               }
               break;
             case "Patient":
               if (vosBundle.VosPatient == null) {
-                vosBundle.VosPatient = new Entities.VosPatient(GetIdFromResourceReference(elem));
+                vosBundle.VosPatient = new Stu3Entities.VosPatient(GetIdFromResourceReference(elem));
               }
               break;
             case "Coverage":
               if (vosBundle.VosCoverage == null) {
-                vosBundle.VosCoverage = new Entities.VosCoverage(GetIdFromResourceReference(elem));
+                vosBundle.VosCoverage = new Stu3Entities.VosCoverage(GetIdFromResourceReference(elem));
               }
               break;
             case "Observation":
               if (!vosBundle.VosPatientObservations.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosPatientObservations.Add(new Entities.VosObservation<object, object>(GetIdFromResourceReference(elem)));
+                vosBundle.VosPatientObservations.Add(new Stu3Entities.VosObservation<object, object>(GetIdFromResourceReference(elem)));
               break;
             case "DocumentReference":
               if (!vosBundle.VosDocumentReferences.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosDocumentReferences.Add(new Entities.VosDocumentReference(GetIdFromResourceReference(elem)));
+                vosBundle.VosDocumentReferences.Add(new Stu3Entities.VosDocumentReference(GetIdFromResourceReference(elem)));
               break;
             case "AllergyIntolerance":
               if (!vosBundle.VosPatientAllergyIntolerances.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosPatientAllergyIntolerances.Add(new Entities.VosAllergyIntolerance(GetIdFromResourceReference(elem)));
+                vosBundle.VosPatientAllergyIntolerances.Add(new Stu3Entities.VosAllergyIntolerance(GetIdFromResourceReference(elem)));
               break;
             case "Condition":
               if (!vosBundle.VosPatientConditions.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosPatientConditions.Add(new Entities.VosCondition(GetIdFromResourceReference(elem)));
+                vosBundle.VosPatientConditions.Add(new Stu3Entities.VosCondition(GetIdFromResourceReference(elem)));
               break;
             case "MedicationRequest":
               if (!vosBundle.VosMedicationRequests.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosMedicationRequests.Add(new Entities.VosMedicationRequest(GetIdFromResourceReference(elem)));
+                vosBundle.VosMedicationRequests.Add(new Stu3Entities.VosMedicationRequest(GetIdFromResourceReference(elem)));
               break;
             case "Medication":
               if (!vosBundle.VosMedications.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosMedications.Add(new Entities.VosMedication(GetIdFromResourceReference(elem)));
+                vosBundle.VosMedications.Add(new Stu3Entities.VosMedication(GetIdFromResourceReference(elem)));
               break;
             case "MedicationStatement":
               if (!vosBundle.VosMedicationStatements.Any(elem1 => elem1.Identifier == GetIdFromResourceReference(elem)))
-                vosBundle.VosMedicationStatements.Add(new Entities.VosMedicationStatement(GetIdFromResourceReference(elem)));
+                vosBundle.VosMedicationStatements.Add(new Stu3Entities.VosMedicationStatement(GetIdFromResourceReference(elem)));
               break;
             default:
               //hier nichts tun
@@ -89,7 +89,7 @@ namespace ValbeRia.Fhir {
         }
       }
       if (composition.Subject?.Extension != null && composition.Subject.Extension.Any() &&
-          composition.Subject.Extension[0].Url == Entities.VosBundlePvsVos.ExtensionUrlCallContext) {
+          composition.Subject.Extension[0].Url == Stu3Entities.VosBundlePvsVos.ExtensionUrlCallContext) {
         if (composition.Subject.Extension[0].Value is CodeableConcept contextConcept && contextConcept.Coding.Any()) {
           vosBundle.FhirCallContextValue = contextConcept.Coding[0].Code;
           int fhirCallContextId;
@@ -101,7 +101,7 @@ namespace ValbeRia.Fhir {
     }
 
 
-    public Entities.VosPatient VosPatient(Patient fhirPatient) {
+    public Stu3Entities.VosPatient VosPatient(Patient fhirPatient) {
       PartialDate StringToPartialDate(string fhirPatientBirthDate) {
         var partialDate = new PartialDate();
         if (!fhirPatientBirthDate.IsNullOrEmpty()) {
@@ -126,7 +126,7 @@ namespace ValbeRia.Fhir {
 
       try {
         int fhirPatientNativeLanguageCode = -10;
-        var vosPatient = new Entities.VosPatient {
+        var vosPatient = new Stu3Entities.VosPatient {
           Identifier = fhirPatient.Id,
           IsLoaded = true,
           PatientIdentifierValue = GetFirstFhirIdentifierValue(fhirPatient.Identifier),
@@ -142,10 +142,10 @@ namespace ValbeRia.Fhir {
               vosPatient.Gender = FhirEntities.VosPatientGender.X;
               //herausfinden, ob der gegebene Code "X" durch eine Extension im Geschlechtseintrag des fhirPatient als "D" reklassifiziert wird
               if (fhirPatient.GenderElement.Extension != null && fhirPatient.GenderElement.Extension.Any() &&
-                  fhirPatient.GenderElement.Extension[0].Url == Entities.VosPatient.ExtensionUrlGenderAmtlich) {
+                  fhirPatient.GenderElement.Extension[0].Url == Stu3Entities.VosPatient.ExtensionUrlGenderAmtlich) {
                 //"normale" Extension, also keine IsModifier-Extension
                 if (fhirPatient.GenderElement.Extension[0].Value is Coding coding &&
-                    coding.System == Entities.VosPatient.SystemUrlGenderAmtlich && coding.Code == "D") {
+                    coding.System == Stu3Entities.VosPatient.SystemUrlGenderAmtlich && coding.Code == "D") {
                   vosPatient.Gender = FhirEntities.VosPatientGender.D;
                 }
               }
@@ -167,9 +167,9 @@ namespace ValbeRia.Fhir {
           CodeableConcept codeableConcept = fhirPatient.Communication[0].Language;
           if (codeableConcept.Coding != null && codeableConcept.Coding.Any()
               && int.TryParse(codeableConcept.Coding[0].Code, out fhirPatientNativeLanguageCode)
-              && Enum.IsDefined(typeof(Entities.VosPatientNativeLanguage), fhirPatientNativeLanguageCode)) {
+              && Enum.IsDefined(typeof(Stu3Entities.VosPatientNativeLanguage), fhirPatientNativeLanguageCode)) {
             vosPatient.NativeLanguage =
-              (Entities.VosPatientNativeLanguage)Enum.Parse(typeof(Entities.VosPatientNativeLanguage), codeableConcept.Coding[0].Code);
+              (Stu3Entities.VosPatientNativeLanguage)Enum.Parse(typeof(Stu3Entities.VosPatientNativeLanguage), codeableConcept.Coding[0].Code);
           }
         }
         if (fhirPatient.Extension != null && fhirPatient.Extension.Any()) {

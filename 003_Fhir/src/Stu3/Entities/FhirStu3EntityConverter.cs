@@ -28,7 +28,7 @@ namespace ValbeRia.Fhir
             {
                 digaExtension.Extension.Add(new Extension
                 {
-                    Url = VosMedication.ExtensionUrlMedicationPZNDiGAIndications,
+                    Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAIndications,
                     Value = new CodeableConcept
                     {
                         Coding = vosMedication.DiGAIndications
@@ -50,7 +50,7 @@ namespace ValbeRia.Fhir
             {
                 digaExtension.Extension.Add(new Extension
                 {
-                    Url = VosMedication.ExtensionUrlMedicationPZNDiGAContraindications,
+                    Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAContraindications,
                     Value = new CodeableConcept
                     {
                         Coding = vosMedication.DiGAContraindications
@@ -70,7 +70,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAInappropriateGenderGroups,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAInappropriateGenderGroups,
                 Value =
                     new FhirString(
                         vosMedication
@@ -82,7 +82,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAAgeGroups,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAAgeGroups,
                 Value = new FhirString(vosMedication.DiGAAgeGroups) // z.B. 18;50-65 ; relevant
             });
         }
@@ -91,25 +91,25 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAUseDuration,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAUseDuration,
                 Value = new FhirString(vosMedication.DiGAUseDuration) // relevant
             });
         }
 
         private static void IfProtoType6(Extension digaExtension, ref VosMedication vosMedication)
         {
-            if (vosMedication.DiGAStatus != DiGAStatus.Unknown)
+            if (vosMedication.DiGAStatus != Entities.VosMedicationPZNDiGAStatus.Undefined)
             {
                 digaExtension.Extension.Add(new Extension
                 {
-                    Url = VosMedication.ExtensionUrlMedicationPZNDiGAStatus,
+                    Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAStatus,
                     Value = new CodeableConcept
                     {
                         Coding = new List<Coding>()
                         {
                             new Coding()
                             {
-                                System = VosMedication.SystemUrlMedicationPZNDiGAStatus,
+                                System = Entities.Stu3.VosMedication.SystemUrlMedicationPZNDiGAStatus,
                                 Code = vosMedication.DiGAStatus.ToString().ToLower(),
                                 Display = vosMedication.DiGAStatus.GetDescription()
                             }
@@ -123,14 +123,14 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAOptionalDevicesNecessity,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAOptionalDevicesNecessity,
                 Value = new CodeableConcept
                 {
                     Coding = new List<Coding>
                     {
                         new Coding()
                         {
-                            System = VosMedication.SystemUrlMedicationPZNDiGAOptionalDevicesNecessity,
+                            System = Entities.Stu3.VosMedication.SystemUrlMedicationPZNDiGAOptionalDevicesNecessity,
                             Code = vosMedication.DiGAOptionalDevicesNecessity.GetDescription() // relevant
                         }
                     }
@@ -142,7 +142,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGARequiredOptionalDevices,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGARequiredOptionalDevices,
                 Value = new FhirString(vosMedication.DiGARequiredOptionalDevices) // relevant
             });
         }
@@ -151,7 +151,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerName,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerName,
                 Value = new FhirString(vosMedication.DiGAManufacturerName)
             });
         }
@@ -160,7 +160,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerContactPerson,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerContactPerson,
                 Value = new FhirString(vosMedication.DiGAManufacturerContactPerson)
             });
         }
@@ -169,7 +169,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerContactDetails,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAManufacturerContactDetails,
                 Value = new FhirString(vosMedication.DiGAManufacturerContactDetails)
             });
         }
@@ -178,7 +178,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAExclusionCriteria,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAExclusionCriteria,
                 Value = new FhirString(vosMedication.DiGAExclusionCriteria) // relevant
             });
         }
@@ -187,7 +187,7 @@ namespace ValbeRia.Fhir
         {
             digaExtension.Extension.Add(new Extension
             {
-                Url = VosMedication.ExtensionUrlMedicationPZNDiGAAvailableLanguageVersions,
+                Url = Entities.Stu3.VosMedication.ExtensionUrlMedicationPZNDiGAAvailableLanguageVersions,
                 Value = new FhirString(vosMedication.DiGAAvailableLanguageVersions) // relevant
             });
         }

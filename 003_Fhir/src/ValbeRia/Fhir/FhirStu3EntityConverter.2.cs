@@ -17,7 +17,7 @@ namespace ValbeRia.Fhir
                 Id = galsavanMedication.Identifier,
                 Meta = new Hl7.Fhir.Model.Meta
                 {
-                    Profile = new List<string>() { $"{Entities.Stu3.GalsavanMedication.Profile}|{galsavanMedication.ProfileVersion}" }
+                    Profile = new List<string>() { $"{Entities.Stu3.VosMedication.Profile}|{galsavanMedication.ProfileVersion}" }
                 },
                 Code = new Hl7.Fhir.Model.CodeableConcept
                 {
@@ -36,7 +36,7 @@ namespace ValbeRia.Fhir
                 fhirMedication.Code.Coding.Add(new Hl7.Fhir.Model.Coding
                 {
                     Display = galsavanMedication.TradeName,
-                    System = Entities.Stu3.Base.GalsavanEntity.SystemUrlPzn,
+                    System = Entities.Stu3.Base.VosEntity.SystemUrlPzn,
                     Code = galsavanMedication.Pzn
                 });
 
@@ -131,13 +131,13 @@ namespace ValbeRia.Fhir
                 };
             }
 
-            if (galsavanMedication.BMPDosageForm != GalsavanMedicationDosageForm.NONE)
+            if (galsavanMedication.BMPDosageForm != GalsavanMedicationDosageForm.None)
             {
                 if (fhirMedicationForm == null) fhirMedicationForm = new Hl7.Fhir.Model.CodeableConcept();
 
                 fhirMedicationForm.Coding.Add(new Hl7.Fhir.Model.Coding
                 {
-                    System = Entities.Stu3.GalsavanMedication.SystemUrlDosageFormBmp,
+                    System = Entities.Stu3.VosMedication.SystemUrlDosageFormBmp,
                     Code = galsavanMedication.BMPDosageForm.ToString()
                 });
             }
@@ -158,7 +158,7 @@ namespace ValbeRia.Fhir
                         {
                             new Hl7.Fhir.Model.Coding
                             {
-                                System = Entities.Stu3.GalsavanMedication.SystemUrlIngredientAtc,
+                                System = Entities.Stu3.VosMedication.SystemUrlIngredientAtc,
                                 Code = galsavanMedicationIngredient.AtcCode
                             }
                         }
@@ -194,7 +194,7 @@ namespace ValbeRia.Fhir
 
                 fhirMedication.Package.Container.Coding.Add(new Hl7.Fhir.Model.Coding
                 {
-                    System = Entities.Stu3.GalsavanMedication.SystemUrlPackageContainerNormSize,
+                    System = Entities.Stu3.VosMedication.SystemUrlPackageContainerNormSize,
                     Code = galsavanMedicationNormSize.ToString()
                 });
             }
@@ -204,7 +204,7 @@ namespace ValbeRia.Fhir
             return fhirMedication;
         }
 
-        public GalsavanMedication GalsavanMedication(Hl7.Fhir.Model.Medication fhirMedication)
+        public VosMedication VosMedication(Hl7.Fhir.Model.Medication fhirMedication)
         {
             try
             {
@@ -216,7 +216,7 @@ namespace ValbeRia.Fhir
 
                 if (fhirMedication.Code != null && fhirMedication.Code.Coding != null
                     && fhirMedication.Code.Coding.Any()
-                    && fhirMedication.Code.Coding[0].System == Entities.Stu3.Base.GalsavanEntity.SystemUrlPzn)
+                    && fhirMedication.Code.Coding[0].System == Entities.Stu3.Base.VosEntity.SystemUrlPzn)
                 {
                     if (!fhirMedication.Code.Text.IsNullOrEmpty())
                     {
@@ -266,7 +266,7 @@ namespace ValbeRia.Fhir
                                 galsavanMedicationIngredient.Name = cableconcept.Text;
 
                                 if (cableconcept.Coding != null && cableconcept.Coding.Any()
-                                    && cableconcept.Coding[0].System == Entities.Stu3.GalsavanMedication.SystemUrlIngredientAtc)
+                                    && cableconcept.Coding[0].System == Entities.Stu3.VosMedication.SystemUrlIngredientAtc)
                                 {
                                     galsavanMedicationIngredient.AtcCode = cableconcept.Coding[0].Code;
                                 }
@@ -372,7 +372,7 @@ namespace ValbeRia.Fhir
                 }
 
                 if (fhirMedication.Form != null && fhirMedication.Form.Coding.Any()
-                    && fhirMedication.Form.Coding[0].System == Entities.Stu3.GalsavanMedication.SystemUrlDosageFormBmp)
+                    && fhirMedication.Form.Coding[0].System == Entities.Stu3.VosMedication.SystemUrlDosageFormBmp)
                 {
                     galsavanMedication.BMPDosageForm = (GalsavanMedicationDosageForm)Enum.Parse(typeof(GalsavanMedicationDosageForm), fhirMedication.Form.Coding[0].Code);
                 }
@@ -417,7 +417,7 @@ namespace ValbeRia.Fhir
                 Id = galsavanMedicationStatement.Identifier,
                 Meta = new Hl7.Fhir.Model.Meta
                 {
-                    Profile = new List<string>() { $"{Entities.Stu3.GalsavanMedicationStatement.Profile}|{galsavanMedicationStatement.ProfileVersion}" }
+                    Profile = new List<string>() { $"{Entities.Stu3.VosMedicationStatement.Profile}|{galsavanMedicationStatement.ProfileVersion}" }
                 },
                 Status = Hl7.Fhir.Model.MedicationStatement.MedicationStatementStatus.Active,
                 Taken = Hl7.Fhir.Model.MedicationStatement.MedicationStatementTaken.Na,
@@ -438,7 +438,7 @@ namespace ValbeRia.Fhir
                 {
                     new Hl7.Fhir.Model.Extension
                     {
-                        Url = Entities.Stu3.Base.GalsavanEntity.ExtensionUrlMpFlag,
+                        Url = Entities.Stu3.Base.VosEntity.ExtensionUrlMpFlag,
                         Value = new Hl7.Fhir.Model.FhirBoolean(galsavanMedicationStatement.MedicalPlanFlag)
                     }
                 }
@@ -462,7 +462,7 @@ namespace ValbeRia.Fhir
 
         private void AddDosage(List<Hl7.Fhir.Model.Dosage> dosageList, decimal? doseValue, GalsavanMedicationStatementDosisUnit doseCode, GalsavanMedicationStatementTimingCode timingCode)
         {
-            if (doseValue == null || doseCode == GalsavanMedicationStatementDosisUnit.NONE) return;
+            if (doseValue == null || doseCode == GalsavanMedicationStatementDosisUnit.None) return;
 
             var code = doseCode.ToString().Replace("Code", "");
 
@@ -478,7 +478,7 @@ namespace ValbeRia.Fhir
                         {
                             new Hl7.Fhir.Model.Coding
                             {
-                                System = Entities.Stu3.GalsavanMedicationStatement.SystemUrlDosageTimingEvent,
+                                System = Entities.Stu3.VosMedicationStatement.SystemUrlDosageTimingEvent,
                                 Code = timingCode.ToString()
                             }
                         }

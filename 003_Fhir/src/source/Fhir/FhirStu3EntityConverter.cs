@@ -17,7 +17,7 @@ namespace ValbeRia.Fhir
     /// <summary>
     /// Allgemeine FHIR STU3 Methoden
     /// </summary>
-    public class FhirStu3EntityConverter
+    public partial class FhirStu3EntityConverter
     {
         public string BaseUrl { get; private set; }
         public FhirStu3EntityConverter(string baseUrl)
@@ -30,7 +30,7 @@ namespace ValbeRia.Fhir
         /// </summary>
         /// <param name="fhirPractitioner"></param>
         /// <returns></returns>
-        public GalsavanPractitioner GalsavanPractitioner(Practitioner fhirPractitioner)
+        public VosPractitioner VosPractitioner(Practitioner fhirPractitioner)
         {
             try
             {
@@ -38,13 +38,13 @@ namespace ValbeRia.Fhir
                 {
                     Identifier = fhirPractitioner.Id,
                     IsLoaded = true,
-                    Lanr = GetFirstFhirIdentifierValueBySystem(fhirPractitioner.Identifier, Entities.Stu3.GalsavanPractitioner.SystemUrlLanr)
+                    Lanr = GetFirstFhirIdentifierValueBySystem(fhirPractitioner.Identifier, Entities.Stu3.VosPractitioner.SystemUrlLanr)
                 };
 
                 //HumanName
                 if (fhirPractitioner.Name != null && fhirPractitioner.Name.Any())
                 {
-                    galsavanPractitioner.HumanName = GalsavanHumanName(fhirPractitioner.Name[0]);
+                    galsavanPractitioner.HumanName = VosHumanName(fhirPractitioner.Name[0]);
                 }
 
                 //Telecom
@@ -139,7 +139,7 @@ namespace ValbeRia.Fhir
                 return false;
             }
 
-            if (item.Code.Coding[0].System != Entities.Stu3.GalsavanPractitioner.SystemUrlQualificationType)
+            if (item.Code.Coding[0].System != Entities.Stu3.VosPractitioner.SystemUrlQualificationType)
             {
                 return false;
             }
@@ -170,7 +170,7 @@ namespace ValbeRia.Fhir
                 Id = galsavanPractitionerRole.Identifier,
                 Meta = new Meta
                 {
-                    Profile = new[]{Entities.Stu3.GalsavanPractitionerRole.Profile + "|" + galsavanPractitionerRole.ProfileVersion}
+                    Profile = new[]{Entities.Stu3.VosPractitionerRole.Profile + "|" + galsavanPractitionerRole.ProfileVersion}
                 },
                 Practitioner = new ResourceReference
                 {
@@ -180,14 +180,14 @@ namespace ValbeRia.Fhir
                 {
                     new()
                     {
-                        Url = Entities.Stu3.Base.GalsavanEntity.ExtensionUrlFlagState,
+                        Url = Entities.Stu3.Base.VosEntity.ExtensionUrlFlagState,
                         Value = new CodeableConcept
                         {
                             Coding = new List<Coding>
                             {
                                 new Coding
                                 {
-                                    System = Entities.Stu3.Base.GalsavanEntity.SystemUrlFlagState,
+                                    System = Entities.Stu3.Base.VosEntity.SystemUrlFlagState,
                                     Code = ((int)galsavanPractitionerRole.FlagState).ToString("D2")
                                 }
                             }
@@ -210,7 +210,7 @@ namespace ValbeRia.Fhir
         /// </summary>
         /// <param name="fhitPractitionerRole"></param>
         /// <returns></returns>
-        public GalsavanPractitionerRole GalsavanPractitionerRole(PractitionerRole fhitPractitionerRole)
+        public VosPractitionerRole VosPractitionerRole(PractitionerRole fhitPractitionerRole)
         {
             try
             {
@@ -227,7 +227,7 @@ namespace ValbeRia.Fhir
                 {
                     foreach (Extension extension in fhitPractitionerRole.Extension)
                     {
-                        if (extension.Url != Entities.Stu3.Base.GalsavanEntity.ExtensionUrlFlagState)
+                        if (extension.Url != Entities.Stu3.Base.VosEntity.ExtensionUrlFlagState)
                         {
                             continue;
                         }
@@ -243,7 +243,7 @@ namespace ValbeRia.Fhir
                         }
 
                         Coding coding = codeableConcept.Coding[0];
-                        if(coding.System != Entities.Stu3.Base.GalsavanEntity.SystemUrlFlagState)
+                        if(coding.System != Entities.Stu3.Base.VosEntity.SystemUrlFlagState)
                         {
                             continue;
                         }
@@ -277,7 +277,7 @@ namespace ValbeRia.Fhir
         /// </summary>
         /// <param name="fhirOrganization"></param>
         /// <returns></returns>
-        public GalsavanOrganization GalsavanOrganization(Organization fhirOrganization)
+        public VosOrganization VosOrganization(Organization fhirOrganization)
         {
             try
             {
@@ -285,14 +285,14 @@ namespace ValbeRia.Fhir
                 {
                     Identifier = fhirOrganization.Id,
                     IsLoaded = true,
-                    Bsnr = GetFirstFhirIdentifierValueBySystem(fhirOrganization.Identifier, Entities.Stu3.GalsavanOrganization.SystemUrlBsnr),
+                    Bsnr = GetFirstFhirIdentifierValueBySystem(fhirOrganization.Identifier, Entities.Stu3.VosOrganization.SystemUrlBsnr),
                     Name = fhirOrganization.Name,
                 };
 
                 //Address
                 if (fhirOrganization.Address.Any())
                 {
-                    galsavanOrganization.Address = GalsavanAddress(fhirOrganization.Address[0]);
+                    galsavanOrganization.Address = VosAddress(fhirOrganization.Address[0]);
                 }
 
                 //Telcom
@@ -342,7 +342,7 @@ namespace ValbeRia.Fhir
         /// </summary>
         /// <param name="fhirAddress"></param>
         /// <returns></returns>
-        public GalsavanAddress GalsavanAddress(Address fhirAddress)
+        public VosAddress VosAddress(Address fhirAddress)
         {
             try
             {
@@ -410,7 +410,7 @@ namespace ValbeRia.Fhir
                 Id = galsavanDevice.Identifier,
                 Meta = new Meta
                 {
-                    Profile = new[] {Entities.Stu3.GalsavanDevice.Profile + "|" + galsavanDevice.ProfileVersion}
+                    Profile = new[] {Entities.Stu3.VosDevice.Profile + "|" + galsavanDevice.ProfileVersion}
                 },
                 Extension = new List<Extension>()
             };
@@ -422,7 +422,7 @@ namespace ValbeRia.Fhir
 
                     new Identifier()
                     {
-                        System = Entities.Stu3.GalsavanDevice.SystemUrlPrimarySystemIdentifier,
+                        System = Entities.Stu3.VosDevice.SystemUrlPrimarySystemIdentifier,
                         Value = galsavanDevice.PrimarySystemIdentifier
                     }
                 };
@@ -432,10 +432,10 @@ namespace ValbeRia.Fhir
             {
                 fhirDevice.Extension.Add(new Extension
                 {
-                    Url = Entities.Stu3.GalsavanDevice.ExtensionUrlNashipCheckNumber,
+                    Url = Entities.Stu3.VosDevice.ExtensionUrlNashipCheckNumber,
                     Value = new Identifier
                     {
-                        System = Entities.Stu3.GalsavanDevice.SystemUrlNashipCheckNumber,
+                        System = Entities.Stu3.VosDevice.SystemUrlNashipCheckNumber,
                         Value = galsavanDevice.NashipCheckNumber
                     }
                 });
@@ -449,7 +449,7 @@ namespace ValbeRia.Fhir
         /// </summary>
         /// <param name="fhirDevice"></param>
         /// <returns></returns>
-        public GalsavanDevice GalsavanDevice(Device fhirDevice)
+        public VosDevice VosDevice(Device fhirDevice)
         {
             try
             {
@@ -461,18 +461,18 @@ namespace ValbeRia.Fhir
 
                 foreach (Extension extension in fhirDevice.Extension)
                 {
-                    if(extension.Url == Entities.Stu3.GalsavanDevice.ExtensionUrlNashipCheckNumber)
+                    if(extension.Url == Entities.Stu3.VosDevice.ExtensionUrlNashipCheckNumber)
                     {
                         if(extension.Value is Identifier identifier)
                         {
-                            galsavanDevice.NashipCheckNumber = GetIdentifierValueBySystem(identifier, Entities.Stu3.GalsavanDevice.SystemUrlNashipCheckNumber);
+                            galsavanDevice.NashipCheckNumber = GetIdentifierValueBySystem(identifier, Entities.Stu3.VosDevice.SystemUrlNashipCheckNumber);
                         }
                     }
                 }
 
                 foreach (Identifier identifier in fhirDevice.Identifier)
                 {
-                    if(identifier.System == Entities.Stu3.GalsavanDevice.SystemUrlPrimarySystemIdentifier)
+                    if(identifier.System == Entities.Stu3.VosDevice.SystemUrlPrimarySystemIdentifier)
                     {
                         galsavanDevice.PrimarySystemIdentifier = identifier.Value;
                     }
@@ -489,7 +489,7 @@ namespace ValbeRia.Fhir
 
         #region UserPrimarySystem
 
-        public GalsavanUserPrimarySystem GalsavanUserPrimarySystem(Practitioner fhirUserPrimarySystem)
+        public VosUserPrimarySystem VosUserPrimarySystem(Practitioner fhirUserPrimarySystem)
         {
             try
             {
@@ -504,7 +504,7 @@ namespace ValbeRia.Fhir
                 //HumanName
                 if (fhirUserPrimarySystem.Name != null && fhirUserPrimarySystem.Name.Any())
                 {
-                    galsavanUserPrimarySystem.HumanName = GalsavanHumanName(fhirUserPrimarySystem.Name[0]);
+                    galsavanUserPrimarySystem.HumanName = VosHumanName(fhirUserPrimarySystem.Name[0]);
                 }
 
                 return galsavanUserPrimarySystem;
@@ -524,7 +524,7 @@ namespace ValbeRia.Fhir
         /// </summary>
         /// <param name="fhirHumanName"></param>
         /// <returns></returns>
-        public GalsavanHumanName GalsavanHumanName(HumanName fhirHumanName)
+        public VosHumanName VosHumanName(HumanName fhirHumanName)
         {
             try
             {
@@ -552,7 +552,7 @@ namespace ValbeRia.Fhir
                 {
                     foreach (Extension extension in fhirHumanName.FamilyElement.Extension)
                     {
-                        if (extension.Url == Entities.Stu3.GalsavanHumanName.ExtensionUrlSuffix)
+                        if (extension.Url == Entities.Stu3.VosHumanName.ExtensionUrlSuffix)
                         {
                             galsavanHumanName.NameAddition = extension.Value.ToString();
                         }

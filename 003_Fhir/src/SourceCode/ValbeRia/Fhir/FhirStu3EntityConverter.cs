@@ -17,7 +17,7 @@ namespace ValbeRia.Fhir
         /// <summary>
         /// Erstellt eine neue GalsavanCoverage aus fhirCoverage 
         /// </summary>
-        public GalsavanCoverage GalsavanCoverage(Coverage fhirCoverage)
+        public VosCoverage VosCoverage(Coverage fhirCoverage)
         {
             try
             {
@@ -28,9 +28,9 @@ namespace ValbeRia.Fhir
                 };
 
                 galsavanCoverage.Identifier = fhirCoverage.Id;
-                galsavanCoverage.ElectronicHealthCardId = GetFhirIdentifierValueBySystem(fhirCoverage.Identifier, Entities.Stu3.GalsavanCoverage.SystemUrlElectronicHealthCardId);
-                galsavanCoverage.InsuranceID = GetFhirIdentifierValueBySystem(fhirCoverage.Identifier, Entities.Stu3.GalsavanCoverage.SystemUrlInsuranceId);
-                galsavanCoverage.FinancialResourceStatusCode = fhirCoverage.Status.Value;
+                galsavanCoverage.ElectronicHealthCardId = GetFhirIdentifierValueBySystem(fhirCoverage.Identifier, Entities.Stu3.VosCoverage.SystemUrlElectronicHealthCardId);
+                galsavanCoverage.InsuranceID = GetFhirIdentifierValueBySystem(fhirCoverage.Identifier, Entities.Stu3.VosCoverage.SystemUrlInsuranceId);
+                galsavanCoverage.FinancialResourceStatusCode = (VosCoverageFinancialResourceStatusCode)fhirCoverage.Status.Value;
 
                 // CostUnitType (Kostenträgertyp)
                 if (fhirCoverage.Type != null)
@@ -73,7 +73,7 @@ namespace ValbeRia.Fhir
                     foreach (Extension extension in fhirCoverage.Extension)
                     {
                         // -> other-payor-additional-information
-                        if (extension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlOtherPayorAdditionalInformation)
+                        if (extension.Url == Entities.Stu3.VosCoverage.ExtensionUrlOtherPayorAdditionalInformation)
                         {
                             FhirString fhirString = extension.Value as FhirString;
                             if (fhirString != null)
@@ -83,7 +83,7 @@ namespace ValbeRia.Fhir
                         }
 
                         // -> reading-date
-                        else if (extension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlReadingDate)
+                        else if (extension.Url == Entities.Stu3.VosCoverage.ExtensionUrlReadingDate)
                         {
                             if (DateTime.TryParse(extension.Value.ToString(), out dateTime))
                             {
@@ -92,7 +92,7 @@ namespace ValbeRia.Fhir
                         }
 
                         // -> SystemUrlCommonAdditionalInformation
-                        else if (extension.Url == Entities.Stu3.GalsavanCoverage.SystemUrlCommonAdditionalInformation)
+                        else if (extension.Url == Entities.Stu3.VosCoverage.SystemUrlCommonAdditionalInformation)
                         {
                             Extension commonAdditionalInformation = extension;
                             if (commonAdditionalInformation.Extension != null)
@@ -102,38 +102,38 @@ namespace ValbeRia.Fhir
                                 foreach (Extension cai in commonAdditionalInformation.Extension)
                                 {
                                     // -> insurance-type
-                                    if (cai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationInsuranceType && int.TryParse(cai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageInsuranceType), iValue))
+                                    if (cai.Url == Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationInsuranceType && int.TryParse(cai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageInsuranceType), iValue))
                                     {
                                         galsavanCoverage.InsuranceType = (GalsavanCoverageInsuranceType) iValue;
                                     }
 
                                     // -> wop
-                                    else if (cai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationWop && int.TryParse(cai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageWop), iValue))
+                                    else if (cai.Url == Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationWop && int.TryParse(cai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageWop), iValue))
                                     {
                                         galsavanCoverage.Wop = (GalsavanCoverageWop) iValue;
                                     }
 
                                     // -> cost-reimbursement
-                                    else if (cai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursement)
+                                    else if (cai.Url == Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursement)
                                     {
                                         List<Extension> extensions = cai.Extension;
                                         if (extensions != null)
                                         {
                                             foreach (Extension costReimbursement in extensions)
                                             {
-                                                if (costReimbursement.Url ==Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementMedical)
+                                                if (costReimbursement.Url ==Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementMedical)
                                                 {
                                                     galsavanCoverage.CostReimbursementMedical = costReimbursement.Value.ToString() == "1";
                                                 }
-                                                else if (costReimbursement.Url ==Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementDental)
+                                                else if (costReimbursement.Url ==Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementDental)
                                                 {
                                                     galsavanCoverage.CostReimbursementDental = costReimbursement.Value.ToString() == "1";
                                                 }
-                                                else if (costReimbursement.Url ==Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementStationaryArea)
+                                                else if (costReimbursement.Url ==Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementStationaryArea)
                                                 {
                                                     galsavanCoverage.CostReimbursementStationaryArea = costReimbursement.Value.ToString() == "1";
                                                 }
-                                                else if (costReimbursement.Url ==Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementInducedService)
+                                                else if (costReimbursement.Url ==Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationCostReimbursementInducedService)
                                                 {
                                                     galsavanCoverage.CostReimbursementInducedService = costReimbursement.Value.ToString() == "1";
                                                 }
@@ -143,7 +143,7 @@ namespace ValbeRia.Fhir
                                     }
 
                                     // patient-without-payor-identifier-value
-                                    else if (cai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCommonAdditionalInformationPatientWithoutPayorIdentifierValue)
+                                    else if (cai.Url == Entities.Stu3.VosCoverage.ExtensionUrlCommonAdditionalInformationPatientWithoutPayorIdentifierValue)
                                     {
                                         FhirBoolean value = cai.Value as FhirBoolean;
                                         if (value != null)
@@ -156,7 +156,7 @@ namespace ValbeRia.Fhir
                         }
 
                         // -> SystemUrlProtectedAdditionalInformation
-                        else if (extension.Url == Entities.Stu3.GalsavanCoverage.SystemUrlProtectedAdditionalInformation)
+                        else if (extension.Url == Entities.Stu3.VosCoverage.SystemUrlProtectedAdditionalInformation)
                         {
                             Extension protectedAdditionalInformation = extension;
                             if (protectedAdditionalInformation.Extension != null && protectedAdditionalInformation.Extension.Any())
@@ -166,19 +166,19 @@ namespace ValbeRia.Fhir
                                     int iValue;
 
                                     // -> persons-special-group
-                                    if (pai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlPersonsSpecialGroup && int.TryParse(pai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoveragePersonsSpecialGroup), iValue))
+                                    if (pai.Url == Entities.Stu3.VosCoverage.ExtensionUrlPersonsSpecialGroup && int.TryParse(pai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoveragePersonsSpecialGroup), iValue))
                                     {
                                         galsavanCoverage.PersonsSpecialGroup = (GalsavanCoveragePersonsSpecialGroup)iValue;
                                     }
 
                                     // -> dmp
-                                    else if (pai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlDmp && int.TryParse(pai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageDmp), iValue))
+                                    else if (pai.Url == Entities.Stu3.VosCoverage.ExtensionUrlDmp && int.TryParse(pai.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageDmp), iValue))
                                     {
                                         galsavanCoverage.Dmp = (GalsavanCoverageDmp)iValue;
                                     }
 
                                     // -> dormant-benefit-entitlement
-                                    else if (pai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlDormantBenefitEntitlement && pai.Extension != null && pai.Extension.Any())
+                                    else if (pai.Url == Entities.Stu3.VosCoverage.ExtensionUrlDormantBenefitEntitlement && pai.Extension != null && pai.Extension.Any())
                                     {
                                         List<Extension> extensionDormantBenefitEntitlement = pai.Extension;
 
@@ -186,15 +186,15 @@ namespace ValbeRia.Fhir
                                         {
                                             foreach (Extension dbeEtension in extensionDormantBenefitEntitlement)
                                             {
-                                                if (dbeEtension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlDormantBenefitEntitlementBeginn && DateTime.TryParse(dbeEtension.Value.ToString(), out dateTime))
+                                                if (dbeEtension.Url == Entities.Stu3.VosCoverage.ExtensionUrlDormantBenefitEntitlementBeginn && DateTime.TryParse(dbeEtension.Value.ToString(), out dateTime))
                                                 {
                                                     galsavanCoverage.DormantBenefitEntitlementStart = dateTime;
                                                 }
-                                                else if (dbeEtension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlDormantBenefitEntitlementEnde && DateTime.TryParse(dbeEtension.Value.ToString(), out dateTime))
+                                                else if (dbeEtension.Url == Entities.Stu3.VosCoverage.ExtensionUrlDormantBenefitEntitlementEnde && DateTime.TryParse(dbeEtension.Value.ToString(), out dateTime))
                                                 {
                                                     galsavanCoverage.DormantBenefitEntitlementEnd = dateTime;
                                                 }
-                                                else if (dbeEtension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlDormantBenefitEntitlementType && int.TryParse(dbeEtension.Value.ToString(), out iValue))
+                                                else if (dbeEtension.Url == Entities.Stu3.VosCoverage.ExtensionUrlDormantBenefitEntitlementType && int.TryParse(dbeEtension.Value.ToString(), out iValue))
                                                 {
                                                     galsavanCoverage.DormantBenefitEntitlementType = (GalsavanCoverageDormantBenefitEntitlementType)iValue;
                                                 }
@@ -203,18 +203,18 @@ namespace ValbeRia.Fhir
                                     }
 
                                     // -> copayment-state
-                                    else if (pai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCopaymentState && pai.Extension != null && pai.Extension.Any())
+                                    else if (pai.Url == Entities.Stu3.VosCoverage.ExtensionUrlCopaymentState && pai.Extension != null && pai.Extension.Any())
                                     {
                                         List<Extension> extensionCopaymentState = pai.Extension;
                                         if (extensionCopaymentState != null && extensionCopaymentState.Any())
                                         {
                                             foreach (Extension coPaymentExtension in extensionCopaymentState)
                                             {
-                                                if (coPaymentExtension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCopaymentStateState && int.TryParse(coPaymentExtension.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageCoPaymentState), iValue))
+                                                if (coPaymentExtension.Url == Entities.Stu3.VosCoverage.ExtensionUrlCopaymentStateState && int.TryParse(coPaymentExtension.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageCoPaymentState), iValue))
                                                 {
                                                     galsavanCoverage.CoPaymentState = (GalsavanCoverageCoPaymentState)iValue;
                                                 }
-                                                else if (coPaymentExtension.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlCopaymentStateValidUntil && DateTime.TryParse(coPaymentExtension.Value.ToString(), out dateTime))
+                                                else if (coPaymentExtension.Url == Entities.Stu3.VosCoverage.ExtensionUrlCopaymentStateValidUntil && DateTime.TryParse(coPaymentExtension.Value.ToString(), out dateTime))
                                                 {
                                                     galsavanCoverage.CoPaymentStateValidUntil = dateTime;
                                                 }
@@ -223,22 +223,22 @@ namespace ValbeRia.Fhir
                                     }
 
                                     // -> selective-contract
-                                    else if (pai.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlSelectiveContract && pai.Extension != null && pai.Extension.Any())
+                                    else if (pai.Url == Entities.Stu3.VosCoverage.ExtensionUrlSelectiveContract && pai.Extension != null && pai.Extension.Any())
                                     {
                                         List<Extension> extensionSelectiveContract = pai.Extension;
                                         if (extensionSelectiveContract != null)
                                         {
                                             foreach (Extension selectiveContract in extensionSelectiveContract)
                                             {
-                                                if (selectiveContract.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlSelectiveContractMedical && int.TryParse(selectiveContract.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageSelectiveContract), iValue))
+                                                if (selectiveContract.Url == Entities.Stu3.VosCoverage.ExtensionUrlSelectiveContractMedical && int.TryParse(selectiveContract.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageSelectiveContract), iValue))
                                                 {
                                                     galsavanCoverage.SelectiveContractMedical = (GalsavanCoverageSelectiveContract)iValue;
                                                 }
-                                                else if (selectiveContract.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlSelectiveContractDental && int.TryParse(selectiveContract.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageSelectiveContract), iValue))
+                                                else if (selectiveContract.Url == Entities.Stu3.VosCoverage.ExtensionUrlSelectiveContractDental && int.TryParse(selectiveContract.Value.ToString(), out iValue) && Enum.IsDefined(typeof(GalsavanCoverageSelectiveContract), iValue))
                                                 {
                                                     galsavanCoverage.SelectiveContractDental = (GalsavanCoverageSelectiveContract)iValue;
                                                 }
-                                                else if (selectiveContract.Url == Entities.Stu3.GalsavanCoverage.ExtensionUrlSelectiveContractType)
+                                                else if (selectiveContract.Url == Entities.Stu3.VosCoverage.ExtensionUrlSelectiveContractType)
                                                 {
                                                     char[] valueCode = selectiveContract.Value.ToString().ToCharArray();
                                                     if (valueCode.Length == 4)
@@ -288,7 +288,7 @@ namespace ValbeRia.Fhir
             var fhirAllergyIntoleranceSummary = fhirAllergyIntolerance;
             if (galsavanPatientAllergyIntolerance.Type != GalsavanAllergyIntoleranceType.None)
             {
-                fhirAllergyIntoleranceSummary.Type = galsavanPatientAllergyIntolerance.Type;
+                fhirAllergyIntoleranceSummary.Type = (AllergyIntolerance.AllergyIntoleranceType)galsavanPatientAllergyIntolerance.Type;
             }
 
             if (!galsavanPatientAllergyIntolerance.Description.IsNullOrEmpty())
@@ -338,7 +338,7 @@ namespace ValbeRia.Fhir
         /// Erstellt eine neue GalsavanPatientAllergyIntolerance aus fhirAllergyIntolerance 
         /// </summary>
 
-        public GalsavanAllergyIntolerance GalsavanPatientAllergyIntolerance(AllergyIntolerance fhirAllergyIntolerance)
+        public VosAllergyIntolerance VosPatientAllergyIntolerance(AllergyIntolerance fhirAllergyIntolerance)
         {
             try
             {
@@ -356,7 +356,7 @@ namespace ValbeRia.Fhir
                 }
                 else if (Enum.IsDefined(typeof(GalsavanAllergyIntoleranceType), (int)fhirAllergyIntolerance.Type.Value))
                 {
-                    galsavanPatientAllergyIntolerance.Type = fhirAllergyIntolerance.Type.Value;
+                    galsavanPatientAllergyIntolerance.Type = (GalsavanAllergyIntoleranceType)fhirAllergyIntolerance.Type.Value;
                 }
 
                 if (fhirAllergyIntolerance.Code != null)

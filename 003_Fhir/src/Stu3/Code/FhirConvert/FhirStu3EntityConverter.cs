@@ -13,14 +13,14 @@ namespace ValbeRia.Fhir
     {
         #region MedicationRequest
 
-        public MedicationRequest FhirMedicationRequest(Stu3.GalsavanMedicationRequest galsavanMedicationRequest)
+        public MedicationRequest FhirMedicationRequest(Stu3.VosMedicationRequest galsavanMedicationRequest)
         {
             MedicationRequest fr = new MedicationRequest
             {
                 Id = galsavanMedicationRequest.Identifier,
                 Meta = new Meta
                 {
-                    Profile = new List<string> { $"{Stu3.GalsavanMedicationRequest.Profile}|{galsavanMedicationRequest.ProfileVersion}" }
+                    Profile = new List<string> { $"{Stu3.VosMedicationRequest.Profile}|{galsavanMedicationRequest.ProfileVersion}" }
                 }
             ,
                 Intent = MedicationRequest.MedicationRequestIntent.Order,
@@ -53,14 +53,14 @@ namespace ValbeRia.Fhir
                 {
                     new Extension
                     {
-                        Url=Stu3.Base.GalsavanEntity.ExtensionUrlFlagState,
+                        Url=Stu3.Base.VosEntity.ExtensionUrlFlagState,
                         Value=new CodeableConcept
                         {
                             Coding=new List<Coding>
                             {
                                 new Coding
                                 {
-                                    System = Stu3.Base.GalsavanEntity.SystemUrlFlagState,
+                                    System = Stu3.Base.VosEntity.SystemUrlFlagState,
                                     Code = ((int)galsavanMedicationRequest.FlagState).ToString("D2")
                                 }
                             }
@@ -79,7 +79,7 @@ namespace ValbeRia.Fhir
             {
                 Extension ex = new Extension
                 {
-                    Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformation,
+                    Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformation,
                     Extension = new List<Extension>()
                 };
 
@@ -87,7 +87,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationChargeFree,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationChargeFree,
                         Value = new FhirBoolean(galsavanMedicationRequest.ChargeFree)
                     };
                     ex.Extension.Add(subex);
@@ -97,7 +97,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationAccident,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationAccident,
                         Value = new FhirBoolean(galsavanMedicationRequest.Accident)
                     };
                     ex.Extension.Add(subex);
@@ -107,7 +107,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationWorkAccident,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationWorkAccident,
                         Value = new FhirBoolean(galsavanMedicationRequest.WorkAccident)
                     };
                     ex.Extension.Add(subex);
@@ -116,7 +116,7 @@ namespace ValbeRia.Fhir
                     {
                         Extension WorkAccidentDateEx = new Extension
                         {
-                            Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentDate,
+                            Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentDate,
                             Value = new FhirString(galsavanMedicationRequest.WorkAccidentDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
                         };
                         ex.Extension.Add(WorkAccidentDateEx);
@@ -126,7 +126,7 @@ namespace ValbeRia.Fhir
                     {
                         Extension WorkAccidentPlaceEx = new Extension
                         {
-                            Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentPlace,
+                            Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentPlace,
                             Value = new FhirString(galsavanMedicationRequest.WorkAccidentPlace)
                         };
                         ex.Extension.Add(WorkAccidentPlaceEx);
@@ -138,7 +138,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationBVG,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationBVG,
                         Value = new FhirBoolean(galsavanMedicationRequest.BVG)
                     };
                     ex.Extension.Add(subex);
@@ -148,7 +148,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationHmv,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationHmv,
                         Value = new FhirBoolean(galsavanMedicationRequest.Hmv)
                     };
                     ex.Extension.Add(subex);
@@ -158,7 +158,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationVaccine,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationVaccine,
                         Value = new FhirBoolean(galsavanMedicationRequest.Vaccine)
                     };
                     ex.Extension.Add(subex);
@@ -168,7 +168,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Entities.Base.GalsavanEntity.ExtensionUrlAdditionalInformationConsultationHoursRequired,
+                        Url = Entities.Base.VosEntity.ExtensionUrlAdditionalInformationConsultationHoursRequired,
                         Value = new FhirBoolean(galsavanMedicationRequest.ConsultationHoursRequired)
                     };
                     ex.Extension.Add(subex);
@@ -178,7 +178,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationNoctu,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationNoctu,
                         Value = new FhirBoolean(galsavanMedicationRequest.Noctu)
                     };
                     ex.Extension.Add(subex);
@@ -188,7 +188,7 @@ namespace ValbeRia.Fhir
                 {
                     Extension subex = new Extension
                     {
-                        Url = Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationDutyToGiveReasons,
+                        Url = Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationDutyToGiveReasons,
                         Value = new FhirBoolean(galsavanMedicationRequest.DutyToGiveReasons)
                     };
                     ex.Extension.Add(subex);
@@ -201,14 +201,14 @@ namespace ValbeRia.Fhir
             {
                 Extension typeEx = new Extension
                 {
-                    Url = Stu3.GalsavanMedicationRequest.ExtensionUrlType,
+                    Url = Stu3.VosMedicationRequest.ExtensionUrlType,
                     Value = new CodeableConcept
                     {
                         Coding = new List<Coding>
                         {
                             new Coding
                             {
-                                System = Stu3.GalsavanMedicationRequest.SystemUrlType,
+                                System = Stu3.VosMedicationRequest.SystemUrlType,
                                 Code = galsavanMedicationRequest.Type.ToString().Replace("_", "-")
                             }
                         }
@@ -219,7 +219,7 @@ namespace ValbeRia.Fhir
 
             if (galsavanMedicationRequest.MPFlag != null)
             {
-                Extension mpEx = new Extension { Url = Stu3.Base.GalsavanEntity.ExtensionUrlMpFlag, Value = new FhirBoolean(galsavanMedicationRequest.MPFlag) };
+                Extension mpEx = new Extension { Url = Stu3.Base.VosEntity.ExtensionUrlMpFlag, Value = new FhirBoolean(galsavanMedicationRequest.MPFlag) };
                 fr.Extension.Add(mpEx);
             }
 
@@ -227,8 +227,8 @@ namespace ValbeRia.Fhir
             {
                 Extension tmpEx = new Extension
                 {
-                    Url = Stu3.Base.GalsavanEntity.ExtensionUrlAsvNumber,
-                    Value = new Identifier { System = Entities.Base.GalsavanEntity.SystenUrlAsvNumber, Value = galsavanMedicationRequest.AsvNumber }
+                    Url = Stu3.Base.VosEntity.ExtensionUrlAsvNumber,
+                    Value = new Identifier { System = Entities.Base.VosEntity.SystenUrlAsvNumber, Value = galsavanMedicationRequest.AsvNumber }
                 };
                 fr.Extension.Add(tmpEx);
             }
@@ -240,7 +240,7 @@ namespace ValbeRia.Fhir
                     Quantity = new SimpleQuantity
                     {
                         Code = "1",
-                        System = Entities.Base.GalsavanEntity.SystemUrlQuantity,
+                        System = Entities.Base.VosEntity.SystemUrlQuantity,
                         Unit = galsavanMedicationRequest.DispenseRequestQuantityUnit,
                         Value = galsavanMedicationRequest.DispenseRequestQuantityValue
                     }
@@ -249,11 +249,11 @@ namespace ValbeRia.Fhir
 
             return fr;
         }
-        public Stu3.GalsavanMedicationRequest GalsavanMedicationRequest(MedicationRequest fhirMedicationRequest)
+        public Stu3.VosMedicationRequest VosMedicationRequest(MedicationRequest fhirMedicationRequest)
         {
             try
             {
-                Stu3.GalsavanMedicationRequest galsavanMedicationRequest = new Stu3.GalsavanMedicationRequest
+                Stu3.VosMedicationRequest galsavanMedicationRequest = new Stu3.VosMedicationRequest
                 {
                     Identifier = fhirMedicationRequest.Id,
                     IsLoaded = true
@@ -297,69 +297,69 @@ namespace ValbeRia.Fhir
                 {
                     foreach (Extension extension in fhirMedicationRequest.Extension)
                     {
-                        if (extension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformation)
+                        if (extension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformation)
                         {
                             if (extension.Extension != null)
                             {
                                 foreach (Extension subextension in extension.Extension)
                                 {
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationChargeFree)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationChargeFree)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.ChargeFree = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationAccident)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationAccident)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.Accident = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationWorkAccident)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationWorkAccident)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.WorkAccident = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationBVG)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationBVG)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.BVG = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationHmv)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationHmv)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.Hmv = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationVaccine)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationVaccine)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.Vaccine = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Entities.Base.GalsavanEntity.ExtensionUrlAdditionalInformationConsultationHoursRequired)
+                                    if (subextension.Url == Entities.Base.VosEntity.ExtensionUrlAdditionalInformationConsultationHoursRequired)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.ConsultationHoursRequired = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationNoctu)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationNoctu)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
                                             galsavanMedicationRequest.Noctu = value.Value;
                                         }
                                     }
-                                    if (subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationDutyToGiveReasons)
+                                    if (subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationDutyToGiveReasons)
                                     {
                                         if (subextension.Value is FhirBoolean value)
                                         {
@@ -368,7 +368,7 @@ namespace ValbeRia.Fhir
                                     }
                                     if (galsavanMedicationRequest.WorkAccident.HasValue)
                                     {
-                                        if (galsavanMedicationRequest.WorkAccident.Value && subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentDate)
+                                        if (galsavanMedicationRequest.WorkAccident.Value && subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentDate)
                                         {
                                             if (DateTime.TryParse(subextension.Value.ToString(), out DateTime dt))
                                             {
@@ -378,7 +378,7 @@ namespace ValbeRia.Fhir
                                     }
                                     if (galsavanMedicationRequest.WorkAccident.HasValue)
                                     {
-                                        if (galsavanMedicationRequest.WorkAccident.Value && subextension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentPlace)
+                                        if (galsavanMedicationRequest.WorkAccident.Value && subextension.Url == Stu3.VosMedicationRequest.ExtensionUrlAdditionalInformationWorkAccidentPlace)
                                         {
                                             galsavanMedicationRequest.WorkAccidentPlace = subextension.Value.ToString();
                                         }
@@ -386,12 +386,12 @@ namespace ValbeRia.Fhir
                                 }
                             }
                         }
-                        else if (extension.Url == Stu3.Base.GalsavanEntity.ExtensionUrlFlagState)
+                        else if (extension.Url == Stu3.Base.VosEntity.ExtensionUrlFlagState)
                         {
                             if (extension.Value is CodeableConcept cc && cc.Coding != null && cc.Coding.Any())
                             {
                                 Coding coding = cc.Coding[0];
-                                if (coding.System == Stu3.Base.GalsavanEntity.SystemUrlFlagState && int.TryParse(coding.Code, out int state))
+                                if (coding.System == Stu3.Base.VosEntity.SystemUrlFlagState && int.TryParse(coding.Code, out int state))
                                 {
                                     if (Enum.IsDefined(typeof(GalsavanFlagState), state))
                                     {
@@ -400,12 +400,12 @@ namespace ValbeRia.Fhir
                                 }
                             }
                         }
-                        else if (extension.Url == Stu3.GalsavanMedicationRequest.ExtensionUrlType)
+                        else if (extension.Url == Stu3.VosMedicationRequest.ExtensionUrlType)
                         {
                             if (extension.Value is CodeableConcept cc && cc.Coding != null && cc.Coding.Any())
                             {
                                 Coding coding = cc.Coding[0];
-                                if (coding.System == Stu3.GalsavanMedicationRequest.SystemUrlType)
+                                if (coding.System == Stu3.VosMedicationRequest.SystemUrlType)
                                 {
                                     if (Enum.IsDefined(typeof(GalsavanMedicationRequestType), coding.Code.Replace("-", "_")))
                                     {
@@ -414,16 +414,16 @@ namespace ValbeRia.Fhir
                                 }
                             }
                         }
-                        else if (extension.Url == Stu3.Base.GalsavanEntity.ExtensionUrlMpFlag)
+                        else if (extension.Url == Stu3.Base.VosEntity.ExtensionUrlMpFlag)
                         {
                             if (extension.Value is FhirBoolean fb)
                             {
                                 galsavanMedicationRequest.MPFlag = fb.Value;
                             }
                         }
-                        else if (extension.Url == Stu3.Base.GalsavanEntity.ExtensionUrlAsvNumber)
+                        else if (extension.Url == Stu3.Base.VosEntity.ExtensionUrlAsvNumber)
                         {
-                            if (extension.Value is Identifier identifier && identifier.System == Entities.Base.GalsavanEntity.SystenUrlAsvNumber)
+                            if (extension.Value is Identifier identifier && identifier.System == Entities.Base.VosEntity.SystenUrlAsvNumber)
                             {
                                 galsavanMedicationRequest.AsvNumber = identifier.Value;
                             }

@@ -83,7 +83,7 @@ namespace ValbeRia.Fhir
                             {
                                 new Coding
                                 {
-                                    System = VosBundlePvsVos.SystemUrlCompositionAuthorType,
+                                    System = Entities.Stu3.VosBundlePvsVos.SystemUrlCompositionAuthorType,
                                     Code = Entities.Stu3.VosDocumentReference.CodeAuthorPractitioner
                                 }
                             }
@@ -105,7 +105,7 @@ namespace ValbeRia.Fhir
                             {
                                 new Coding
                                 {
-                                    System = VosBundlePvsVos.SystemUrlCompositionAuthorType,
+                                    System = Entities.Stu3.VosBundlePvsVos.SystemUrlCompositionAuthorType,
                                     Code = Entities.Stu3.VosDocumentReference.CodeAuthorDevice
                                 }
                             }
@@ -164,7 +164,7 @@ namespace ValbeRia.Fhir
                 fhirDocumentReference.RelatesTo.Add(
                     new DocumentReference.RelatesToComponent
                     {
-                        Code = vosDocumentReferenceMedicationPlan.LinkType,
+                        Code = (DocumentRelationshipType)vosDocumentReferenceMedicationPlan.LinkType,
                         Target = new ResourceReference
                         {
                             Reference = vosDocumentReferenceMedicationPlan.Reference
@@ -266,12 +266,12 @@ namespace ValbeRia.Fhir
                         {
                             var type = author.Identifier.Type.Coding[0];
 
-                            if (type.System == VosBundlePvsVos.SystemUrlCompositionAuthorType 
+                            if (type.System == Entities.Stu3.VosBundlePvsVos.SystemUrlCompositionAuthorType 
                                 && type.Code == Entities.Stu3.VosDocumentReference.CodeAuthorPractitioner)
                             {
                                 vosEntity.PractitionerIdentifier = GetIdFromResourceReference(author);
                             }
-                            else if (type.System == VosBundlePvsVos.SystemUrlCompositionAuthorType
+                            else if (type.System == Entities.Stu3.VosBundlePvsVos.SystemUrlCompositionAuthorType
                                 && type.Code == Entities.Stu3.VosDocumentReference.CodeAuthorDevice)
                             {
                                 vosEntity.CreatingDeviceIdentifier = GetIdFromResourceReference(author);
@@ -290,7 +290,7 @@ namespace ValbeRia.Fhir
                         {
                             vosEntity.MedicationPlans.Add(new VosDocumentReferenceMedicationPlanItem
                             {
-                                LinkType = fhirRelatesTo.Code.Value,
+                                LinkType = (VosDocumentReferenceMedicationPlanLinkType)fhirRelatesTo.Code.Value,
                                 Identifier = GetIdFromResourceReference(fhirRelatesTo.Target)
                             });
                         }
@@ -400,7 +400,7 @@ namespace ValbeRia.Fhir
                 {
                     if (Enum.IsDefined(typeof(VosObservationState), (int)fhirObservation.Status.Value))
                     {
-                        vosEntity.State = fhirObservation.Status.Value;
+                        vosEntity.State = (VosObservationState)fhirObservation.Status.Value;
                     }
                 }
 
@@ -442,7 +442,7 @@ namespace ValbeRia.Fhir
                 {
                     if (Enum.IsDefined(typeof(VosObservationState), (int)fhirObservation.Status.Value))
                     {
-                        vosEntity.State = fhirObservation.Status.Value;
+                        vosEntity.State = (VosObservationState)fhirObservation.Status.Value;
                     }
                 }
 

@@ -19,7 +19,7 @@ namespace ValbeRia.Fhir
                     Profile = new List<string> {GalsavanCoverage.Profile + "|" + galsavanCoverage.ProfileVersion}
                 },
                 Identifier = new List<Identifier>(),
-                Status = galsavanCoverage.FinancialResourceStatusCode,
+                Status = (FinancialResourceStatusCodes)galsavanCoverage.FinancialResourceStatusCode,
                 Type = new CodeableConcept
                 {
                     Coding = new List<Coding>

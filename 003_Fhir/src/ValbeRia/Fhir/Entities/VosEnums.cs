@@ -129,7 +129,7 @@ namespace ValbeRia.Fhir.Entities
     {
         None,
         Anr,
-        Lanr,
+        Lanr = Anr, // dieselbe Arztnummer: VosPractitioner (STU3, R4 ohne ZANR) gibt sie als Anr an
         Zanr
     }
 
@@ -208,13 +208,16 @@ namespace ValbeRia.Fhir.Entities
     }
 
     /// <summary>
-    /// Dateiart eines Dokuments
+    /// Dateiart eines Dokuments; die Beschreibung ist der MIME-Typ, den die Konverter schreiben und lesen
     /// </summary>
     public enum VosDocumentReferenceContentType
     {
         None,
+        [System.ComponentModel.Description("application/pdf")]
         Pdf,
+        [System.ComponentModel.Description("application/xml")]
         Xml,
+        [System.ComponentModel.Description("application/pkcs7-mime")]
         Pkcs7
     }
 

@@ -1,5 +1,5 @@
-// Enums der STU3-Entitäten. Die Zahlenwerte sind die Codes der KBV-/fhir.de-Codesysteme, aus denen die Konverter sie lesen;
-// Enums, die einem Hl7-Enum entsprechen, folgen dessen Reihenfolge (None = -1), da die Konverter sie über den Zahlenwert umsetzen.
+// Enums der STU3-Entitäten. Die Zahlenwerte sind die Codes der KBV-/fhir.de-Codesysteme, aus denen die Konverter sie lesen, None (nicht angegeben)
+// ist -1, wo es einen Code 0 gibt; Enums, die einem Hl7-Enum entsprechen, folgen dessen Reihenfolge, da die Konverter sie über den Zahlenwert umsetzen.
 namespace ValbeRia.Fhir.Entities.Stu3
 {
     /// <summary>
@@ -33,7 +33,8 @@ namespace ValbeRia.Fhir.Entities.Stu3
     /// </summary>
     public enum VosCoverageCoPaymentState
     {
-        None = 0,
+        None = -1,
+        NotExempt = 0,
         Exempt = 1
     }
 
@@ -64,7 +65,8 @@ namespace ValbeRia.Fhir.Entities.Stu3
     /// </summary>
     public enum VosCoverageSelectiveContract
     {
-        None = 0,
+        None = -1,
+        NotAvailable = 0,
         IsAvailable = 1,
         NotUsed = 9
     }

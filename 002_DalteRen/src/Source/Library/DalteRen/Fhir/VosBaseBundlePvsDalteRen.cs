@@ -88,7 +88,7 @@ namespace DalteRen.Fhir {
 
         public DateTime? InsuranceEndDate {
             get {
-                return Stu3VosBundlePvsVos?.VosCoverage?.InsuranceStartDate ?? R4VosBundlePvsVos?.VosCoverage?.InsuranceEndDate?.AsDate();
+                return Stu3VosBundlePvsVos?.VosCoverage?.InsuranceEndDate ?? R4VosBundlePvsVos?.VosCoverage?.InsuranceEndDate?.AsDate();
             }
         }
 

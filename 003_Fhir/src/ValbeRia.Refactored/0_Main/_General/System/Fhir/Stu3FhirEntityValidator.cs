@@ -562,7 +562,7 @@ namespace ValbeRia.Fhir
 
       if (vosCoverage.DormantBenefitEntitlementStart.HasValue && vosCoverage.DormantBenefitEntitlementEnd.HasValue)
       {
-        if (!DataValidation.DateTimeRange(vosCoverage.DormantBenefitEntitlementStart, vosCoverage.DormantBenefitEntitlementEnd, false))
+        if (!DataValidation.DateTimeRange(vosCoverage.DormantBenefitEntitlementStart, vosCoverage.DormantBenefitEntitlementEnd, true))
         {
           strError.Append("Ruhender Leistungsanspruch Datumsbereich ist ungültig" + Environment.NewLine);
         }

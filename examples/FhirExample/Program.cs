@@ -1,6 +1,6 @@
 // Beispiel: liest ein Aufruf-Bundle, wie es ein Praxisverwaltungssystem (PVS) an die Verordnungssoftware sendet (FHIR R4, KBV-Profile),
 // wandelt es mit FhirR4EntityConverter in die Vos-Entitäten, gibt Patient, Versicherung und Medikation aus
-// und baut daraus das Antwort-Bundle an das PVS.
+// und baut daraus das Antwort-Bundle an das PVS. Mit "stu3" [Geburtsdatum]: der STU3-Weg (Stu3Example.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -15,6 +15,12 @@ namespace FhirExample
     {
         private static void Main(string[] args)
         {
+            if (args.FirstOrDefault() == "stu3")
+            {
+                Stu3Example.Run(args.ElementAtOrDefault(1) ?? "1935-06-22");
+                return;
+            }
+
             var file = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "practice-bundle.json");
             var fhirBundle = new FhirJsonParser().Parse<Bundle>(File.ReadAllText(file));
 

@@ -93,6 +93,12 @@ namespace Enterprise.Tests
             Assert.Equal("10000012", arv.AlternativePackageGroup.PackageList.Single().Package.Pzn);
             Assert.Equal(GalsavanAmrType.Amr3, Client.GetAmr(1003).Single().Type);
 
+            var iww = Client.GetIwwTree("38").Single();
+            Assert.Equal("Diabetes mellitus Typ 2", iww.Name);
+            var molecule = iww.Children.Single().Molecules.Single();
+            Assert.Equal("#FF00A000", molecule.GetType().GetProperty("Color").GetValue(molecule).ToString()); // WPF's Color, here the stand-in
+            Assert.Empty(Client.GetIwwTree("1"));
+
             var aids = Client.GetHMVProductsByClassificationCode("17.06");
             Assert.Equal(2, aids.Count);
             Assert.Equal("Art. 4711, 4712", aids.Single(aid => aid.Id == 7001).Articles);

@@ -62,6 +62,11 @@ namespace Servers
             }
             var route = segments.Skip(2).ToArray();
             var method = context.Request.HttpMethod;
+            if (context.Request.HasEntityBody && !StubServer.HasContentType(context, "application/x-www-form-urlencoded"))
+            {
+                Error(context, 415, null, "ERR_UNSUPPORTED_MEDIA_TYPE");
+                return;
+            }
             var form = method == "GET" ? new Dictionary<string, string>() : ReadForm(context);
 
             lock (_Users)

@@ -57,6 +57,11 @@ namespace Servers
             }
             else if (segments.Length >= 3 && segments[0] == "rest" && segments[1] == "pharmindexv2")
             {
+                if (context.Request.HttpMethod == "POST" && !StubServer.HasContentType(context, "application/json"))
+                {
+                    StubServer.WriteText(context, 415, "unsupported media type " + context.Request.ContentType);
+                    return;
+                }
                 JObject request;
                 try
                 {
@@ -132,15 +137,15 @@ namespace Servers
                         && (Contains((string)product["NAME"], (string)request["keyword"]) || Contains((string)product["description"], (string)request["keyword"]))));
 
                 case "productSearch":
-                    return ProductSearch(request);
+                    return AlwaysFound(ProductSearch(request));
 
                 case "getWeldelorData":
                     var contract = Contract(request);
-                    return List("heavgData", contract == null ? new JObject[0] : Products()
+                    return AlwaysFound(List("heavgData", contract == null ? new JObject[0] : Products()
                         .Select(product => Packages(product).Select(package => contract["packages"][(string)package["PZN"]]).FirstOrDefault(entry => entry != null) is JToken entry
                             ? new JObject { ["productId"] = product["ID"], ["arzneimittelKategorieName"] = entry["category"] }
                             : null)
-                        .Where(data => data != null));
+                        .Where(data => data != null)));
 
                 case "getWeldelorSubstitutionPackages":
                     return List("SUBSTITUTIONEN", SubstitutionPackages(request));
@@ -201,6 +206,15 @@ namespace Servers
             var limit = (int?)request?["limit"] ?? 0;
             var page = (bool?)request?["onlyCount"] == true ? new JToken[0] : all.Skip((int?)request?["start"] ?? 0).Take(limit > 0 ? limit : int.MaxValue);
             return Status(all.Count == 0 ? Empty : Ok, null, all.Count, new JObject { [name] = new JArray(page) });
+        }
+
+        /// <summary>
+        /// Status 0 also for no hits: DalteRen's results of productSearch and getWeldelorData can't be created empty.
+        /// </summary>
+        private static JObject AlwaysFound(JObject result)
+        {
+            result["STATUS"] = new JObject { ["code"] = Ok, ["message"] = "ok" };
+            return result;
         }
 
         private IEnumerable<JObject> Items(string name) => (_Data[name] as JArray)?.Children<JObject>() ?? Enumerable.Empty<JObject>();

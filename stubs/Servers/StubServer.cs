@@ -113,6 +113,9 @@ namespace Servers
             return reader.ReadToEnd();
         }
 
+        public static bool HasContentType(HttpListenerContext context, string mediaType) =>
+            (context.Request.ContentType ?? "").Split(';')[0].Trim().Equals(mediaType, StringComparison.OrdinalIgnoreCase);
+
         public static void WriteJson(HttpListenerContext context, int status, object value) =>
             WriteBytes(context, status, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(value)));
 

@@ -116,6 +116,7 @@ namespace Enterprise.Tests
             Assert.Equal(1002, Client.SearchProducts("ibuprofen", null, null, 0, 10, filters, null, false, true, true, true).Products.Single().Id);
             Assert.Equal(1003, Client.SearchProducts("winthrop", null, "E11", 0, 10, null, null, false, false, false, true).Products.Single().Id);
             Assert.Contains("ibuprofen", Client.GetProductSearchAutoComplete());
+            Assert.Empty(Client.SearchProducts("zzzz", null, null, 0, 10, null, null, false, true, true, true).Products);
         }
 
         [Fact]
@@ -175,6 +176,7 @@ namespace Enterprise.Tests
             Assert.True(Client.WeldelorTestConnection());
             Assert.Equal("2025Q1", Client.LastImportedWeldelorVersion());
             Assert.Equal(GalsavanWeldelorCategory.Blue, Client.WeldelorData("HZV-BW", 108310400).WeldelorData.Single(data => data.ProductId == 1002).WeldelorCategory);
+            Assert.Empty(Client.WeldelorData("HZV-BW", 101575519).WeldelorData); // no contract data for this IK
 
             var package = Client.GetWeldelorPackageData(4003, "HZV-BW", 108310400);
             Assert.Equal(GalsavanWeldelorCategory.Blue, package.Category);
@@ -232,6 +234,7 @@ namespace Enterprise.Tests
             Assert.Equal("Wirkstoff C", Client.GetRedHandLettersByPage(session, 2, 2).RedHandLetters.Single().NameShort);
             var pdf = Client.GetRedHandLetterPdf(session, Guid.Parse("0f6a3b2e-5d0c-4a8e-9a51-3f2f0b1c7a01"), "rhb.pdf");
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.Data));
+            Assert.Equal(404, Assert.Throws<DataServiceException>(() => Client.GetRedHandLetterPdf(session, Guid.Empty, "rhb.pdf")).ErrorCode);
             Assert.Equal("Fachinformation Wirkstoff A 100 mg", Client.GetDocuments(501, null, GalsavanDocumentType.ExtendedInformation, session).Single().Name); // SPC from Medic
             Assert.Throws<DataServiceException>(() => Client.GetRedHandLetterMaxCount("expired"));
         }

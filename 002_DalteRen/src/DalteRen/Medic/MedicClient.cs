@@ -1,9 +1,12 @@
 using System;
 using System.Linq;
+using System.Text;
 using GalsavanFramework.Extensions;
+using DalteRen.DataService;
 using DalteRen.Medic.Entities;
 using DalteRen.Medic.Results;
 using DalteRen.Pro.Results;
+using ValbeRia.Json;
 using ValbeRia.Rest;
 
 namespace DalteRen.Medic
@@ -104,7 +107,7 @@ namespace DalteRen.Medic
 
 		public VigieA GetVigieA(string sessionId, string pzn)
 		{
-			return Request<MedicResult<VigieA>>("vigiea/{pzn}/", RestMethod.GET, new RestUrlParameter("pzn", pzn), Session(sessionId)).ResultObject;
+			return Result(Request<MedicResult<VigieA>>("vigiea/{pzn}/", RestMethod.GET, new RestUrlParameter("pzn", pzn), Session(sessionId)));
 		}
 
 		#endregion
@@ -126,10 +129,21 @@ namespace DalteRen.Medic
 
 		public byte[] GetRedHandLetterPdf(string sessionId, Guid documentId)
 		{
-			return Request<byte[]>("redhandletters/{documentId}/pdf/", RestMethod.GET, new RestUrlParameter("documentId", documentId.ToString()), Session(sessionId));
+			var pdf = Request<byte[]>("redhandletters/{documentId}/pdf/", RestMethod.GET, new RestUrlParameter("documentId", documentId.ToString()), Session(sessionId));
+
+			// Instead of the PDF, Medic answers an error with its status JSON.
+			if (pdf.FirstOrDefault() == '{')
+				Result(JSerialize.Deserialize<MedicResult<object>>(Encoding.UTF8.GetString(pdf)));
+			return pdf;
 		}
 
 		#endregion
+
+		/// <summary>
+		///		Das Ergebnisobjekt; ein anderer Status als 200 wird als <see cref="DataServiceException"/> geworfen.
+		/// </summary>
+		private static T Result<T>(MedicResult<T> result) =>
+			result.Status.Code == 200 ? result.ResultObject : throw new DataServiceException(result.Status.Code, result.Status.Text);
 
 		private static IRestParameter Session(string sessionId) => new RestGetParameter("sessionId", sessionId);
 	}

@@ -74,7 +74,7 @@ namespace ValbeRia.Rest
             foreach (var parameter in parameters)
             {
                 if (parameter.ParameterType == ParameterType.RequestBody)
-                    request.AddParameter(parameter.HttpName, parameter.HttpValue, ContentType(parameter.HttpValue as string), ParameterType.RequestBody);
+                    request.AddParameter(ContentType(parameter.HttpValue as string), parameter.HttpValue, ParameterType.RequestBody); // RestSharp sends a body's name as its content type
                 else
                     request.AddParameter(parameter.HttpName, parameter.HttpValue, parameter.ParameterType);
             }

@@ -27,14 +27,14 @@ namespace PelvaLor.Jobs
 			{
 				return;
 			}
-			if (!UpdateStore.Updates.TryGetValue($"{currentVersion}_{releaseDate}", out var update))
+			if (!UpdateStore.Updates.TryGetValue($"{currentVersion}_{releaseDate.GetValueOrDefault()}", out var update))
 			{
-				Log.Write(LogEntrySeverity.Information, LogEntrySource.UpdateService, LogEntryType.Default, $"New vos-update has been found: {currentVersion} - {releaseDate.Value:dd.MM.yyyy}");
+				Log.Write(LogEntrySeverity.Information, LogEntrySource.UpdateService, LogEntryType.Default, $"New vos-update has been found: {currentVersion} - {releaseDate:dd.MM.yyyy}");
 				bool success = false;
 				update = new UpdateInformation
 				{
 					Version = currentVersion.ToString(),
-					ReleaseDate = releaseDate.Value
+					ReleaseDate = releaseDate.GetValueOrDefault()
 				};
 				UpdateStore.AddUpdate(update);
 				if (Service.UpdateConfig.DownloadUpdateAfterUpdateCheck)

@@ -194,6 +194,7 @@ public class ProInstaller : BaseInstaller
             {
                 Log.Write(LogEntrySeverity.Exception, LogEntrySource.eOne, LogEntryType.None, $"Failed to move PRO into target folder.");
                 Log.Exception(LogEntrySeverity.Exception, LogEntrySource.eOne,  ex);
+                throw;
             }
         }
 

@@ -104,7 +104,7 @@ namespace DalteRen.Dalverex
         {
             try
             {
-                Request("users/" + email + "/password/forgotten/", RestMethod.PUT);
+                Request("users/" + Uri.EscapeDataString(email) + "/password/forgotten/", RestMethod.PUT);
 
                 return DalverexResetPasswordResult.Success;
             }

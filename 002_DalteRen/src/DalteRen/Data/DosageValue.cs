@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 
 using Newtonsoft.Json;
 
@@ -66,7 +67,7 @@ namespace DalteRen.Data
         public override string ToString()
         {
             if (0 < Number)
-                return double.TryParse(Number.Value.ToStringInvariant().Replace('.', ','), out double numberValue)
+                return double.TryParse(Number.Value.ToStringInvariant(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberValue)
                     ? numberValue.ToStringInvariant().Replace('.', ',')
                     : Number.Value.ToStringInvariant().Replace('.', ',');
 

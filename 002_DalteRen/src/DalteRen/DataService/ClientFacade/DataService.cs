@@ -709,13 +709,12 @@ namespace DalteRen.DataService
                     var productPackages = Request(ProClient.GetPackagesByPzn(pzns, null, true)).Packages;
                     foreach (var package in productPackages)
                     {
-                        var entry = entries.FirstOrDefault(e => e.Pzn == package.PZN || e.DrugName == package.PZN);
-                        if (entry == null)
-                            continue;
-
-                        entry.Pzn = package.PZN;
-                        entry.DrugName = package.NAME;
-                        entry.IsChecked = true;
+                        foreach (var entry in entries.Where(e => e.Pzn == package.PZN || e.DrugName == package.PZN))
+                        {
+                            entry.Pzn = package.PZN;
+                            entry.DrugName = package.NAME;
+                            entry.IsChecked = true;
+                        }
                     }
 
                     unmatchedPzns = entries.Where(entry => !entry.IsChecked)
@@ -729,8 +728,7 @@ namespace DalteRen.DataService
                         foreach (var product in archivedProducts)
                         {
                             var package = product.packages.FirstOrDefault();
-                            var entry = entries.FirstOrDefault(e => e.DrugName == package.pzn);
-                            if (entry != null)
+                            foreach (var entry in entries.Where(e => e.DrugName == package.pzn))
                             {
                                 entry.ArchivedPzn = package.pzn;
                                 entry.DrugName = package.name;
@@ -763,15 +761,14 @@ namespace DalteRen.DataService
                     var productPackages = Request(ProClient.GetPackagesByPzn(pzns, null, true)).Packages;
                     foreach (var package in productPackages)
                     {
-                        var entry = entries.FirstOrDefault(e => e.Pzn == package.PZN || e.DrugName == package.PZN);
-                        if (entry == null)
-                            continue;
-
-                        entry.Init = true;
-                        entry.Pzn = package.PZN;
-                        entry.DrugName = package.NAME;
-                        entry.IsChecked = true;
-                        entry.Init = false;
+                        foreach (var entry in entries.Where(e => e.Pzn == package.PZN || e.DrugName == package.PZN))
+                        {
+                            entry.Init = true;
+                            entry.Pzn = package.PZN;
+                            entry.DrugName = package.NAME;
+                            entry.IsChecked = true;
+                            entry.Init = false;
+                        }
                     }
 
                     unmatchedPzns = entries.Where(entry => !entry.IsChecked)
@@ -785,8 +782,7 @@ namespace DalteRen.DataService
                         foreach (var product in archivedProducts)
                         {
                             var package = product.packages.FirstOrDefault();
-                            var entry = entries.FirstOrDefault(e => e.DrugName == package.pzn);
-                            if (entry != null)
+                            foreach (var entry in entries.Where(e => e.DrugName == package.pzn))
                             {
                                 entry.ArchivedPzn = package.pzn;
                                 entry.DrugName = package.name;
@@ -819,9 +815,8 @@ namespace DalteRen.DataService
                     var productPackages = Request(ProClient.GetPackagesByPzn(pzns, null, true)).Packages;
                     foreach (var package in productPackages)
                     {
-                        var entry = entries.FirstOrDefault(e => e.Pzn == package.PZN);
-                        if (entry != null)
-                            pznLookup.Add(entry, package.PZN);
+                        foreach (var entry in entries.Where(e => e.Pzn == package.PZN))
+                            pznLookup[entry] = package.PZN;
                     }
                 }
 
@@ -915,9 +910,8 @@ namespace DalteRen.DataService
                     var productPackages = Request(ProClient.GetPackagesByPzn(pzns, null, true)).Packages;
                     foreach (var package in productPackages)
                     {
-                        var entry = entries.FirstOrDefault(e => e.Pzn == package.PZN);
-                        if (entry != null)
-                            pznLookup.Add(entry, package.PZN);
+                        foreach (var entry in entries.Where(e => e.Pzn == package.PZN))
+                            pznLookup[entry] = package.PZN;
                     }
                 }
 

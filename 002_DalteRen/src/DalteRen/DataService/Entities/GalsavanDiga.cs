@@ -135,7 +135,7 @@ namespace DalteRen.DataService.Entities
         {
             var result = new List<string>();
 
-            if (name) result.Add(Name.ToLower());
+            if (name && Name != null) result.Add(Name.ToLower());
 
             if (category) result.AddRange(Modules?.Select(x => x.Category.ToLower()) ?? Enumerable.Empty<string>());
 

@@ -332,7 +332,7 @@ namespace DalteRen.UserManagement.Migration
                 foreach (var tableName in OnlyBaseTableNames)
                 {
                     string query = $"SELECT COUNT(IS_IDENTITY) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = 'd4d' AND TABLE_NAME = '{tableName}' AND COLUMN_NAME = 'Id' AND IS_IDENTITY = 'YES'";
-                    var result = context.Database.SqlQuery<int>(query).FirstOrDefault();
+                    var result = context.Database.SqlQuery<long>(query).FirstOrDefault();
 
                     if (result <= 0)
                     {

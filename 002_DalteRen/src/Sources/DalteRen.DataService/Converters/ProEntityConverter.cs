@@ -183,11 +183,11 @@ namespace DalteRen.DataService.Converters
         {
             var noti = string.Empty;
 
-            if (package.Notification.NotificationDataCollection.Count() == 1)
+            if (package.Notification?.NotificationDataCollection?.Count() == 1)
             {
                 noti = $"HäVG Meldung: {package.Notification?.NotificationDataCollection?.FirstOrDefault()?.Content}";
             }
-            else
+            else if (package.Notification?.NotificationDataCollection != null)
             {
                 var count = 1;
                 var notifications = new StringBuilder();
@@ -857,9 +857,9 @@ namespace DalteRen.DataService.Converters
                 Pzn = digaPrescriptionUnit.PZN,
                 Name = digaPrescriptionUnit.NAME,
                 Price = digaPrescriptionUnit.PRICE,
-                PriceValue = digaPrescriptionUnit.PRICE != null ? Decimal.Parse(System.Text.RegularExpressions.Regex.Match(digaPrescriptionUnit.PRICE, @"\d+\.\d").Value.Replace(".", ",")) : 0.0m,
+                PriceValue = digaPrescriptionUnit.PRICE != null ? Decimal.Parse(System.Text.RegularExpressions.Regex.Match(digaPrescriptionUnit.PRICE, @"\d+(\.\d+)?").Value, System.Globalization.CultureInfo.InvariantCulture) : 0.0m,
                 MaximumPrice = digaPrescriptionUnit.MAXIMUM_PRICE,
-                MaximumPriceValue = digaPrescriptionUnit.MAXIMUM_PRICE != null ? Decimal.Parse(System.Text.RegularExpressions.Regex.Match(digaPrescriptionUnit.MAXIMUM_PRICE, @"\d+\.\d").Value.Replace(".", ",")) : 0.0m,
+                MaximumPriceValue = digaPrescriptionUnit.MAXIMUM_PRICE != null ? Decimal.Parse(System.Text.RegularExpressions.Regex.Match(digaPrescriptionUnit.MAXIMUM_PRICE, @"\d+(\.\d+)?").Value, System.Globalization.CultureInfo.InvariantCulture) : 0.0m,
                 DurationOfApplication = digaPrescriptionUnit.DURATION_OF_APPLICATION ?? "Einmallizenz",
                 Indications = digaPrescriptionUnit.INDICATIONS.IsNullOrEmpty() ? null : ValbeRia.Json.JSerialize.Deserialize<GalsavanDigaIndication[]>(digaPrescriptionUnit.INDICATIONS),
                 Contraindications = digaPrescriptionUnit.CONTRA_INDICATIONS.IsNullOrEmpty() ? null : ValbeRia.Json.JSerialize.Deserialize<GalsavanDigaIndication[]>(digaPrescriptionUnit.CONTRA_INDICATIONS),

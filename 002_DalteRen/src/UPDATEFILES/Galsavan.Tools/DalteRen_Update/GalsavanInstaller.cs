@@ -59,12 +59,16 @@ namespace DalteRen.Update
             }
 
             var appDirectory = Path.Combine(ApplicationBasePath, "app", $"app_{version}");
-            if (Directory.Exists(appDirectory))
+            if (Directory.Exists(appDirectory) && !File.Exists(Path.Combine(appDirectory, ".updateinprogress")))
             {
                 Log.Write(LogEntrySeverity.Debug, LogEntrySource.Configuration, LogEntryType.None, $"App directory already exists: {appDirectory}");
             }
             else
             {
+                if (Directory.Exists(appDirectory))
+                {
+                    Directory.Delete(appDirectory, true);
+                }
                 WriteApplicationFiles();
             }
 

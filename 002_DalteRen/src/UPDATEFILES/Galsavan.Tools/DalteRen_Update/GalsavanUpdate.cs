@@ -58,7 +58,7 @@ namespace DalteRen.Update
                         if (key != null)
                         {
                             var parameterskey = key.OpenSubKey("Parameters");
-                            if (parameterskey?.GetValue("Application").ToString().IsNullOrEmpty() == false)
+                            if (parameterskey?.GetValue("Application")?.ToString().IsNullOrEmpty() == false)
                             {
                                 var parameterskey2 = key.OpenSubKey("Parameters");
 

@@ -656,6 +656,7 @@ public sealed class GalsavanUser : Entity
     {
         IsActive = isCare;
         IsCare = isCare;
+        Roles = new VosRoleCollection();
     }
 
     /// <summary>Stellt sicher, dass der Benutzer in Ordnung ist.</summary>

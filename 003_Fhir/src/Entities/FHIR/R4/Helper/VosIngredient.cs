@@ -14,7 +14,7 @@ namespace ValbeRia.Fhir.Entities.R4.Helper
 
         public override int GetHashCode()
         {
-            return CSharp.GetHashCode(ItemCode, ItemSystem, ItemText, Strength.GetHashCode());
+            return CSharp.GetHashCode(ItemCode, ItemSystem, ItemText, Strength?.GetHashCode() ?? 0);
         }
     }
 }

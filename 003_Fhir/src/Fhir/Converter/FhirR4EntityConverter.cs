@@ -52,7 +52,7 @@ namespace ValbeRia.Fhir
             #region Agent
             if( fhirProvenanceEPrescription.Agent?.Any( elem => elem.Type?.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true ) == true )
             {
-                var fhirAgent = fhirProvenanceEPrescription.Agent.First( elem => elem.Type.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true );
+                var fhirAgent = fhirProvenanceEPrescription.Agent.First( elem => elem.Type?.Coding?.Any( el => el.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType ) == true );
                 var coding = fhirAgent.Type.Coding.First( elem => elem.System == Entities.R4.VosProvenanceEPrescription.SystemUrlAgentType );
 
                 galsavanProvenanceEPrescription.Codings.Add( new Entities.R4.Helper.VosCoding()
@@ -253,8 +253,6 @@ namespace ValbeRia.Fhir
                 bundle.Entry.Add(entry);
             }
 
-            i = 1;
-
             foreach (var galsavanMedicationPZN in galsavanBundleGalsavanPvs.MedicationPZNs)
             {
                 string temp = (i++).ToString();
@@ -272,8 +270,6 @@ namespace ValbeRia.Fhir
                 };
                 bundle.Entry.Add(entry);
             }
-
-            i = 1;
 
             foreach (var galsavanMedicationDiga in galsavanBundleGalsavanPvs.MedicationDigas)
             {

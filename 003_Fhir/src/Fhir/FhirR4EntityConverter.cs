@@ -432,9 +432,9 @@ namespace ValbeRia.Fhir
 
                 result.PatientIdentifierReference = fhirMedicationStatement.Subject?.Reference;
 
-                if (fhirMedicationStatement.DerivedFrom?.Any(elem => elem.Reference.StartsWith("Composition")) == true)
+                if (fhirMedicationStatement.DerivedFrom?.Any(elem => elem.Reference?.StartsWith("Composition") == true) == true)
                 {
-                    result.DocumentReferenceIdentifierReference = fhirMedicationStatement.DerivedFrom?.First(elem => elem.Reference.StartsWith("Composition")).Reference;
+                    result.DocumentReferenceIdentifierReference = fhirMedicationStatement.DerivedFrom?.First(elem => elem.Reference?.StartsWith("Composition") == true).Reference;
                 }
 
                 if (fhirMedicationStatement.Dosage?.Any() == true)

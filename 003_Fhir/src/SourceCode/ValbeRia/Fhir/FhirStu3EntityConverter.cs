@@ -30,7 +30,10 @@ namespace ValbeRia.Fhir
                 galsavanCoverage.Identifier = fhirCoverage.Id;
                 galsavanCoverage.ElectronicHealthCardId = GetFhirIdentifierValueBySystem(fhirCoverage.Identifier, Entities.Stu3.VosCoverage.SystemUrlElectronicHealthCardId);
                 galsavanCoverage.InsuranceID = GetFhirIdentifierValueBySystem(fhirCoverage.Identifier, Entities.Stu3.VosCoverage.SystemUrlInsuranceId);
-                galsavanCoverage.FinancialResourceStatusCode = (VosCoverageFinancialResourceStatusCode)fhirCoverage.Status.Value;
+                if (fhirCoverage.Status.HasValue)
+                {
+                    galsavanCoverage.FinancialResourceStatusCode = (VosCoverageFinancialResourceStatusCode)fhirCoverage.Status.Value;
+                }
 
                 // CostUnitType (Kostenträgertyp)
                 if (fhirCoverage.Type != null)

@@ -27,7 +27,7 @@ namespace ValbeRia.Fhir.Entities.Stu3
             {
                 if (_Family.IsNullOrEmpty())
                 {
-                    _Family =   (NameAddition + " "
+                    return (NameAddition + " "
                                 + PrefixWord + " "
                                 + LastName
                                 ).Trim();
@@ -44,15 +44,15 @@ namespace ValbeRia.Fhir.Entities.Stu3
             {
                 if (_Text.IsNullOrEmpty())
                 {
-                    _Text = (Title + " "
+                    var text = (Title + " "
                             + string.Join(", ", FirstNames.ToArray()) + " "
                             + Family
                             ).Trim();
                     if(!Suffix.IsNullOrEmpty())
                     {
-                        _Text = (_Text + ", "+ Suffix).Trim();
+                        text = (text + ", "+ Suffix).Trim();
                     }
-                    _Text = _Text.Trim();
+                    return text.Trim();
                 }
                 return _Text;
             } set

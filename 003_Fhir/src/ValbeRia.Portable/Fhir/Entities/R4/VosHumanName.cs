@@ -63,7 +63,7 @@ namespace ValbeRia.Fhir.Entities.R4
             {
                 if (_Family.IsNullOrEmpty())
                 {
-                    _Family = $"{NameAddition} {PrefixWord} {LastName}".Trim();
+                    return $"{NameAddition} {PrefixWord} {LastName}".Trim();
                 }
 
                 return _Family;
@@ -82,7 +82,7 @@ namespace ValbeRia.Fhir.Entities.R4
             {
                 if (_Text.IsNullOrEmpty())
                 {
-                    _Text = $"{Title} {string.Join(", ", FirstNames.ToArray())} {Family}".Trim();
+                    return $"{Title} {string.Join(", ", FirstNames.ToArray())} {Family}".Trim();
                 }
 
                 return _Text;

@@ -29,7 +29,7 @@ namespace ValbeRia.Data
         /// <summary>
         /// Das vollständige Datum, wenn alle Teile bekannt sind.
         /// </summary>
-        public DateTime? AsDate() => Year is { } year && Month is { } month && Day is { } day ? new DateTime(year, month, day) : (DateTime?)null;
+        public DateTime? AsDate() => Year is { } year && Month is { } month && Day is { } day && day <= DateTime.DaysInMonth(year, month) ? new DateTime(year, month, day) : (DateTime?)null;
 
         public string AsString(PartialDateFormat format)
         {

@@ -110,18 +110,12 @@ namespace ValbeRia.Fhir
 
 			if( !galsavanMedicationFreeText.Description.IsNullOrEmpty() )
 			{
-				medication.Code = new CodeableConcept
+				medication.Code.Text = galsavanMedicationFreeText.Description;
+				medication.Code.Coding.Add( new Coding
 				{
-					Coding = new List<Coding>
-					{
-						new Coding
-						{
-							System = GalsavanMedicationFreeText.SystemUrlDescription,
-							Code = galsavanMedicationFreeText.CodeDescription
-						}
-					},
-					Text = galsavanMedicationFreeText.Description
-				};
+					System = GalsavanMedicationFreeText.SystemUrlDescription,
+					Code = galsavanMedicationFreeText.CodeDescription
+				} );
 			}
 
 			if( !galsavanMedicationFreeText.Form.IsNullOrEmpty() )

@@ -186,6 +186,11 @@ namespace ValbeRia.Fhir
 
             foreach (GalsavanMedicationNormSize galsavanMedicationNormSize in galsavanMedication.NormSizes)
             {
+                if (fhirMedication.Package == null)
+                {
+                    fhirMedication.Package = new Hl7.Fhir.Model.Medication.PackageComponent();
+                }
+
                 if (fhirMedication.Package.Container == null)
                 {
                     fhirMedication.Package.Container = new Hl7.Fhir.Model.CodeableConcept();

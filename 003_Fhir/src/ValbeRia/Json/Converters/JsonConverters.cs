@@ -17,7 +17,7 @@ namespace ValbeRia.Json.Converters
             if (reader.TokenType == JsonToken.Null)
                 return objectType == typeof(DateTime) ? default(DateTime) : (DateTime?)null;
             var milliseconds = Convert.ToInt64(reader.Value);
-            return DateTimeEx.ConvertUnixTimeStamp((uint)(milliseconds / 1000)).ToLocalTime();
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(milliseconds / 1000).ToLocalTime();
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -36,12 +36,12 @@ namespace ValbeRia.Fhir.Entities.Stu3
         /// <summary>
         /// Gets the name of the extension url icd-10-gm-diagnosesicherheit.
         /// </summary>
-        public static string ExtensionUrlIcd10GmDiagnosticReliability => "http://fhir.de/CodeSystem/kbv/s-icd-diagnosesicherheit";
+        public static string ExtensionUrlIcd10GmDiagnosticReliability => "http://fhir.de/StructureDefinition/icd-10-gm-diagnosesicherheit/0.2";
 
         /// <summary>
         /// Gets the name of the system url icd-10-gm-diagnosesicherheit.
         /// </summary>
-        public static string SystemUrlIcd10GmDiagnosticReliability => "http://fhir.de/StructureDefinition/icd-10-gm-diagnosesicherheit/0.2";
+        public static string SystemUrlIcd10GmDiagnosticReliability => "http://fhir.de/CodeSystem/kbv/s-icd-diagnosesicherheit";
 
         /// <summary>
         /// Gets the name of the extension url dauerdiagnose.

@@ -20,7 +20,8 @@ namespace ValbeRia.Fhir.Helper
 
             if (value.IndexOf("/", StringComparison.Ordinal) > -1 && !value.EndsWith("/"))
             {
-                return value.Substring(value.IndexOf("/", StringComparison.Ordinal) + 1);
+                var parts = value!.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                return parts.Length > 1 ? parts[1] : parts[0];
             }
 
             return "0";

@@ -153,6 +153,8 @@ namespace Enterprise.Tests
             var block = new GalsavanMedPlanBlock { Page = 1, PageCount = 1 };
             block.Entries.Add(new GalsavanMedPlanBlockEntry { Type = GalsavanMedPlanBlockEntryType.LabeledDrug, Pzn = "10000011", Dosage = new Dosage(DosageMode.Text) { Text = "1-0-1-0" } });
             block.Entries.Add(new GalsavanMedPlanBlockEntry { Type = GalsavanMedPlanBlockEntryType.LabeledDrug, DrugName = "99999999" });
+            // the same PZN a second time, with half a tablet in the morning
+            block.Entries.Add(new GalsavanMedPlanBlockEntry { Type = GalsavanMedPlanBlockEntryType.LabeledDrug, Pzn = "10000011", Dosage = new Dosage(DosageMode.Schema) { Dosage1 = new DosageValue { Number = 0.5m } } });
             medPlan.Blocks.Add(block);
 
             var segments = Client.EncodeMedPlan(medPlan);
@@ -163,6 +165,8 @@ namespace Enterprise.Tests
             var entry = decoded.Blocks.Single().Entries[0];
             Assert.Equal("Ibuprofen AL 400 mg 20 Filmtabletten", entry.DrugName);
             Assert.Equal(DosageMode.Schema, entry.Dosage.Mode);
+            var again = decoded.Blocks.Single().Entries[2];
+            Assert.Equal(("Ibuprofen AL 400 mg 20 Filmtabletten", (decimal?)0.5m), (again.DrugName, again.Dosage.Dosage1.Number));
             Assert.Equal(new[] { "99999999" }, invalidPzns);
 
             var eSegments = Client.EncodeEMedPlan(medPlan).CarrierSegments;
@@ -197,6 +201,7 @@ namespace Enterprise.Tests
             Assert.Same(diga, diga.Modules[0].Diga);
             Assert.Equal(new[] { "Webanwendung", "Apple App Store" }, diga.Modules[0].Platforms.Select(platform => platform.Name));
             Assert.Equal("F51.0", diga.Modules[0].PrescriptionUnits[0].Indications[0].Code);
+            Assert.Equal((224m, 464m), (diga.Modules[0].PrescriptionUnits[0].PriceValue, diga.Modules[0].PrescriptionUnits[0].MaximumPriceValue));
         }
 
         [Fact]

@@ -123,6 +123,16 @@ namespace Enterprise.Tests
             Assert.Equal(("m2", "17946626"), (received.VosMedicationDigas.Single().Identifier, received.VosMedicationDigas.Single().PZN));
             var freeText = Assert.Single(received.VosMedicationFreeTexts);
             Assert.Equal(("m3", "Metamizol 500 mg Tropfen", (VosMedicationCategoryCode?)VosMedicationCategoryCode.Narcotic), (freeText.Identifier, freeText.Description, freeText.MedicationCategoryCode));
+
+            // ohne Kennungen: jede Medikation bekommt ihre eigene Nummer; ein Hilfsmittel mit Beschreibung behält seine Klassifikation
+            var withoutIds = new VosBundleVosPvs(BaseUrl);
+            withoutIds.MedicationFreeTexts.Add(new VosMedicationFreeText { Description = "Kompressionsstrumpf", HmvClassificationCode = "17.06.01.0001" });
+            withoutIds.MedicationPZNs.Add(new VosMedicationPZN { PZN = "06313728" });
+            var entries = converter.FhirBundleGalsavanPvs(withoutIds).Entry;
+            Assert.Equal(new[] { BaseUrl + "Medication/1", BaseUrl + "Medication/2" }, entries.Select(e => e.FullUrl));
+            var code = ((Medication)entries[0].Resource).Code;
+            Assert.Equal("Kompressionsstrumpf", code.Text);
+            Assert.Equal(new[] { VosMedicationFreeText.SystemUrlHmvClassificationCode, VosMedicationFreeText.SystemUrlDescription }, code.Coding.Select(c => c.System));
         }
 
         [Fact]

@@ -193,6 +193,11 @@ namespace Enterprise.Tests
             Assert.Equal("Ausstellender Behandler:" + nl + "LANR ist ungültig." + nl
                 + "Betriebsstätte:" + nl + "BSNR ist ungültig." + nl
                 + "Patient:" + nl + "Nachname wurde nicht gefunden." + nl + "Geburtsdatum 1935-13-22 entspricht keinem gültigem Format (JJJJ , JJJJ-MM, JJJJ-MM-DD)" + nl, message);
+
+            // Kostenträger ohne Status: der Validator nennt ihn
+            var withoutStatus = PracticeBundle();
+            withoutStatus.Entry.Select(e => e.Resource).OfType<Coverage>().Single().Status = null;
+            Assert.Equal("Kostenträger:" + nl + "Status wurde nicht gefunden." + nl, Stu3FhirEntityValidator.VosBundlePvsVosValidation(converter.VosBundlePvsVos(withoutStatus)));
         }
 
         [Fact]

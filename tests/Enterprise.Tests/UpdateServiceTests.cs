@@ -115,6 +115,9 @@ namespace Enterprise.Tests
                     context.UpdateServiceCommandSet.Add(new DbUpdateServiceCommand { Type = UpdateServiceCommandType.VosAppInfo, CreationDate = DateTime.Now.AddDays(-8) });
                     context.SaveChanges();
                 }
+                // an earlier install of 6.4.4 stopped half-way, leaving its folder with the in-progress marker
+                Directory.CreateDirectory(Path.Combine(t.App, "app", "app_6.4.4"));
+                File.WriteAllText(Path.Combine(t.App, "app", "app_6.4.4", ".updateinprogress"), "");
 
                 await t.Start();
                 Until(() => t.Commands().Any(c => c.Type == UpdateServiceCommandType.ContinueComputerRoutine));

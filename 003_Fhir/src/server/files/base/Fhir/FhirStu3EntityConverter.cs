@@ -340,7 +340,8 @@ namespace ValbeRia.Fhir
 
             if (reference.IndexOf("/") > -1)
             {
-                return reference.Substring(reference.IndexOf("/") + 1);
+                var parts = reference.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                return parts.Length > 1 ? parts[1] : parts.FirstOrDefault() ?? "";
             }
             return "0";
         }

@@ -1,613 +1,650 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using Hl7.Fhir.Model;
 using GalsavanFramework.Extensions;
+using Hl7.Fhir.Model;
+using ValbeRia.Fhir.Entities;
 using ValbeRia.Fhir.Entities.Base;
 using ValbeRia.Fhir.Entities.Stu3;
+using System.Linq;
+using Device = Hl7.Fhir.Model.Device;
+using Identifier = Hl7.Fhir.Model.Identifier;
+using Extension = Hl7.Fhir.Model.Extension;
+using Address = Hl7.Fhir.Model.Address;
+using Organization = Hl7.Fhir.Model.Organization;
 
 namespace ValbeRia.Fhir
 {
-    #region FhirStu3EntityConverter
-
     /// <summary>
-    /// Konvertiert zu mappende Entities
+    /// Allgemeine FHIR STU3 Methoden
     /// </summary>
     public partial class FhirStu3EntityConverter
     {
-        #region FhirPatientCondition
+        public string BaseUrl { get; private set; }
+        public FhirStu3EntityConverter(string baseUrl)
+        {
+            BaseUrl = baseUrl?.EnsureEndsWith("/");
+        }
 
         /// <summary>
-        /// Erstellt eine FhirCondition von einer VosPatientCondition
+        /// Konvertiert den <paramref name="fhirPractitioner"/> in den <see cref="GalsavanPractitioner"/>
         /// </summary>
-        /// <param name="vosPatientCondition"></param>
+        /// <param name="fhirPractitioner"></param>
         /// <returns></returns>
-        public Condition FhirCondition(VosCondition vosPatientCondition)
+        public VosPractitioner VosPractitioner(Practitioner fhirPractitioner)
         {
-            var fhirCondition = new Condition
+            try
             {
-                Id = vosPatientCondition.Identifier,
-                Meta = new Meta
+                GalsavanPractitioner galsavanPractitioner = new GalsavanPractitioner
                 {
-                    Profile = new List<string>
+                    Identifier = fhirPractitioner.Id,
+                    IsLoaded = true,
+                    Lanr = GetFirstFhirIdentifierValueBySystem(fhirPractitioner.Identifier, Entities.Stu3.VosPractitioner.SystemUrlLanr)
+                };
+
+                //HumanName
+                if (fhirPractitioner.Name != null && fhirPractitioner.Name.Any())
+                {
+                    galsavanPractitioner.HumanName = VosHumanName(fhirPractitioner.Name[0]);
+                }
+
+                //Telecom
+                foreach (ContactPoint fhirTelecom in fhirPractitioner.Telecom)
+                {
+                    if (fhirTelecom.System == null)
                     {
-                        VosCondition.Profile + "|" + vosPatientCondition.ProfileVersion
+                        continue;
                     }
-                },
-                Code = new CodeableConcept
-                {
-                    Coding = new List<Coding>
+
+                    switch (fhirTelecom.System)
                     {
-                        new Coding
+                        case ContactPoint.ContactPointSystem.Phone:
                         {
-                            System = VosCondition.SystemUrlIcd10GmCode,
-                            Version = vosPatientCondition.Icd10CodeVersion,
-                            Code = vosPatientCondition.Icd10Code,
-                            Extension = new List<Extension>
+                            if (fhirTelecom.Value.IsNullOrEmpty())
                             {
+                                continue;
                             }
+
+                            galsavanPractitioner.Phones.Add(fhirTelecom.Value);
+                            break;
+                        }
+                        case ContactPoint.ContactPointSystem.Fax:
+                        {
+                            if (fhirTelecom.Value.IsNullOrEmpty())
+                            {
+                                continue;
+                            }
+
+                            galsavanPractitioner.Fax = fhirTelecom.Value;
+                            break;
+                        }
+                        case ContactPoint.ContactPointSystem.Email:
+                        {
+                            if (fhirTelecom.Value.IsNullOrEmpty())
+                            {
+                                continue;
+                            }
+
+                            galsavanPractitioner.Email = fhirTelecom.Value;
+            
+                            break;
+                        }
+
+                        default:
+                        {
+                            continue;
                         }
                     }
-                },
-                Subject = new ResourceReference
+                }
+                
+                //Qualification
+                if (fhirPractitioner.Qualification != null)
                 {
-                    Reference = vosPatientCondition.PatientIdentifierReference
+                    foreach (Practitioner.QualificationComponent qualification in fhirPractitioner.Qualification)
+                    {
+                        if (IsQualificationType(qualification))
+                        {
+                            galsavanPractitioner.QualificationType = (GalsavanPractitionerQualificationType)qualification.Code.Coding[0].Code.ToInt32OrDefault(-1);
+                        }
+                        else if(qualification.Code != null)
+                        {
+                            galsavanPractitioner.QualificationJobTitle = qualification.Code.Text;
+                        }
+                    }
+                }
+
+                //DoctorStemp
+                galsavanPractitioner.DoctorStamp = fhirPractitioner.Text?.Div;
+
+                return galsavanPractitioner;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Beim Konvertieren fhirPractitioner (Id = " + fhirPractitioner?.Id + ") in GalsavanPractitioner ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
+            }
+        }
+        private bool IsQualificationType(Practitioner.QualificationComponent item)
+        {
+            if (item.Code == null)
+            {
+                return false;
+            }
+
+            if (item.Code.Coding == null)
+            {
+                return false;
+            }
+
+            if (!item.Code.Coding.Any())
+            {
+                return false;
+            }
+
+            if (item.Code.Coding[0].System != Entities.Stu3.VosPractitioner.SystemUrlQualificationType)
+            {
+                return false;
+            }
+
+            if (!int.TryParse(item.Code.Coding[0].Code, out int typ))
+            {
+                return false;
+            }
+
+            if (!Enum.IsDefined(typeof(GalsavanPractitionerQualificationType), typ))
+            {
+                return false;
+            }
+
+            return true;
+        }
+        
+
+        /// <summary>
+        /// Konvertiert den <paramref name="galsavanPractitionerRole"/> in den <see cref="Hl7.Fhir.Model.PractitionerRole"/>
+        /// </summary>
+        /// <param name="galsavanPractitionerRole"></param>
+        /// <returns></returns>
+        public PractitionerRole FhirPractitionerRole(GalsavanPractitionerRole galsavanPractitionerRole)
+        {
+            return new PractitionerRole
+            {
+                Id = galsavanPractitionerRole.Identifier,
+                Meta = new Meta
+                {
+                    Profile = new[]{Entities.Stu3.VosPractitionerRole.Profile + "|" + galsavanPractitionerRole.ProfileVersion}
+                },
+                Practitioner = new ResourceReference
+                {
+                    Reference = galsavanPractitionerRole.PractitionerReference
                 },
                 Extension = new List<Extension>
                 {
-                    new Extension
+                    new()
                     {
-                        Url = VosCondition.ExtensionUrlPermanentDiagnosticIdentifier,
-                        Value  = new FhirBoolean(vosPatientCondition.IsPermanentDiagnostic)
+                        Url = Entities.Stu3.Base.VosEntity.ExtensionUrlFlagState,
+                        Value = new CodeableConcept
+                        {
+                            Coding = new List<Coding>
+                            {
+                                new Coding
+                                {
+                                    System = Entities.Stu3.Base.VosEntity.SystemUrlFlagState,
+                                    Code = ((int)galsavanPractitionerRole.FlagState).ToString("D2")
+                                }
+                            }
+                        }
                     }
                 },
+                Organization = new ResourceReference
+                {
+                    Identifier = new Identifier
+                    {
+                        System = GalsavanEntity.SystenUrlAsvNumber,
+                        Value = galsavanPractitionerRole.AsvNumber
+                    }
+                }
+            };
+        }
+
+        /// <summary>
+        /// Konvertiert den <paramref name="fhitPractitionerRole"/> in den <see cref="GalsavanPractitionerRole"/>
+        /// </summary>
+        /// <param name="fhitPractitionerRole"></param>
+        /// <returns></returns>
+        public VosPractitionerRole VosPractitionerRole(PractitionerRole fhitPractitionerRole)
+        {
+            try
+            {
+                GalsavanPractitionerRole galsavanPractitionerRole = new GalsavanPractitionerRole
+                {
+                    Identifier = fhitPractitionerRole.Id,
+                    IsLoaded = true,
+                    PractitionerIdentifier = GetIdFromResourceReference(fhitPractitionerRole.Practitioner),
+                    AsvNumber = GetIdentifierValueBySystem(fhitPractitionerRole.Organization?.Identifier, GalsavanEntity.SystenUrlAsvNumber),
+                };
+
+                //FlagState
+                if (fhitPractitionerRole.Extension != null && fhitPractitionerRole.Extension.Any())
+                {
+                    foreach (Extension extension in fhitPractitionerRole.Extension)
+                    {
+                        if (extension.Url != Entities.Stu3.Base.VosEntity.ExtensionUrlFlagState)
+                        {
+                            continue;
+                        }
+
+                        if(extension.Value is not CodeableConcept codeableConcept)
+                        {
+                            continue;
+                        }
+
+                        if (codeableConcept.Coding == null || !codeableConcept.Coding.Any())
+                        {
+                            continue;
+                        }
+
+                        Coding coding = codeableConcept.Coding[0];
+                        if(coding.System != Entities.Stu3.Base.VosEntity.SystemUrlFlagState)
+                        {
+                            continue;
+                        }
+
+                        if (int.TryParse(coding.Code, out int typ) == false)
+                        {
+                            continue;
+                        }
+
+                        if (Enum.IsDefined(typeof(GalsavanFlagState), typ))
+                        {
+                            galsavanPractitionerRole.FlagState = (GalsavanFlagState)typ;
+                        }
+                    }
+                }
+
+
+                return galsavanPractitionerRole;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Beim Konvertieren fhitPractitionerRole (Id = " + fhitPractitionerRole?.Id + ") in GalsavanPractitionerRole ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
+            }
+        }
+
+
+        #region Organization
+    
+        /// <summary>
+        /// Konvertiert den <paramref name="fhirOrganization"/> in den <see cref="GalsavanOrganization"/>
+        /// </summary>
+        /// <param name="fhirOrganization"></param>
+        /// <returns></returns>
+        public VosOrganization VosOrganization(Organization fhirOrganization)
+        {
+            try
+            {
+                var galsavanOrganization = new GalsavanOrganization
+                {
+                    Identifier = fhirOrganization.Id,
+                    IsLoaded = true,
+                    Bsnr = GetFirstFhirIdentifierValueBySystem(fhirOrganization.Identifier, Entities.Stu3.VosOrganization.SystemUrlBsnr),
+                    Name = fhirOrganization.Name,
+                };
+
+                //Address
+                if (fhirOrganization.Address.Any())
+                {
+                    galsavanOrganization.Address = VosAddress(fhirOrganization.Address[0]);
+                }
+
+                //Telcom
+                foreach (ContactPoint fhirTelecom in fhirOrganization.Telecom)
+                {
+                    if (fhirTelecom.System == null)
+                    {
+                        continue;
+                    }
+
+                    switch (fhirTelecom.System)
+                    {
+                        case ContactPoint.ContactPointSystem.Phone:
+                        {
+                            galsavanOrganization.Phone = fhirTelecom.Value;
+                            break;
+                        }
+                        case ContactPoint.ContactPointSystem.Fax:
+                        {
+                            galsavanOrganization.Fax = fhirTelecom.Value;
+                            break;
+                        }
+                        case ContactPoint.ContactPointSystem.Email:
+                        {
+                            galsavanOrganization.Email = fhirTelecom.Value;
+                            break;
+                        }
+
+                        default:
+                        {
+                            continue;
+                        }
+                    }
+                }
+
+                //return
+                return galsavanOrganization;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Beim Konvertieren fhirOrganization (Id = " + fhirOrganization?.Id + ") in galsavanOrganisation ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// Konvertiert die Fhir Adresse in das GalsavanAdresse
+        /// </summary>
+        /// <param name="fhirAddress"></param>
+        /// <returns></returns>
+        public VosAddress VosAddress(Address fhirAddress)
+        {
+            try
+            {
+                var galsavanAddress = new GalsavanAddress
+                {
+                    Text = fhirAddress.Text
+                };
+
+                //Street and housenumber
+                var lines = fhirAddress.LineElement;
+                
+                galsavanAddress.Use = fhirAddress.Use;
+                galsavanAddress.Type = fhirAddress.Type;
+                foreach (FhirString line in lines)
+                {
+                    galsavanAddress.Lines.Add(line.ToString());
+
+                    foreach (Extension extension in line.Extension)
+                    {
+                        if (extension.Url == GalsavanEntity.AddressExtensionUrlStreet)
+                        {
+                            galsavanAddress.Street = extension.Value.ToString();
+                        }
+                        else if (extension.Url == GalsavanEntity.AddressExtensionUrlHouseNumber)
+                        {
+                            galsavanAddress.HouseNumber = extension.Value.ToString();
+                        }
+                        else if (extension.Url == GalsavanEntity.AddressExtensionUrlSuffix)
+                        {
+                            galsavanAddress.AddressSuffix = extension.Value.ToString();
+                        }
+                        else if (extension.Url == GalsavanEntity.AddressExtensionUrlPostBox)
+                        {
+                            galsavanAddress.PoBox = extension.Value.ToString();
+                        }
+                    }
+                }
+
+                //State, ZipCode, City, CountryCode
+                galsavanAddress.State = fhirAddress.State;
+                galsavanAddress.ZipCode = fhirAddress.PostalCode;
+                galsavanAddress.City = fhirAddress.City;
+                galsavanAddress.CountryCode = fhirAddress.Country;
+
+                return galsavanAddress;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Beim Konvertieren fhirAddress in galsavanAddress ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
+            }
+        }
+
+        #endregion
+
+        #region Device
+        /// <summary>
+        /// Konvertiert den <paramref name="galsavanDevice"/> in den <see cref="Device"/>
+        /// </summary>
+        /// <param name="galsavanDevice"></param>
+        /// <returns></returns>
+        public Resource FhirDevice(GalsavanDevice galsavanDevice)
+        {
+            Device fhirDevice =  new Device
+            {
+                Id = galsavanDevice.Identifier,
+                Meta = new Meta
+                {
+                    Profile = new[] {Entities.Stu3.VosDevice.Profile + "|" + galsavanDevice.ProfileVersion}
+                },
+                Extension = new List<Extension>()
             };
 
-            if (!vosPatientCondition.Icd10MainCodeCrossCode.IsNullOrEmpty())
+            if (galsavanDevice.PrimarySystemIdentifier.IsNullOrEmpty() == false)
             {
-                fhirCondition.Code.Coding[0].Extension.Add(
-                    new Extension
-                    {
-                        Url = VosCondition.ExtensionUrlIcd10GmMaincodeCrosscode,
-                        Value = new CodeableConcept
-                        {
-                            Coding = new List<Coding>
-                            {
-                                new Coding
-                                {
-                                    System = VosCondition.SystemUrlIcd10GmCode,
-                                    Version = vosPatientCondition.Icd10MainCodeCrossCodeVersion,
-                                    Code = vosPatientCondition.Icd10MainCodeCrossCode,
-                                }
-                            }
-                        }
-                    }
-                );
-            }
-
-            if (!vosPatientCondition.Icd10StarCode.IsNullOrEmpty())
-            {
-                fhirCondition.Code.Coding[0].Extension.Add(
-                    new Extension
-                    {
-                        Url = VosCondition.ExtensionUrlIcd10GmStarCode,
-                        Value = new CodeableConcept
-                        {
-                            Coding = new List<Coding>
-                            {
-                                new Coding
-                                {
-                                    System = VosCondition.SystemUrlIcd10GmCode,
-                                    Version = vosPatientCondition.Icd10StarCodeVersion,
-                                    Code = vosPatientCondition.Icd10StarCode,
-                                }
-                            }
-                        }
-                    }
-                );
-            }
-
-            if (!vosPatientCondition.Icd10ExclamationMarkCode.IsNullOrEmpty())
-            {
-                fhirCondition.Code.Coding[0].Extension.Add(
-                    new Extension
-                    {
-                        Url = VosCondition.ExtensionUrlIcd10GmExclamationMarkCode,
-                        Value = new CodeableConcept
-                        {
-                            Coding = new List<Coding>
-                            {
-                                new Coding
-                                {
-                                    System = VosCondition.SystemUrlIcd10GmCode,
-                                    Version = vosPatientCondition.Icd10ExclamationMarkCodeVersion,
-                                    Code = vosPatientCondition.Icd10ExclamationMarkCode,
-                                }
-                            }
-                        }
-                    }
-                );
-            }
-
-            if (!vosPatientCondition.Icd10Pagelocalization.IsNullOrEmpty())
-            {
-                fhirCondition.BodySite = new List<CodeableConcept>
+                fhirDevice.Identifier = new List<Identifier>()
                 {
-                    new CodeableConcept
+
+                    new Identifier()
                     {
-                        Coding = new List<Coding>
-                        {
-                            new Coding
-                            {
-                                System = VosCondition.SystemUrlIcd10PageLocalization,
-                                Version = vosPatientCondition.Icd10PagelocalizationVersion,
-                                Code = vosPatientCondition.Icd10Pagelocalization,
-                            }
-                        }
+                        System = Entities.Stu3.VosDevice.SystemUrlPrimarySystemIdentifier,
+                        Value = galsavanDevice.PrimarySystemIdentifier
                     }
                 };
             }
 
-            if (vosPatientCondition.DiagnosticReliability != VosConditionDiagnosticReliabilityType.None)
+            if (galsavanDevice.NashipCheckNumber.IsNullOrEmpty() == false)
             {
-                fhirCondition.Extension.Add(new Extension
+                fhirDevice.Extension.Add(new Extension
                 {
-                    Url = VosCondition.ExtensionUrlIcd10GmDiagnosticReliability,
-                    Value = new CodeableConcept
+                    Url = Entities.Stu3.VosDevice.ExtensionUrlNashipCheckNumber,
+                    Value = new Identifier
                     {
-                        Coding = new List<Coding>
-                        {
-                            new Coding
-                            {
-                                System = VosCondition.SystemUrlIcd10GmDiagnosticReliability,
-                                Code = vosPatientCondition.DiagnosticReliability.ToString()
-                            }
-                        }
+                        System = Entities.Stu3.VosDevice.SystemUrlNashipCheckNumber,
+                        Value = galsavanDevice.NashipCheckNumber
                     }
                 });
             }
 
-            switch (vosPatientCondition.DiagnosticReliability)
-            {
-                case VosConditionDiagnosticReliabilityType.None:
-                    break;
-
-                case VosConditionDiagnosticReliabilityType.A:
-                    fhirCondition.VerificationStatus = Condition.ConditionVerificationStatus.Refuted; //widerlegt
-                    break;
-
-                case VosConditionDiagnosticReliabilityType.G:
-                    fhirCondition.ClinicalStatus = Condition.ConditionClinicalStatusCodes.Active; //Aktiv
-                    fhirCondition.VerificationStatus = Condition.ConditionVerificationStatus.Confirmed; //Bestätigt
-                    break;
-
-                case VosConditionDiagnosticReliabilityType.V:
-                    fhirCondition.ClinicalStatus = Condition.ConditionClinicalStatusCodes.Active; //Aktiv
-                    fhirCondition.VerificationStatus = Condition.ConditionVerificationStatus.Provisional; //vorläufig
-                    break;
-
-                case VosConditionDiagnosticReliabilityType.Z:
-                    fhirCondition.ClinicalStatus = Condition.ConditionClinicalStatusCodes.Resolved; //gelöst
-                    fhirCondition.VerificationStatus = Condition.ConditionVerificationStatus.Confirmed; //Bestätigt
-                    break;
-            }
-
-            return fhirCondition;
+            return fhirDevice;
         }
 
         /// <summary>
-        /// Erstellt eine VosPatientCondition von einer FhirCondition
+        /// Konvertiert den <paramref name="fhirDevice"/> in den <see cref="GalsavanDevice"/>
         /// </summary>
-        /// <param name="fhirCondition"></param>
+        /// <param name="fhirDevice"></param>
         /// <returns></returns>
-        public VosCondition VosPatientCondition(Condition fhirCondition)
+        public VosDevice VosDevice(Device fhirDevice)
         {
-            Coding GetCodeFromCodeableConceptBySystem(Base element, string system)
-            {
-                Coding result = null;
-
-                if (
-                    element is CodeableConcept concept &&
-                    concept.Coding != null
-                    && concept.Coding.Any()
-                    && concept.Coding[0].System == system
-                )
-                {
-                    result = concept.Coding[0];
-                }
-
-                return result;
-            }
-
             try
             {
-                var vosPatientCondition = new VosCondition
+                GalsavanDevice galsavanDevice = new GalsavanDevice
                 {
-                    Identifier = fhirCondition.Id,
+                    Identifier = fhirDevice.Id,
                     IsLoaded = true
                 };
 
-                if (fhirCondition.Code != null && fhirCondition.Code.Coding != null && fhirCondition.Code.Coding.Any())
+                foreach (Extension extension in fhirDevice.Extension)
                 {
-                    var icd10GmCoding = fhirCondition.Code.Coding[0];
-
-                    if (icd10GmCoding.System == VosCondition.SystemUrlIcd10GmCode)
+                    if(extension.Url == Entities.Stu3.VosDevice.ExtensionUrlNashipCheckNumber)
                     {
-                        vosPatientCondition.Icd10Code = icd10GmCoding.Code;
-                        vosPatientCondition.Icd10CodeVersion = icd10GmCoding.Version;
-                    }
-
-                    if (icd10GmCoding.Extension != null)
-                    {
-                        foreach (var extension in icd10GmCoding.Extension)
+                        if(extension.Value is Identifier identifier)
                         {
-                            if (extension.Url == VosCondition.ExtensionUrlIcd10GmMaincodeCrosscode)
-                            {
-
-                                vosPatientCondition.Icd10MainCodeCrossCode =
-                                    GetCodeFromCodeableConceptBySystem(extension.Value, VosCondition.SystemUrlIcd10GmCode)?.Code;
-                                vosPatientCondition.Icd10MainCodeCrossCodeVersion =
-                                    GetCodeFromCodeableConceptBySystem(extension.Value, VosCondition.SystemUrlIcd10GmCode)?.Version;
-                            }
-                            else if (extension.Url == VosCondition.ExtensionUrlIcd10GmStarCode)
-                            {
-                                vosPatientCondition.Icd10StarCode =
-                                    GetCodeFromCodeableConceptBySystem(extension.Value, VosCondition.SystemUrlIcd10GmCode)?.Code;
-                                vosPatientCondition.Icd10StarCodeVersion =
-                                    GetCodeFromCodeableConceptBySystem(extension.Value, VosCondition.SystemUrlIcd10GmCode)?.Version;
-                            }
-                            else if (extension.Url == VosCondition.ExtensionUrlIcd10GmExclamationMarkCode)
-                            {
-
-                                vosPatientCondition.Icd10ExclamationMarkCode =
-                                    GetCodeFromCodeableConceptBySystem(extension.Value, VosCondition.SystemUrlIcd10GmCode)?.Code;
-                                vosPatientCondition.Icd10ExclamationMarkCodeVersion =
-                                    GetCodeFromCodeableConceptBySystem(extension.Value, VosCondition.SystemUrlIcd10GmCode)?.Version;
-                            }
+                            galsavanDevice.NashipCheckNumber = GetIdentifierValueBySystem(identifier, Entities.Stu3.VosDevice.SystemUrlNashipCheckNumber);
                         }
                     }
                 }
 
-                if (fhirCondition.BodySite != null && fhirCondition.BodySite.Any() && fhirCondition.BodySite[0].Coding != null && fhirCondition.BodySite[0].Coding.Any())
+                foreach (Identifier identifier in fhirDevice.Identifier)
                 {
-                    var icd10PageLocalization = fhirCondition.BodySite[0].Coding[0];
-
-                    if (icd10PageLocalization.System == VosCondition.SystemUrlIcd10PageLocalization)
+                    if(identifier.System == Entities.Stu3.VosDevice.SystemUrlPrimarySystemIdentifier)
                     {
-                        vosPatientCondition.Icd10Pagelocalization = icd10PageLocalization.Code;
-                        vosPatientCondition.Icd10PagelocalizationVersion = icd10PageLocalization.Version;
+                        galsavanDevice.PrimarySystemIdentifier = identifier.Value;
                     }
                 }
 
-                if (fhirCondition.Subject != null)
-                {
-                    vosPatientCondition.PatientIdentifier = GetIdFromResourceReference(fhirCondition.Subject);
-                }
-
-                if (fhirCondition.Extension != null)
-                {
-                    foreach (var extension in fhirCondition.Extension)
-                    {
-                        if (extension.Url == VosCondition.ExtensionUrlIcd10GmDiagnosticReliability)
-                        {
-                            if (extension.Value is CodeableConcept concept && concept.Coding != null && concept.Coding.Any())
-                            {
-                                var coding = concept.Coding[0];
-
-                                if (coding.System == VosCondition.SystemUrlIcd10GmDiagnosticReliability)
-                                {
-                                    if (Enum.IsDefined(typeof(VosConditionDiagnosticReliabilityType), coding.Code))
-                                    {
-                                        vosPatientCondition.DiagnosticReliability =
-                                            (VosConditionDiagnosticReliabilityType)Enum.Parse(
-                                                typeof(VosConditionDiagnosticReliabilityType), coding.Code);
-                                    }
-                                }
-                            }
-                        }
-                        else if (extension.Url == VosCondition.ExtensionUrlPermanentDiagnosticIdentifier)
-                        {
-                            if (extension.Value is FhirBoolean fhirBoolean)
-                            {
-                                vosPatientCondition.IsPermanentDiagnostic = fhirBoolean.Value;
-                            }
-                        }
-                    }
-                }
-
-                return vosPatientCondition;
+                return galsavanDevice;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                throw new Exception(
-                    $"Beim Konvertieren fhirCondition (Id = {fhirCondition?.Id}) in vosPatientCondition ist ein Fehler aufgetreten:" +
-                    Environment.NewLine + e.Message, e);
+                throw new Exception("Beim Konvertieren fhirDevice (Id = " + fhirDevice?.Id + ") in galsavanDevice ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
             }
         }
+        #endregion
 
-        #endregion FhirPatientCondition
+        #region UserPrimarySystem
 
-        #region FhirPatientObservation
-
-        public Observation FhirObservation<TUnit, TValue>(VosObservation<TUnit, TValue> vosPatientObservation)
-        {
-            var fhirObservation = new Observation();
-
-            var observtionData = GetDataForFhirObservation(vosPatientObservation);
-
-            string profile = observtionData.profile;
-            string codeObservationLoincOrg = observtionData.codeObservationLoincOrg;
-            string codeObservationBodyCharacteristics = observtionData.codeObservationBodyCharacteristics;
-            Quantity valueQuantity = observtionData.valueQuantity;
-            FhirBoolean valueFhirBoolean = observtionData.valueFhirBoolean;
-            bool isValidObservation = observtionData.isValidObservation;
-
-            if (isValidObservation)
-            {
-                fhirObservation.Id = vosPatientObservation.Identifier;
-
-                fhirObservation.Meta = new Meta
-                {
-                    Profile = new List<string>
-                    {
-                        profile
-                    }
-                };
-                fhirObservation.Status = (ObservationStatus)vosPatientObservation.State;
-                fhirObservation.Code = new CodeableConcept
-                {
-                    Coding = new List<Coding>
-                    {
-                        new Coding()
-                        {
-                            System = Entities.Base.VosEntity.SystemUrlLoincOrg,
-                            Code = codeObservationLoincOrg
-                        },
-                        new Coding()
-                        {
-                            System = "https://fhir.kbv.de/CodeSystem/74_CS_VoS_Koerperkenngroessen",
-                            Code = codeObservationBodyCharacteristics
-                        }
-                    }
-                };
-
-                fhirObservation.Subject = new ResourceReference()
-                {
-                    Reference = vosPatientObservation.PatientIdentifierReference
-                };
-
-                if (typeof(TValue) == typeof(decimal?))
-                {
-                    fhirObservation.Value = valueQuantity;
-                }
-                else if (typeof(TValue) == typeof(bool))
-                {
-                    fhirObservation.Value = valueFhirBoolean;
-                }
-            }
-            return fhirObservation;
-        }
-
-        private (string profile, string codeObservationLoincOrg, string codeObservationBodyCharacteristics, Quantity valueQuantity, FhirBoolean valueFhirBoolean, bool isValidObservation) GetDataForFhirObservation<TUnit, TValue>(VosObservation<TUnit, TValue> vosPatientObservation)
-        {
-            string profile = null;
-            string codeObservationLoincOrg = null;
-            string codeObservationBodyCharacteristics = null;
-            Quantity valueQuantity = null;
-            FhirBoolean valueFhirBoolean = new FhirBoolean(false);
-            bool isValidObservation = false;
-
-            if (vosPatientObservation is VosObservationWeight observationWeight)
-            {
-                isValidObservation = true;
-
-                profile = VosObservationWeight.Profile + "|" + observationWeight.ProfileVersion;
-                codeObservationLoincOrg = VosObservationWeight.CodeObservationLoincOrg;
-                codeObservationBodyCharacteristics = VosObservationWeight.CodeObservationBodyCharacteristics;
-                valueQuantity = new Quantity()
-                {
-                    Value = observationWeight.Value,
-                    System = Entities.Base.VosEntity.SystemUrlQuantity,
-                    Unit = observationWeight.Unit.ToString(),
-                    Code = observationWeight.Unit.ToString()
-                };
-            }
-            else if (vosPatientObservation is VosObservationHeight observationHeight)
-            {
-                isValidObservation = true;
-
-                profile = VosObservationHeight.Profile + "|" + observationHeight.ProfileVersion;
-                codeObservationLoincOrg = VosObservationHeight.CodeObservationLoincOrg;
-                codeObservationBodyCharacteristics = VosObservationHeight.CodeObservationBodyCharacteristics;
-                valueQuantity = new Quantity
-                {
-                    Value = observationHeight.Value,
-                    System = Entities.Base.VosEntity.SystemUrlQuantity,
-                    Unit = observationHeight.Unit.ToString(),
-                    Code = observationHeight.Unit.ToString()
-                };
-            }
-            else if (vosPatientObservation is VosObservationCreatinineValue observationCreatinineValue)
-            {
-                isValidObservation = true;
-
-                profile = VosObservationCreatinineValue.Profile + "|" + observationCreatinineValue.ProfileVersion;
-                codeObservationLoincOrg = VosObservationCreatinineValue.CodeObservationLoincOrg;
-                codeObservationBodyCharacteristics = VosObservationCreatinineValue.CodeObservationBodyCharacteristics;
-                valueQuantity = new Quantity
-                {
-                    Value = observationCreatinineValue.Value,
-                    System = Entities.Base.VosEntity.SystemUrlQuantity,
-                    Unit = observationCreatinineValue.Unit,
-                    Code = observationCreatinineValue.Unit
-                };
-            }
-            else if (vosPatientObservation is VosObservationPregnant observationPregnant)
-            {
-                isValidObservation = true;
-
-                profile = VosObservationPregnant.Profile + "|" + observationPregnant.ProfileVersion;
-                codeObservationLoincOrg = VosObservationPregnant.CodeObservationLoincOrg;
-                codeObservationBodyCharacteristics = VosObservationPregnant.CodeObservationBodyCharacteristics;
-                valueFhirBoolean = new FhirBoolean(observationPregnant.Value);
-            }
-            else if (vosPatientObservation is VosObservationBreastFeeding observationBreastFeeding)
-            {
-                isValidObservation = true;
-
-                profile = VosObservationBreastFeeding.Profile + "|" + observationBreastFeeding.ProfileVersion;
-                codeObservationLoincOrg = VosObservationBreastFeeding.CodeObservationLoincOrg;
-                codeObservationBodyCharacteristics = VosObservationBreastFeeding.CodeObservationBodyCharacteristics;
-                valueFhirBoolean = new FhirBoolean(observationBreastFeeding.Value);
-            }
-
-            return (profile, codeObservationLoincOrg, codeObservationBodyCharacteristics, valueQuantity, valueFhirBoolean, isValidObservation);
-        }
-
-        #endregion FhirPatientObservation
-
-        #region FhirPatientWeight
-
-        /// <summary>
-        /// Erstellt eine VosPatientWeight von einer FhirObservation
-        /// </summary>
-        /// <param name="fhirObservation"></param>
-        /// <returns></returns>
-        public VosObservationWeight VosPatientWeight(Observation fhirObservation)
+        public VosUserPrimarySystem VosUserPrimarySystem(Practitioner fhirUserPrimarySystem)
         {
             try
             {
-                var vosPatientWeight = new VosObservationWeight
+                GalsavanUserPrimarySystem galsavanUserPrimarySystem = new GalsavanUserPrimarySystem
                 {
-                    Identifier = fhirObservation.Id,
-                    IsLoaded = true
+                    Identifier = fhirUserPrimarySystem.Id,
+                    IsLoaded = true,
+                    PrimarySystemUrl = GetFirstFhirIdentifierSystem(fhirUserPrimarySystem.Identifier),
+                    PrimarySystemIdentifier = GetFirstFhirIdentifierValue(fhirUserPrimarySystem.Identifier)
                 };
 
-                if (fhirObservation.Status != null)
+                //HumanName
+                if (fhirUserPrimarySystem.Name != null && fhirUserPrimarySystem.Name.Any())
                 {
-                    if (Enum.IsDefined(typeof(VosObservationState), (int)fhirObservation.Status.Value))
-                    {
-                        vosPatientWeight.State = (VosObservationState)fhirObservation.Status;
-                    }
+                    galsavanUserPrimarySystem.HumanName = VosHumanName(fhirUserPrimarySystem.Name[0]);
                 }
 
-                if (fhirObservation.Subject != null)
-                {
-                    vosPatientWeight.PatientIdentifier = GetIdFromResourceReference(fhirObservation.Subject);
-                }
-
-                if (fhirObservation.Value is Quantity quantity)
-                {
-                    vosPatientWeight.Value = quantity.Value;
-                    vosPatientWeight.Unit = (VosObservationWeightUnit)Enum.Parse(typeof(VosObservationWeightUnit), quantity.Unit);
-                }
-
-                return vosPatientWeight;
+                return galsavanUserPrimarySystem;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                throw new Exception(
-                    $"Beim Konvertieren fhirPatientWeight (Id = {fhirObservation?.Id}) in vosPatientWeight ist ein Fehler aufgetreten:" +
-                    Environment.NewLine + e.Message, e);
+                throw new Exception("Beim Konvertieren fhirUserPrimarySystem (Id = " + fhirUserPrimarySystem?.Id + ") in galsavanUserPrimarySystem ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
             }
         }
 
-        #endregion FhirPatientWeight
 
-        #region FhirPatientHeight
+        #endregion
+        #region Human Name
 
         /// <summary>
-        /// Erstellt eine VosPatientHeight von einer FhirObservation
+        /// Konvertiert fhirHumanName in galsavanHumanName.
         /// </summary>
-        /// <param name="fhirObservation"></param>
+        /// <param name="fhirHumanName"></param>
         /// <returns></returns>
-        public VosObservationHeight VosPatientHeight(Observation fhirObservation)
+        public VosHumanName VosHumanName(HumanName fhirHumanName)
         {
             try
             {
-                var vosPatientHeight = new VosObservationHeight
-                {
-                    Identifier = fhirObservation.Id,
-                    IsLoaded = true
-                };
+                var galsavanHumanName = new GalsavanHumanName();
 
-                if (fhirObservation.Status != null)
+                galsavanHumanName.Text = fhirHumanName.Text;
+
+                galsavanHumanName.Use = GetUse(fhirHumanName.Use);
+       
+                galsavanHumanName.Title = GetStringFromList(fhirHumanName.Prefix);
+
+                galsavanHumanName.PrefixPartQualifier = GetPrefixPartQualifier(fhirHumanName.PrefixElement);
+
+                if (fhirHumanName.Given != null)
                 {
-                    if (Enum.IsDefined(typeof(VosObservationState), (int)fhirObservation.Status.Value))
+                    fhirHumanName.Given.ToList().ForEach(item =>
                     {
-                        vosPatientHeight.State = (VosObservationState)fhirObservation.Status;
+                        galsavanHumanName.FirstNames.Add(item);
+                    });
+                }
+             
+
+                galsavanHumanName.Family = fhirHumanName.Family;
+                if (fhirHumanName.FamilyElement != null)
+                {
+                    foreach (Extension extension in fhirHumanName.FamilyElement.Extension)
+                    {
+                        if (extension.Url == Entities.Stu3.VosHumanName.ExtensionUrlSuffix)
+                        {
+                            galsavanHumanName.NameAddition = extension.Value.ToString();
+                        }
+                        else if (extension.Url == GalsavanEntity.HumanNameExtensionUrlPrefixWord)
+                        {
+                            galsavanHumanName.PrefixWord = extension.Value.ToString();
+                        }
+                        else if (extension.Url == GalsavanEntity.HumanNameExtensionUrlLastName)
+                        {
+                            galsavanHumanName.LastName = extension.Value.ToString();
+                        }
                     }
                 }
+                galsavanHumanName.Suffix = GetStringFromList(fhirHumanName.Suffix);
 
-                if (fhirObservation.Subject != null)
-                {
-                    vosPatientHeight.PatientIdentifier = GetIdFromResourceReference(fhirObservation.Subject);
-                }
-
-                if (fhirObservation.Value is Quantity quantity)
-                {
-                    vosPatientHeight.Value = quantity.Value;
-                    vosPatientHeight.Unit = (VosObservationHeightUnit)Enum.Parse(typeof(VosObservationHeightUnit), quantity.Unit);
-                }
-
-                return vosPatientHeight;
+                return galsavanHumanName;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                throw new Exception(
-                    $"Beim Konvertieren fhirPatientHeight (Id = {fhirObservation?.Id}) in vosPatientHeight ist ein Fehler aufgetreten:" +
-                    Environment.NewLine + e.Message, e);
+                throw new Exception("Beim Konvertieren fhirHumanName in galsavanHumanName ist ein Fehler aufgetreten:" + Environment.NewLine + ex.Message, ex);
             }
         }
 
-        #endregion FhirPatientHeight
-
-        #region FhirPatientCreatinineValue
 
         /// <summary>
-        /// Erstellt eine VosPatientCreatinineValue von einer FhirObservation
+        /// Rückgabe der <see cref="GalsavanHumanNameUse"/> enum entsprechenden Wertes.
         /// </summary>
-        /// <param name="fhirObservation"></param>
+        /// <param name="nameUse"></param>
         /// <returns></returns>
-        public VosObservationCreatinineValue VosPatientCreatinineValue(Observation fhirObservation)
+        private GalsavanHumanNameUse GetUse(HumanName.NameUse? nameUse)
         {
-            try
+            var use = GalsavanHumanNameUse.None;
+
+            if (nameUse.HasValue == false)
             {
-                var vosPatientCreatinineValue = new VosObservationCreatinineValue
-                {
-                    Identifier = fhirObservation.Id,
-                    IsLoaded = true
-                };
-
-                if (fhirObservation.Status != null)
-                {
-                    if (Enum.IsDefined(typeof(VosObservationState), (int)fhirObservation.Status.Value))
-                    {
-                        vosPatientCreatinineValue.State = (VosObservationState)fhirObservation.Status;
-                    }
-                }
-
-                if (fhirObservation.Subject != null)
-                {
-                    vosPatientCreatinineValue.PatientIdentifier = GetIdFromResourceReference(fhirObservation.Subject);
-                }
-
-                if (fhirObservation.Value is Quantity quantity)
-                {
-                    vosPatientCreatinineValue.Value = quantity.Value;
-                }
-
-                return vosPatientCreatinineValue;
+                return use;
             }
-            catch (Exception e)
+
+            if (Enum.IsDefined(typeof(GalsavanHumanNameUse), (int)nameUse.Value))
             {
-                throw new Exception(
-                    $"Beim Konvertieren fhirPatientCreatineValue (Id = {fhirObservation?.Id}) in vosPatientCreatineValue ist ein Fehler aufgetreten:" +
-                    Environment.NewLine + e.Message, e);
+                use = (GalsavanHumanNameUse)nameUse.Value;
             }
+
+            return use;
         }
-        #endregion FhirPatientCreatinineValue
+
+        /// <summary>
+        /// Rückgabe eines Strings der die Werte der Enumerablen concateniert mit Leerzeichen.
+        /// </summary>
+        /// <param name="list"></param>
+        /// <returns></returns>
+        private string GetStringFromList(IEnumerable<string> list)
+        {
+            string value = null;
+
+            if (list != null)
+            {
+                value = string.Join(" ", list);
+            }
+
+            return value;
+        }
+        /// <summary>
+        /// Rückgabe der <see cref="GalsavanHumanNamePrefixPartQualifier"/> enum entsprechenden Wertes des prefix Extension Qualifier.
+        /// </summary>
+        /// <param name="prefixElement"></param>
+        /// <returns></returns>
+        private GalsavanHumanNamePrefixPartQualifier GetPrefixPartQualifier(List<FhirString> prefixElement)
+        {
+            var partQualifier = GalsavanHumanNamePrefixPartQualifier.None;
+
+            if (prefixElement == null || prefixElement.Any() == false || prefixElement[0].Extension == null)
+            {
+                return partQualifier;
+            }
+
+            foreach (Extension extension in prefixElement[0].Extension)
+            {
+                if (extension.Url != GalsavanEntity.HumanNameExtensionUrlEntityNamePartQualifier)
+                {
+                    continue;
+                }
+
+                if (extension.Value is FhirString value)
+                {
+                    partQualifier = (GalsavanHumanNamePrefixPartQualifier)Enum.Parse(typeof(GalsavanHumanNamePrefixPartQualifier),value.ToString());
+                }
+            }
+            return partQualifier;
+        }
+
+
+        #endregion
     }
-
-    #endregion FhirStu3EntityConverter
 }

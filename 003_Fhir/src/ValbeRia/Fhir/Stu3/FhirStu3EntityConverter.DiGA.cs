@@ -5,7 +5,7 @@ namespace ValbeRia.Fhir
 {
     /// <summary>
     /// DiGA-Extension des Medikaments: FhirMedication ruft SetExtensionMillesimalPricing, das die DiGA-Extension mit AddDiGAExtension
-    /// (server/files/base/Fhir) schreibt; deren Teil-Extensions ds…eh sind IfProtoType1…13 (Stu3/Entities) und die drei Preisangaben,
+    /// (FhirStu3EntityConverter.BundleVosPvsAndHelpers.cs) schreibt; deren Teil-Extensions ds…eh sind IfProtoType1…13 (FhirStu3EntityConverter.DigaExtensions.cs) und die drei Preisangaben,
     /// in der Reihenfolge der ExtensionUrlMedicationPZNDiGA…-Konstanten.
     /// </summary>
     public partial class FhirStu3EntityConverter

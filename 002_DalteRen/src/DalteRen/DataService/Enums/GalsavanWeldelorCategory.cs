@@ -1,18 +1,29 @@
-using System.Linq;
+using System.ComponentModel;
 
-namespace DalteRen.DataService.Enums
-{
-	public static class GalsavanFilterName
-	{
-		public const string HouseList = "Hausliste";
-		public const string Flags = "Merkmale";
-		public const string NormSize = "Packungsnormgröße";
-		public const string PharmForm = "Darreichungsform";
-		public const string Divisibility = "Teilbarkeit";
-		public const string Company = "Hersteller";
-		public const string DispensingType = "Abgabestatus";
-		public const string DiscountInsuranceCompanyGroup = "Rabattiert für GKV";
-
-		public static readonly string[] FilterNames = typeof(GalsavanFilterName).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).Where(@field => @field.IsLiteral).Select(@field => (string)@field.GetValue(null)).ToArray();
-	}
+namespace DalteRen.DataService.Enums {
+    /// <summary>
+    /// WELDELOR categories
+    /// </summary>
+    public enum GalsavanWeldelorCategory {
+        [Description("Gruen")]
+        Green,
+        [Description("GruenBerechnet")]
+        GreenCalculate,
+        [Description("Blau")]
+        Blue,
+        [Description("Orange")]
+        Orange,
+        [Description("Rot")]
+        Red,
+        /// <summary>
+        /// No category
+        /// </summary>
+        [Description("Keine")]
+        None,
+        /// <summary>
+        /// No category, same as None
+        /// </summary>
+        [Description("Keine")]
+        NotDefined = None
+    }
 }

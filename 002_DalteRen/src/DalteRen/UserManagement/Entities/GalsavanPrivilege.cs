@@ -1,19 +1,20 @@
-using System.Collections.Generic;
-using System.Linq;
 using ValbeRia.Entities;
 
 namespace DalteRen.UserManagement.Entities;
 
-public sealed class GalsavanPrivilegeCollection : EntityCollection<GalsavanPrivilege>
+public sealed class GalsavanPrivilege : Entity
 {
-	public GalsavanPrivilege this[string name] => this.First((GalsavanPrivilege privilege) => privilege.Name == name);
+	private string _Name;
 
-	public GalsavanPrivilegeCollection()
+	public string Name
 	{
-	}
-
-	public GalsavanPrivilegeCollection(IEnumerable<GalsavanPrivilege> privileges)
-		: base(privileges)
-	{
+		get
+		{
+			return _Name;
+		}
+		set
+		{
+			Set(ref _Name, value, "Name");
+		}
 	}
 }

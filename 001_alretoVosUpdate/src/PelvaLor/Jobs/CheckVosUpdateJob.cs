@@ -23,7 +23,7 @@ namespace PelvaLor.Jobs
 			{
 				currentVersion = null;
 			}
-			if (!(currentVersion != null))
+			if (currentVersion == null)
 			{
 				return;
 			}

@@ -217,26 +217,10 @@ public sealed class GalsavanMaintenance : Entity
 	public override bool Equals(object obj)
 	{
 		GalsavanMaintenance galsavanMaintenance = obj as GalsavanMaintenance;
-		if ((object)galsavanMaintenance != null && base.Id == galsavanMaintenance.Id)
-		{
-			DateTime? startTime = StartTime;
-			DateTime? startTime2 = galsavanMaintenance.StartTime;
-			if (startTime.HasValue == startTime2.HasValue && (!startTime.HasValue || startTime.GetValueOrDefault() == startTime2.GetValueOrDefault()))
-			{
-				startTime2 = EndTime;
-				startTime = galsavanMaintenance.EndTime;
-				if (startTime2.HasValue == startTime.HasValue && (!startTime2.HasValue || startTime2.GetValueOrDefault() == startTime.GetValueOrDefault()) && Exit == galsavanMaintenance.Exit && CanAdminLogin == galsavanMaintenance.CanAdminLogin)
-				{
-					int? timer = Timer;
-					int? timer2 = galsavanMaintenance.Timer;
-					if (timer.GetValueOrDefault() == timer2.GetValueOrDefault() && timer.HasValue == timer2.HasValue)
-					{
-						return Message == galsavanMaintenance.Message;
-					}
-				}
-			}
-		}
-		return false;
+		return galsavanMaintenance != null && base.Id == galsavanMaintenance.Id
+			&& StartTime == galsavanMaintenance.StartTime && EndTime == galsavanMaintenance.EndTime
+			&& Exit == galsavanMaintenance.Exit && CanAdminLogin == galsavanMaintenance.CanAdminLogin
+			&& Timer == galsavanMaintenance.Timer && Message == galsavanMaintenance.Message;
 	}
 
 	public override int GetHashCode()

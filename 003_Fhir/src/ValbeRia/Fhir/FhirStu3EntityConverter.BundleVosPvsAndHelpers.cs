@@ -495,50 +495,50 @@ namespace ValbeRia.Fhir
             return result;
         }
 
-        private static void AddDiGAExtension(Medication medication, ref FhirStu3EntityConverter.an a)
+        private static void AddDiGAExtension(Medication medication, ref DiGAExtensionSource source)
         {
-            if (a.vosMedication.IsDiGA)
+            if (source.vosMedication.IsDiGA)
             {
                 var digaExtension = new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGA, Extension = new List<Extension>() };
-                AddDiGAPrescriptionUnitExtension(digaExtension, ref a);
-                AddDiGAModulNameExtension(digaExtension, ref a);
-                AddDiGANameExtension(digaExtension, ref a);
-                ds(digaExtension, ref a);
-                dt(digaExtension, ref a);
-                du(digaExtension, ref a);
-                dv(digaExtension, ref a);
-                dw(digaExtension, ref a);
-                dx(digaExtension, ref a);
-                dy(digaExtension, ref a);
-                dz(digaExtension, ref a);
-                ea(digaExtension, ref a);
-                eb(digaExtension, ref a);
-                ec(digaExtension, ref a);
-                ed(digaExtension, ref a);
-                ee(digaExtension, ref a);
-                ef(digaExtension, ref a);
-                eg(digaExtension, ref a);
-                eh(digaExtension, ref a);
+                AddDiGAPrescriptionUnitExtension(digaExtension, ref source);
+                AddDiGAModulNameExtension(digaExtension, ref source);
+                AddDiGANameExtension(digaExtension, ref source);
+                AddDiGAIndicationsExtension(digaExtension, ref source.vosMedication);
+                AddDiGAContraindicationsExtension(digaExtension, ref source.vosMedication);
+                AddDiGAInappropriateGenderGroupsExtension(digaExtension, ref source.vosMedication);
+                AddDiGAAgeGroupsExtension(digaExtension, ref source.vosMedication);
+                AddDiGAUseDurationExtension(digaExtension, ref source.vosMedication);
+                AddDiGAStatusExtension(digaExtension, ref source.vosMedication);
+                AddDiGAOptionalDevicesNecessityExtension(digaExtension, ref source.vosMedication);
+                AddDiGARequiredOptionalDevicesExtension(digaExtension, ref source.vosMedication);
+                AddDiGAManufacturerNameExtension(digaExtension, ref source.vosMedication);
+                AddDiGAManufacturerContactPersonExtension(digaExtension, ref source.vosMedication);
+                AddDiGAManufacturerContactDetailsExtension(digaExtension, ref source.vosMedication);
+                AddDiGAPriceExtension(digaExtension, BaseVosEntity.ExtensionUrlMedicationPZNDiGAPrice, source.vosMedication.DiGAPrice);
+                AddDiGAPriceExtension(digaExtension, BaseVosEntity.ExtensionUrlMedicationPZNDiGAAdditionalCosts, source.vosMedication.DiGAAdditionalCosts);
+                AddDiGAPriceExtension(digaExtension, BaseVosEntity.ExtensionUrlMedicationPZNDiGAMaximumAmountReimbursementRate, source.vosMedication.DiGAMaximumAmountReimbursementRate);
+                AddDiGAExclusionCriteriaExtension(digaExtension, ref source.vosMedication);
+                AddDiGAAvailableLanguageVersionsExtension(digaExtension, ref source.vosMedication);
                 medication.Extension.Add(digaExtension);
             }
         }
 
-        private static void AddDiGAPrescriptionUnitExtension(Extension digaExtension, ref FhirStu3EntityConverter.an a)
+        private static void AddDiGAPrescriptionUnitExtension(Extension digaExtension, ref DiGAExtensionSource source)
         {
             var extensionList = digaExtension.Extension;
-            extensionList.Add(new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGAPrescriptionUnit, Value = new FhirString(a.vosMedication.DiGAPrescriptionUnit) });
+            extensionList.Add(new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGAPrescriptionUnit, Value = new FhirString(source.vosMedication.DiGAPrescriptionUnit) });
         }
 
-        private static void AddDiGAModulNameExtension(Extension digaExtension, ref FhirStu3EntityConverter.an a)
+        private static void AddDiGAModulNameExtension(Extension digaExtension, ref DiGAExtensionSource source)
         {
             var extensionList = digaExtension.Extension;
-            extensionList.Add(new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGAModulName, Value = new FhirString(a.vosMedication.DiGAModulName) });
+            extensionList.Add(new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGAModulName, Value = new FhirString(source.vosMedication.DiGAModulName) });
         }
 
-        private static void AddDiGANameExtension(Extension digaExtension, ref FhirStu3EntityConverter.an a)
+        private static void AddDiGANameExtension(Extension digaExtension, ref DiGAExtensionSource source)
         {
             var extensionList = digaExtension.Extension;
-            extensionList.Add(new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGAName, Value = new FhirString(a.vosMedication.DiGAName) });
+            extensionList.Add(new Extension { Url = BaseVosEntity.ExtensionUrlMedicationPZNDiGAName, Value = new FhirString(source.vosMedication.DiGAName) });
         }
         #endregion
 

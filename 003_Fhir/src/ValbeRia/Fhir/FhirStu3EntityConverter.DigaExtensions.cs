@@ -22,7 +22,7 @@ namespace ValbeRia.Fhir
         // Hilfsmethoden
         //---------------------------------------------------------------------------------------------
 
-        private static void IfProtoType1(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAIndicationsExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             if (vosMedication.DiGAIndications != null && vosMedication.DiGAIndications.Any())
             {
@@ -44,7 +44,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        private static void IfProtoType2(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAContraindicationsExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             if (vosMedication.DiGAContraindications != null && vosMedication.DiGAContraindications.Any())
             {
@@ -66,7 +66,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        private static void IfProtoType3(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAInappropriateGenderGroupsExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -78,7 +78,7 @@ namespace ValbeRia.Fhir
             }); // z.B. Mann
         }
 
-        private static void IfProtoType4(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAAgeGroupsExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -87,7 +87,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType5(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAUseDurationExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -96,7 +96,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType6(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAStatusExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             if (vosMedication.DiGAStatus != Entities.VosMedicationPZNDiGAStatus.Undefined)
             {
@@ -119,7 +119,7 @@ namespace ValbeRia.Fhir
             }
         }
 
-        private static void IfProtoType7(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAOptionalDevicesNecessityExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -138,7 +138,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType8(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGARequiredOptionalDevicesExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -147,7 +147,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType9(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAManufacturerNameExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -156,7 +156,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType10(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAManufacturerContactPersonExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -165,7 +165,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType11(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAManufacturerContactDetailsExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -174,7 +174,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType12(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAExclusionCriteriaExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {
@@ -183,7 +183,7 @@ namespace ValbeRia.Fhir
             });
         }
 
-        private static void IfProtoType13(Extension digaExtension, ref VosMedication vosMedication)
+        private static void AddDiGAAvailableLanguageVersionsExtension(Extension digaExtension, ref VosMedication vosMedication)
         {
             digaExtension.Extension.Add(new Extension
             {

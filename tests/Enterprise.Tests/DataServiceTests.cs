@@ -167,6 +167,9 @@ namespace Enterprise.Tests
             Assert.Equal(DosageMode.Schema, entry.Dosage.Mode);
             var again = decoded.Blocks.Single().Entries[2];
             Assert.Equal(("Ibuprofen AL 400 mg 20 Filmtabletten", (decimal?)0.5m), (again.DrugName, again.Dosage.Dosage1.Number));
+            var copy = new Dosage(again.Dosage); // a copied dosage is edited on its own
+            copy.Dosage1.Number = 1;
+            Assert.Equal(0.5m, again.Dosage.Dosage1.Number);
             Assert.Equal(new[] { "99999999" }, invalidPzns);
 
             var eSegments = Client.EncodeEMedPlan(medPlan).CarrierSegments;

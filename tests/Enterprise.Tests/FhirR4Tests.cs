@@ -103,7 +103,7 @@ namespace Enterprise.Tests
             });
             vosPvs.MedicationDigas.Add(new VosMedicationDiga
             {
-                Identifier = "m2", PZN = "17946626", Dispensable = true,
+                Identifier = "m2", PZN = "17946626", Dispensable = true, ExpectedStartOfReimbursementTo = "2025-06-30",
                 DigaStatus = new VosMedicationDigaStatus { StatusPermanent = true },
                 DigaUsageRestriction = new VosMedicationDigaUsageRestriction { AgeFrom = 18, Observations = new List<VosCoding> { new VosCoding { System = VosIcd10.System, Code = "F32.1" } } }
             });
@@ -112,8 +112,9 @@ namespace Enterprise.Tests
             var bundle = converter.FhirBundleGalsavanPvs(vosPvs);
 
             var diga = bundle.Entry.Select(e => e.Resource).OfType<Medication>().Single(m => m.Id == "m2").Extension.Single(e => e.Url == R4Entity.ExtensionUrlMedicationPZNDiGA);
-            Assert.Equal(new[] { VosMedicationFreeText.ExtensionUrlDigaDispensable, VosMedicationFreeText.ExtensionUrlDigaelementStatus, VosMedicationFreeText.ExtensionUrlDigaelementUsageRestriction }, diga.Extension.Select(e => e.Url));
-            var restriction = diga.Extension[2].Extension;
+            Assert.Equal(new[] { VosMedicationFreeText.ExtensionUrlDigaExpectedStartOfReimbursementTo, VosMedicationFreeText.ExtensionUrlDigaDispensable, VosMedicationFreeText.ExtensionUrlDigaelementStatus, VosMedicationFreeText.ExtensionUrlDigaelementUsageRestriction }, diga.Extension.Select(e => e.Url));
+            Assert.Equal(("2025-06-30", null), (((Period)diga.Extension[0].Value).End, ((Period)diga.Extension[0].Value).Start));
+            var restriction = diga.Extension[3].Extension;
             Assert.Equal(("F32.1", 18m), (((CodeableConcept)restriction[0].Value).Coding.Single().Code, ((FhirDecimal)restriction[1].Value).Value));
 
             var received = converter.VosBundlePvsVos(AsReceived(bundle));

@@ -149,7 +149,7 @@ namespace Enterprise.Tests
             Assert.Equal("2", ((CodeableConcept)composition.Subject.Extension.Single().Value).Coding.Single().Code);
 
             // Antwort an das PVS: Verordnung des Medikaments, Dosierung und ein Rezept-Dokument
-            var answer = new VosBundleVosPvs(converter.BaseUrl) { BundlePvsVosIdentifier = vos.Identifier, DeviceNashipCheckNumber = "Y/400/1904/36/112", UserPrimarySystemPrimarySystemIdentifier = "anwender-7" };
+            var answer = new VosBundleVosPvs(converter.BaseUrl) { BundlePvsVosIdentifier = vos.Identifier, DeviceNashipCheckNumber = "Y/400/1904/36/112", DevicePrimarySystemIdentifier = "pvs-3", UserPrimarySystemPrimarySystemIdentifier = "anwender-7" };
             answer.Medications.Add(medication);
             answer.MedicationStatements.Add(statement);
             answer.MedicationRequests.Add(new VosMedicationRequest("rq1") { MedicationIdentifier = "m1", PatientIdentifier = "p1", PractiotionerIdentifier = "pr1", OrganizationIdentifier = "o1", SubstitutionAllowed = true, DispenseRequestQuantityValue = 2, DispenseRequestQuantityUnit = "Packung", Issuedate = new DateTime(2024, 3, 1) });
@@ -166,7 +166,7 @@ namespace Enterprise.Tests
 
             // So liest das PVS die Antwort
             var back = converter.VosBundleVosPvs(fhirAnswer);
-            Assert.Equal(("b1", "anwender-7"), (back.BundlePvsVosIdentifier, back.UserPrimarySystemPrimarySystemIdentifier));
+            Assert.Equal(("b1", "anwender-7", "Y/400/1904/36/112", "pvs-3"), (back.BundlePvsVosIdentifier, back.UserPrimarySystemPrimarySystemIdentifier, back.DeviceNashipCheckNumber, back.DevicePrimarySystemIdentifier));
             Assert.Equal(("m1", "p1", "pr1", "o1", true, 2m), (back.MedicationRequests.Single().MedicationIdentifier, back.MedicationRequests.Single().PatientIdentifier, back.MedicationRequests.Single().PractiotionerIdentifier,
                 back.MedicationRequests.Single().OrganizationIdentifier, back.MedicationRequests.Single().SubstitutionAllowed.Value, back.MedicationRequests.Single().DispenseRequestQuantityValue.Value));
             Assert.Equal(("06313728", 1m, GalsavanMedicationStatementDosisUnit.Code1), (back.Medications.Single().Pzn, back.MedicationStatements.Single().DoseMorgensValue.Value, back.MedicationStatements.Single().DoseMorgensCode));
@@ -198,6 +198,12 @@ namespace Enterprise.Tests
             var withoutStatus = PracticeBundle();
             withoutStatus.Entry.Select(e => e.Resource).OfType<Coverage>().Single().Status = null;
             Assert.Equal("Kostenträger:" + nl + "Status wurde nicht gefunden." + nl, Stu3FhirEntityValidator.VosBundlePvsVosValidation(converter.VosBundlePvsVos(withoutStatus)));
+
+            // Ein zahnärztlicher Selektivvertrag ohne ärztlichen geht beim Schreiben nicht verloren
+            var dentalOnly = converter.VosBundlePvsVos(PracticeBundle()).VosCoverage;
+            dentalOnly.SelectiveContractDental = VosCoverageSelectiveContract.IsAvailable;
+            var dentalBack = converter.VosCoverage(converter.FhirCoverage(dentalOnly));
+            Assert.Equal((VosCoverageSelectiveContract.None, VosCoverageSelectiveContract.IsAvailable), (dentalBack.SelectiveContractMedical, dentalBack.SelectiveContractDental));
         }
 
         [Fact]

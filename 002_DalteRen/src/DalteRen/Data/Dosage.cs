@@ -104,10 +104,10 @@ namespace DalteRen.Data
             Text = dosage.Text;
             Note = dosage.Note;
             IsNoteSelected = dosage.IsNoteSelected;
-            Dosage1 = dosage.Dosage1;
-            Dosage2 = dosage.Dosage2;
-            Dosage3 = dosage.Dosage3;
-            Dosage4 = dosage.Dosage4;
+            Dosage1 = new DosageValue(dosage.Dosage1);
+            Dosage2 = new DosageValue(dosage.Dosage2);
+            Dosage3 = new DosageValue(dosage.Dosage3);
+            Dosage4 = new DosageValue(dosage.Dosage4);
         }
         #endregion
 

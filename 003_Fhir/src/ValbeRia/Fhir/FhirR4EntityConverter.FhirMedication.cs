@@ -317,7 +317,7 @@ namespace ValbeRia.Fhir
 					Url = GalsavanMedicationFreeText.ExtensionUrlDigaExpectedStartOfReimbursementTo,
 					Value = new Period
 					{
-						StartElement = new FhirDateTime( galsavanMedicationDiga.ExpectedStartOfReimbursementTo )
+						EndElement = new FhirDateTime( galsavanMedicationDiga.ExpectedStartOfReimbursementTo )
 					}
 				} );
 			}

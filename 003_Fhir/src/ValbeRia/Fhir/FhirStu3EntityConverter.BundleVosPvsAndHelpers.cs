@@ -137,6 +137,7 @@ namespace ValbeRia.Fhir
             {
                 fhirBundle.Link[0].Extension.Add(new Extension
                 {
+                    Url = Entities.Stu3.VosBundleVosPvs.ExtensionUrlSystemId,
                     Value = new Identifier
                     {
                         System = Entities.Stu3.VosBundleVosPvs.ExtensionUrlSystemId,
@@ -257,7 +258,7 @@ namespace ValbeRia.Fhir
 
                 if (fhirBundleVosPvs.Link[0].Extension != null)
                 {
-                    foreach (var extension in fhirBundleVosPvs.Link[0].Extension)
+                    foreach (var extension in fhirBundleVosPvs.Link[0].Extension.SelectMany(e => new[] { e }.Concat(e.Extension)))
                     {
                         if (extension.Url == Entities.Stu3.VosBundleVosPvs.ExtensionUrlUserPrimarySystemPrimarySystemIdentifier)
                         {

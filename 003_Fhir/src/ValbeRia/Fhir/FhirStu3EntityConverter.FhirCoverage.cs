@@ -165,7 +165,7 @@ namespace ValbeRia.Fhir
                 generalExtension.Extension.Add(coPaymentStateExtension);
             }
 
-            if (galsavanCoverage.SelectiveContractMedical != GalsavanCoverageSelectiveContract.None)
+            if (galsavanCoverage.SelectiveContractMedical != GalsavanCoverageSelectiveContract.None || galsavanCoverage.SelectiveContractDental != GalsavanCoverageSelectiveContract.None || selectiveContractString != "0000")
             {
                 var selectiveContractExtension = new Extension
                 {
